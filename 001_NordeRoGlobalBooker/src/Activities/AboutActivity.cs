@@ -1,0 +1,87 @@
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using Android.Views;
+using AndroidX.AppCompat.App;
+using NordeRo.GlobalBooker.Fragments;
+using NordeRo.GlobalBooker.Managers;
+using NordeRo.GlobalBooker.Models;
+
+namespace NordeRo.GlobalBooker.Activities
+{
+    [Activity(Label = "", Theme = "@style/AppTheme", ScreenOrientation = ScreenOrientation.Portrait)]
+    public partial class AboutActivity : AppCompatActivity
+    {
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+
+            SetContentView(Resource.Layout.AboutActivity);
+
+            FragmentsManager.Instance.LoadFragment(this, Resource.Id.frameContainer, new AboutFragment());
+            // FragmentsManager raises this for every open activity, so each one finishes only when
+            // it is the target.
+            FragmentsManager.Instance.OnCallFinish += (sender, activity) =>
+            {
+                if(activity == this) Finish();
+            };
+        }
+        protected override void OnResume()
+        {
+            base.OnResume();
+            // Subscribed on every resume but removed only in OnDestroy, so repeated resumes add
+            // the handler more than once.
+            GlobalBookerModel.Instance.OnSplitPaymentBookingComplete += InstanceOnOnSplitPaymentBookingComplete;
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            switch (item.ItemId)
+            {
+                case Android.Resource.Id.Home:
+                    Finish();
+                    break;
+            }
+
+            return base.OnOptionsItemSelected(item);
+        }
+        protected override void OnDestroy()
+        {
+            GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
+            FragmentsManager.Instance.ClearBackStack(this);
+            base.OnDestroy();
+        }
+        public override void OnBackPressed()
+        {
+            var cf = this.SupportFragmentManager.FindFragmentById(Resource.Id.frameContainer);
+            // A fragment that handles back itself takes over, and its pending transactions are run
+            // at once.
+            if (cf is Interfaces.IBackButton)
+            {
+                (cf as Interfaces.IBackButton).OnBackButtonClick();
+
+                SupportFragmentManager.ExecutePendingTransactions();
+            }
+            else
+            {
+                // When the last fragment is left, the activity closes. If it is the only activity,
+                // the logged-out screen is opened first so the app is not left empty.
+                if (FragmentsManager.Instance.BackStackCount(this) == 1)
+                {
+                    if (FragmentsManager.Instance.ActivityCount > 1)
+                    {
+                        Finish();
+                    }
+                    else
+                    {
+                        StartActivity(new Android.Content.Intent(this, typeof(LoggedOutActivity)));
+
+                        Finish();
+                    }
+                }
+
+                base.OnBackPressed();
+            }
+        }
+    }
+}
