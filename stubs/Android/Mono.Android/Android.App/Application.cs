@@ -6,7 +6,7 @@ using Android.Runtime;
 
 namespace Android.App
 {
-    public class Application : ContextWrapper
+    public partial class Application : ContextWrapper
     {
         public Application()
         {

@@ -5,7 +5,7 @@ using Android.Runtime;
 
 namespace Android.Content
 {
-    public class Context : Java.Lang.Object
+    public partial class Context : Java.Lang.Object
     {
         public Context()
         {
@@ -16,7 +16,7 @@ namespace Android.Content
         }
     }
 
-    public class ContextWrapper : Context
+    public partial class ContextWrapper : Context
     {
         public ContextWrapper()
         {
