@@ -33,6 +33,8 @@ namespace NordeRo.GlobalBooker
 
 			// Stored statically so AppContext() can serve code without its own context.
 			_context = ApplicationContext;
+			// Holds whatever SetStartupConfigConfig stored before this point; otherwise null.
+			GlobalBookerModel.Instance.AppConfig = _startupConfig;
 
 			AppCenter.Start(Resources.GetString(Resource.String.appcenter_token),
 			                typeof(Analytics), typeof(Crashes));
@@ -52,8 +54,6 @@ namespace NordeRo.GlobalBooker
 			model.DeviceID = this.DeviceId;
 			model.AppVersion = appVersion;
 			model.AppTag = appTag.ToString ();
-			// Holds whatever SetStartupConfigConfig stored before this point; otherwise null.
-			model.AppConfig = _startupConfig;
 		}
 
 		protected void SetStartupConfigConfig(AppStartupConfig config) 

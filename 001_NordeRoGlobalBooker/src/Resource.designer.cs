@@ -1,5 +1,7 @@
 #pragma warning disable 1591
 
+[assembly: global::Android.Runtime.ResourceDesignerAttribute("NordeRo.GlobalBooker.Resource", IsApplication=true)]
+
 namespace NordeRo.GlobalBooker {
 	
 	
@@ -1288,11 +1290,454 @@ namespace NordeRo.GlobalBooker {
 			// aapt resource value: 0x7f0801b0
 			public static int user_location_color = 2131231152;
 
+			// aapt resource value: 0x7f0801b1
+			public static int button_states = 2131231153;
+
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			
 			private Drawable() {
+			}
+		}
+		
+		public partial class Array {
+
+			// aapt resource value: 0x7f140000
+			public static int rating_options_array = 2132017152;
+
+			static Array() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Array() {
+			}
+		}
+		
+		public partial class Attribute {
+
+			// aapt resource value: 0x7f150000
+			public static int buttonColor = 2132082688;
+
+			// aapt resource value: 0x7f150001
+			public static int fillColor = 2132082689;
+
+			// aapt resource value: 0x7f150002
+			public static int infoIconColor = 2132082690;
+
+			// aapt resource value: 0x7f150003
+			public static int innerFillColor = 2132082691;
+
+			// aapt resource value: 0x7f150004
+			public static int shareFillColor = 2132082692;
+
+			// aapt resource value: 0x7f150005
+			public static int textColor = 2132082693;
+
+			// aapt resource value: 0x7f150006
+			public static int viewColor = 2132082694;
+
+			static Attribute() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Attribute() {
+			}
+		}
+		
+		public partial class Color {
+
+			// aapt resource value: 0x7f160000
+			public static int addressFavoriteIconFillColor = 2132148224;
+
+			// aapt resource value: 0x7f160001
+			public static int addressFavoriteIconInnerFillColor = 2132148225;
+
+			// aapt resource value: 0x7f160002
+			public static int bottomBackgroundColor = 2132148226;
+
+			// aapt resource value: 0x7f160003
+			public static int carousalHighlightColor = 2132148227;
+
+			// aapt resource value: 0x7f160004
+			public static int colorBlue = 2132148228;
+
+			// aapt resource value: 0x7f160005
+			public static int deleteItemForegroundColor = 2132148229;
+
+			// aapt resource value: 0x7f160006
+			public static int emailShareIconFillColor = 2132148230;
+
+			// aapt resource value: 0x7f160007
+			public static int facebookShareIconFillColor = 2132148231;
+
+			// aapt resource value: 0x7f160008
+			public static int homeScreenDismissIconColor = 2132148232;
+
+			// aapt resource value: 0x7f160009
+			public static int homeScreenDownArrowColor = 2132148233;
+
+			// aapt resource value: 0x7f16000a
+			public static int iconFillColor = 2132148234;
+
+			// aapt resource value: 0x7f16000b
+			public static int iconInnerFillColor = 2132148235;
+
+			// aapt resource value: 0x7f16000c
+			public static int infoIconColor = 2132148236;
+
+			// aapt resource value: 0x7f16000d
+			public static int loggedFacebookIconButtonColor = 2132148237;
+
+			// aapt resource value: 0x7f16000e
+			public static int loggedFacebookIconButtonTextColor = 2132148238;
+
+			// aapt resource value: 0x7f16000f
+			public static int loginIconFillColor = 2132148239;
+
+			// aapt resource value: 0x7f160010
+			public static int messageShareIconFillColor = 2132148240;
+
+			// aapt resource value: 0x7f160011
+			public static int orIconFillColor = 2132148241;
+
+			// aapt resource value: 0x7f160012
+			public static int orIconTextColor = 2132148242;
+
+			// aapt resource value: 0x7f160013
+			public static int placeHolderColor = 2132148243;
+
+			// aapt resource value: 0x7f160014
+			public static int registeredCardColorDefault = 2132148244;
+
+			// aapt resource value: 0x7f160015
+			public static int registeredCardColorNormal = 2132148245;
+
+			// aapt resource value: 0x7f160016
+			public static int routeColor = 2132148246;
+
+			// aapt resource value: 0x7f160017
+			public static int scanYourCardIconColor = 2132148247;
+
+			// aapt resource value: 0x7f160018
+			public static int shareAppImageFillColor = 2132148248;
+
+			// aapt resource value: 0x7f160019
+			public static int shareIconsInnerFillColor = 2132148249;
+
+			// aapt resource value: 0x7f16001a
+			public static int signUpIconFillColor = 2132148250;
+
+			// aapt resource value: 0x7f16001b
+			public static int splitPaymentFillColor = 2132148251;
+
+			// aapt resource value: 0x7f16001c
+			public static int toolbarColor = 2132148252;
+
+			// aapt resource value: 0x7f16001d
+			public static int topViewColor = 2132148253;
+
+			// aapt resource value: 0x7f16001e
+			public static int twitterShareIconFillColor = 2132148254;
+
+			static Color() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Color() {
+			}
+		}
+		
+		public partial class Layout {
+
+			// aapt resource value: 0x7f170000
+			public static int AboutActivity = 2132213760;
+
+			// aapt resource value: 0x7f170001
+			public static int AcceptQuoteAndBookBottomSheetFragmentLayout = 2132213761;
+
+			// aapt resource value: 0x7f170002
+			public static int AccountInfoDialog = 2132213762;
+
+			// aapt resource value: 0x7f170003
+			public static int AccountsItemLayout = 2132213763;
+
+			// aapt resource value: 0x7f170004
+			public static int AddCardFragment = 2132213764;
+
+			// aapt resource value: 0x7f170005
+			public static int AddGatewayCardFragment = 2132213765;
+
+			// aapt resource value: 0x7f170006
+			public static int AddressDetailsFragment = 2132213766;
+
+			// aapt resource value: 0x7f170007
+			public static int AddressItemLayout = 2132213767;
+
+			// aapt resource value: 0x7f170008
+			public static int AddressSelectionFragment = 2132213768;
+
+			// aapt resource value: 0x7f170009
+			public static int BookAnotherTaxiDialogFragment = 2132213769;
+
+			// aapt resource value: 0x7f17000a
+			public static int BookingDetailsItemLayout = 2132213770;
+
+			// aapt resource value: 0x7f17000b
+			public static int BookingEtaItemLayout = 2132213771;
+
+			// aapt resource value: 0x7f17000c
+			public static int BookingItemLayout = 2132213772;
+
+			// aapt resource value: 0x7f17000d
+			public static int BookingOptionsDialogFragment = 2132213773;
+
+			// aapt resource value: 0x7f17000e
+			public static int BookingParentTrackerItemLayout = 2132213774;
+
+			// aapt resource value: 0x7f17000f
+			public static int BookingPickupTimeItemLayout = 2132213775;
+
+			// aapt resource value: 0x7f170010
+			public static int BookingStatusActivity = 2132213776;
+
+			// aapt resource value: 0x7f170011
+			public static int BookingsActivity = 2132213777;
+
+			// aapt resource value: 0x7f170012
+			public static int BookingsFragment = 2132213778;
+
+			// aapt resource value: 0x7f170013
+			public static int BookingsItemLayout = 2132213779;
+
+			// aapt resource value: 0x7f170014
+			public static int BookingsSettingsType = 2132213780;
+
+			// aapt resource value: 0x7f170015
+			public static int CancelBookingBottomSheetFragment = 2132213781;
+
+			// aapt resource value: 0x7f170016
+			public static int CarTypeTypePicker = 2132213782;
+
+			// aapt resource value: 0x7f170017
+			public static int CardOptionsDialogFragment = 2132213783;
+
+			// aapt resource value: 0x7f170018
+			public static int CardSettingsItemLayout = 2132213784;
+
+			// aapt resource value: 0x7f170019
+			public static int CardSummeryItemLayout = 2132213785;
+
+			// aapt resource value: 0x7f17001a
+			public static int CarousalItem = 2132213786;
+
+			// aapt resource value: 0x7f17001b
+			public static int ConfirmBookingFragment = 2132213787;
+
+			// aapt resource value: 0x7f17001c
+			public static int ContactDetailsItemLayout = 2132213788;
+
+			// aapt resource value: 0x7f17001d
+			public static int CostCentreItemLayout = 2132213789;
+
+			// aapt resource value: 0x7f17001e
+			public static int CountryPickerBottomSheetFragment = 2132213790;
+
+			// aapt resource value: 0x7f17001f
+			public static int CreditStatusItemLayout = 2132213791;
+
+			// aapt resource value: 0x7f170020
+			public static int DataFieldDialog = 2132213792;
+
+			// aapt resource value: 0x7f170021
+			public static int DataFieldTimePickupBottomSheetFragmentLayout = 2132213793;
+
+			// aapt resource value: 0x7f170022
+			public static int DataTypeCheckboxItemLayout = 2132213794;
+
+			// aapt resource value: 0x7f170023
+			public static int DataTypeValueItemLayout = 2132213795;
+
+			// aapt resource value: 0x7f170024
+			public static int DatePickerDialogFragmentLayout = 2132213796;
+
+			// aapt resource value: 0x7f170025
+			public static int DefaultTipPicker = 2132213797;
+
+			// aapt resource value: 0x7f170026
+			public static int EstimateBottomSheetFragmentLayout = 2132213798;
+
+			// aapt resource value: 0x7f170027
+			public static int EstimateFareItem = 2132213799;
+
+			// aapt resource value: 0x7f170028
+			public static int FavoriteAddressFragment = 2132213800;
+
+			// aapt resource value: 0x7f170029
+			public static int FavoriteFragment = 2132213801;
+
+			// aapt resource value: 0x7f17002a
+			public static int FavoriteItemLayout = 2132213802;
+
+			// aapt resource value: 0x7f17002b
+			public static int FavouritesActivity = 2132213803;
+
+			// aapt resource value: 0x7f17002c
+			public static int ForgotPasswordDialog = 2132213804;
+
+			// aapt resource value: 0x7f17002d
+			public static int FreeFormCostCentreItemLayout = 2132213805;
+
+			// aapt resource value: 0x7f17002e
+			public static int FreeFormPromoCodeItemLayout = 2132213806;
+
+			// aapt resource value: 0x7f17002f
+			public static int FreeFormRemarksItemLayout = 2132213807;
+
+			// aapt resource value: 0x7f170030
+			public static int HeaderItemLayout = 2132213808;
+
+			// aapt resource value: 0x7f170031
+			public static int HomeActivity = 2132213809;
+
+			// aapt resource value: 0x7f170032
+			public static int HomeFragment = 2132213810;
+
+			// aapt resource value: 0x7f170033
+			public static int LoggedOutActivity = 2132213811;
+
+			// aapt resource value: 0x7f170034
+			public static int LoginFragment = 2132213812;
+
+			// aapt resource value: 0x7f170035
+			public static int LogoutConfirmationBottomSheetFragment = 2132213813;
+
+			// aapt resource value: 0x7f170036
+			public static int ManualSplitPaymentItemLayout = 2132213814;
+
+			// aapt resource value: 0x7f170037
+			public static int ManualTrackerContactItemLayout = 2132213815;
+
+			// aapt resource value: 0x7f170038
+			public static int MultiButtonDialog = 2132213816;
+
+			// aapt resource value: 0x7f170039
+			public static int NewEditFavoriteItem = 2132213817;
+
+			// aapt resource value: 0x7f17003a
+			public static int NotificationItemLayout = 2132213818;
+
+			// aapt resource value: 0x7f17003b
+			public static int ParentTrackerItemLayout = 2132213819;
+
+			// aapt resource value: 0x7f17003c
+			public static int PaymentTypePicker = 2132213820;
+
+			// aapt resource value: 0x7f17003d
+			public static int PinInfoDialog = 2132213821;
+
+			// aapt resource value: 0x7f17003e
+			public static int PlaceDetailsFragment = 2132213822;
+
+			// aapt resource value: 0x7f17003f
+			public static int ProfileActivity = 2132213823;
+
+			// aapt resource value: 0x7f170040
+			public static int ProfileFragment = 2132213824;
+
+			// aapt resource value: 0x7f170041
+			public static int ProgressDialogFragment = 2132213825;
+
+			// aapt resource value: 0x7f170042
+			public static int PromoCodesActivity = 2132213826;
+
+			// aapt resource value: 0x7f170043
+			public static int PromocodeItemLayout = 2132213827;
+
+			// aapt resource value: 0x7f170044
+			public static int RegistrationVerificationBottomSheetDialogFragmentLayout = 2132213828;
+
+			// aapt resource value: 0x7f170045
+			public static int RemarksFragment = 2132213829;
+
+			// aapt resource value: 0x7f170046
+			public static int RemarksItemLayout = 2132213830;
+
+			// aapt resource value: 0x7f170047
+			public static int RidePayActivity = 2132213831;
+
+			// aapt resource value: 0x7f170048
+			public static int RidePayFragment = 2132213832;
+
+			// aapt resource value: 0x7f170049
+			public static int SMSVerificationFragment = 2132213833;
+
+			// aapt resource value: 0x7f17004a
+			public static int ScheduledTimePickupBottomSheetFragmentLayout = 2132213834;
+
+			// aapt resource value: 0x7f17004b
+			public static int SettingsActivity = 2132213835;
+
+			// aapt resource value: 0x7f17004c
+			public static int SettingsFragment = 2132213836;
+
+			// aapt resource value: 0x7f17004d
+			public static int SettingsItemLayout = 2132213837;
+
+			// aapt resource value: 0x7f17004e
+			public static int ShareActivity = 2132213838;
+
+			// aapt resource value: 0x7f17004f
+			public static int SingleButtonDialog = 2132213839;
+
+			// aapt resource value: 0x7f170050
+			public static int SplitPaymentAddDialogFragment = 2132213840;
+
+			// aapt resource value: 0x7f170051
+			public static int SplitPaymentItemLayout = 2132213841;
+
+			// aapt resource value: 0x7f170052
+			public static int SplitPaymentsFragment = 2132213842;
+
+			// aapt resource value: 0x7f170053
+			public static int TimePickerDialogFragmentLayout = 2132213843;
+
+			// aapt resource value: 0x7f170054
+			public static int TipPicker = 2132213844;
+
+			// aapt resource value: 0x7f170055
+			public static int TrackingDetailsFragment = 2132213845;
+
+			// aapt resource value: 0x7f170056
+			public static int TripSummaryFragment = 2132213846;
+
+			// aapt resource value: 0x7f170057
+			public static int TwoButtonsDialog = 2132213847;
+
+			// aapt resource value: 0x7f170058
+			public static int NavigationHeader = 2132213848;
+
+			static Layout() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Layout() {
+			}
+		}
+		
+		public partial class Menu {
+
+			// aapt resource value: 0x7f180000
+			public static int HomeMenu = 2132279296;
+
+			// aapt resource value: 0x7f180001
+			public static int LoggedOutMenu = 2132279297;
+
+			static Menu() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Menu() {
 			}
 		}
 	}

@@ -1741,6 +1741,69 @@ namespace NordeRo.GlobalBooker {
 			// aapt resource value: 0x7f0e0240
 			public static int your_promo_codes = 2131755584;
 			
+			// aapt resource value: 0x7f100241
+			public static int checking_address = 2131755585;
+			
+			// aapt resource value: 0x7f100242
+			public static int dismiss = 2131755586;
+			
+			// aapt resource value: 0x7f100243
+			public static int fare_estimate_price_quote_disclaimer = 2131755587;
+			
+			// aapt resource value: 0x7f100244
+			public static int invalid_pickup_destination = 2131755588;
+			
+			// aapt resource value: 0x7f100245
+			public static int invalid_prearranged_trip_information = 2131755589;
+			
+			// aapt resource value: 0x7f100246
+			public static int invalid_two_stops = 2131755590;
+			
+			// aapt resource value: 0x7f100247
+			public static int message_no_service_estimates = 2131755591;
+			
+			// aapt resource value: 0x7f100248
+			public static int nearby_car_fulfillment_message = 2131755592;
+			
+			// aapt resource value: 0x7f100249
+			public static int no_quote = 2131755593;
+			
+			// aapt resource value: 0x7f10024a
+			public static int not_servicing_lower_case = 2131755594;
+			
+			// aapt resource value: 0x7f10024b
+			public static int only_quote_for_distance_services = 2131755595;
+			
+			// aapt resource value: 0x7f10024c
+			public static int only_quote_for_predispatch = 2131755596;
+			
+			// aapt resource value: 0x7f10024d
+			public static int only_quote_for_rate_services = 2131755597;
+			
+			// aapt resource value: 0x7f10024e
+			public static int price_quote = 2131755598;
+			
+			// aapt resource value: 0x7f10024f
+			public static int request_asap = 2131755599;
+			
+			// aapt resource value: 0x7f100250
+			public static int request_pickup_time = 2131755600;
+			
+			// aapt resource value: 0x7f100251
+			public static int title_email_address = 2131755601;
+			
+			// aapt resource value: 0x7f100252
+			public static int title_favorite_airport = 2131755602;
+			
+			// aapt resource value: 0x7f100253
+			public static int unauthorized_pickup_location = 2131755603;
+			
+			// aapt resource value: 0x7f100254
+			public static int updated_split_payment_success = 2131755604;
+			
+			// aapt resource value: 0x7f100255
+			public static int valid_pickup_time_selection = 2131755605;
+			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

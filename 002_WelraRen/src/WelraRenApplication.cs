@@ -25,7 +25,7 @@ namespace WelraRen
                 CustomerName = "WelraRen",
                 CabChargeAppID = "YOUR_CABCHARGE_APP_ID",
                 CabChargePassword = "YOUR_CABCHARGE_PASSWORD",
-                DefaultUrl = "https://booking.example/GA",
+                DefaultUrl = Environment.GetEnvironmentVariable("GLOBALBOOKER_DEFAULT_URL") ?? "https://booking.example/GA",
                 GoogleMapsClientID = "YOUR_GOOGLE_MAPS_CLIENT_ID",
                 GoogleMapsCryptoKey = "YOUR_GOOGLE_MAPS_CRYPTO_KEY",
                 GoogleMapsWebClientAPIKey = "YOUR_GOOGLE_MAPS_API_KEY",

@@ -725,5 +725,304 @@ namespace NordeRo.GlobalBooker.CustomControl
             return estimateFareCarouselImage;
         }
 
+        /// <summary>
+        /// The artwork of the icons below is missing, so each one is a placeholder: its design frame,
+        /// fitted into the target as DrawDeleteIcon does, is outlined in the first colour given.
+        /// </summary>
+        static void DrawPlaceholder(Canvas canvas, Paint paint, RectF originalFrame, RectF resizedFrame, RectF targetFrame, ResizingBehavior resizing, int fillColor, Shader shader = null)
+        {
+            canvas.Save();
+            ResizingBehaviorApply(resizing, originalFrame, targetFrame, resizedFrame);
+            canvas.Translate(resizedFrame.Left, resizedFrame.Top);
+            canvas.Scale(resizedFrame.Width() / originalFrame.Width(), resizedFrame.Height() / originalFrame.Height());
+            Path framePath = new Path();
+            framePath.MoveTo(originalFrame.Left, originalFrame.Top);
+            framePath.LineTo(originalFrame.Right, originalFrame.Top);
+            framePath.LineTo(originalFrame.Right, originalFrame.Bottom);
+            framePath.LineTo(originalFrame.Left, originalFrame.Bottom);
+            framePath.Close();
+            paint.Reset();
+            paint.Flags = PaintFlags.AntiAlias;
+            paint.SetStyle(Paint.Style.Stroke);
+            paint.Color = new Color(fillColor);
+            paint.SetShader(shader);
+            canvas.DrawPath(framePath, paint);
+            canvas.Restore();
+        }
+
+        public static void DrawMapAccessory(Canvas canvas, RectF targetFrame, ResizingBehavior resizing) =>
+            DrawPlaceholder(canvas, CacheForMapAccessory.Paint, CacheForMapAccessory.OriginalFrame, CacheForMapAccessory.ResizedFrame, targetFrame, resizing, Color.Black);
+
+        public static void DrawAboutMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForAboutMenuIcon.Paint, CacheForAboutMenuIcon.OriginalFrame, CacheForAboutMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawBidCarouselCanvas(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForBidCarouselCanvas.Paint, CacheForBidCarouselCanvas.OriginalFrame, CacheForBidCarouselCanvas.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawBookATaxiMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForBookATaxiMenuIcon.Paint, CacheForBookATaxiMenuIcon.OriginalFrame, CacheForBookATaxiMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawBookingMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForBookingMenuIcon.Paint, CacheForBookingMenuIcon.OriginalFrame, CacheForBookingMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawCallOperatorMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForCallOperatorMenuIcon.Paint, CacheForCallOperatorMenuIcon.OriginalFrame, CacheForCallOperatorMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawCameraIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForCameraIcon.Paint, CacheForCameraIcon.OriginalFrame, CacheForCameraIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawCarTypeCarouselCanvas(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForCarTypeCarouselCanvas.Paint, CacheForCarTypeCarouselCanvas.OriginalFrame, CacheForCarTypeCarouselCanvas.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawCardIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForCardIcon.Paint, CacheForCardIcon.OriginalFrame, CacheForCardIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawCircleView(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForCircleView.Paint, CacheForCircleView.OriginalFrame, CacheForCircleView.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawDismissIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForDismissIcon.Paint, CacheForDismissIcon.OriginalFrame, CacheForDismissIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawDownArrowCanvas(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForDownArrowCanvas.Paint, CacheForDownArrowCanvas.OriginalFrame, CacheForDownArrowCanvas.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawEstimateFareCarouselCanvas(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForEstimateFareCarouselCanvas.Paint, CacheForEstimateFareCarouselCanvas.OriginalFrame, CacheForEstimateFareCarouselCanvas.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawFastTrackFeeCarouselCanvas(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForFastTrackFeeCarouselCanvas.Paint, CacheForFastTrackFeeCarouselCanvas.OriginalFrame, CacheForFastTrackFeeCarouselCanvas.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawFavouritesMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForFavouritesMenuIcon.Paint, CacheForFavouritesMenuIcon.OriginalFrame, CacheForFavouritesMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawFriends(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForFriends.Paint, CacheForFriends.OriginalFrame, CacheForFriends.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawHomeMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForHomeMenuIcon.Paint, CacheForHomeMenuIcon.OriginalFrame, CacheForHomeMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawInfoIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForInfoIcon.Paint, CacheForInfoIcon.OriginalFrame, CacheForInfoIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawLeftArrow(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForLeftArrow.Paint, CacheForLeftArrow.OriginalFrame, CacheForLeftArrow.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawLogIn(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForLogIn.Paint, CacheForLogIn.OriginalFrame, CacheForLogIn.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawLogoutMenuCanvas(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForLogoutMenuCanvas.Paint, CacheForLogoutMenuCanvas.OriginalFrame, CacheForLogoutMenuCanvas.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForMenuIcon.Paint, CacheForMenuIcon.OriginalFrame, CacheForMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawParentTrackerMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForParentTrackerMenuIcon.Paint, CacheForParentTrackerMenuIcon.OriginalFrame, CacheForParentTrackerMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawPaymentTypeAccount(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForPaymentTypeAccount.Paint, CacheForPaymentTypeAccount.OriginalFrame, CacheForPaymentTypeAccount.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawPaymentTypeCash(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForPaymentTypeCash.Paint, CacheForPaymentTypeCash.OriginalFrame, CacheForPaymentTypeCash.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawPaymentTypeCredit(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForPaymentTypeCredit.Paint, CacheForPaymentTypeCredit.OriginalFrame, CacheForPaymentTypeCredit.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawPreferredService(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForPreferredService.Paint, CacheForPreferredService.OriginalFrame, CacheForPreferredService.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawProfileMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForProfileMenuIcon.Paint, CacheForProfileMenuIcon.OriginalFrame, CacheForProfileMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawPromocodeCarousel(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForPromocodeCarousel.Paint, CacheForPromocodeCarousel.OriginalFrame, CacheForPromocodeCarousel.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawPromocodeMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForPromocodeMenuIcon.Paint, CacheForPromocodeMenuIcon.OriginalFrame, CacheForPromocodeMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawRemarksCarouselCanvas(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForRemarksCarouselCanvas.Paint, CacheForRemarksCarouselCanvas.OriginalFrame, CacheForRemarksCarouselCanvas.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawRidePayCarousel(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForRidePayCarousel.Paint, CacheForRidePayCarousel.OriginalFrame, CacheForRidePayCarousel.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawRidePayMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForRidePayMenuIcon.Paint, CacheForRidePayMenuIcon.OriginalFrame, CacheForRidePayMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawRightArrow(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForRightArrow.Paint, CacheForRightArrow.OriginalFrame, CacheForRightArrow.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawSettingsMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForSettingsMenuIcon.Paint, CacheForSettingsMenuIcon.OriginalFrame, CacheForSettingsMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawShareMenuIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForShareMenuIcon.Paint, CacheForShareMenuIcon.OriginalFrame, CacheForShareMenuIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawSignUp(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForSignUp.Paint, CacheForSignUp.OriginalFrame, CacheForSignUp.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawBookingsSettingsIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForBookingsSettingsIcon.Paint, CacheForBookingsSettingsIcon.OriginalFrame, CacheForBookingsSettingsIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawCartypeSettingsIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForCartypeSettingsIcon.Paint, CacheForCartypeSettingsIcon.OriginalFrame, CacheForCartypeSettingsIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawContactNumber(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForContactNumber.Paint, CacheForContactNumber.OriginalFrame, CacheForContactNumber.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawCreditStatusIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForCreditStatusIcon.Paint, CacheForCreditStatusIcon.OriginalFrame, CacheForCreditStatusIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawDisclaimerIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForDisclaimerIcon.Paint, CacheForDisclaimerIcon.OriginalFrame, CacheForDisclaimerIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawDriverSettingIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForDriverSettingIcon.Paint, CacheForDriverSettingIcon.OriginalFrame, CacheForDriverSettingIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawEmailIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForEmailIcon.Paint, CacheForEmailIcon.OriginalFrame, CacheForEmailIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawEmailShare(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int shareInnerFillColor, int emailOuterFillColor) =>
+            DrawPlaceholder(canvas, CacheForEmailShare.Paint, CacheForEmailShare.OriginalFrame, CacheForEmailShare.ResizedFrame, targetFrame, resizing, shareInnerFillColor);
+
+        public static void DrawFacebook(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int facebookIconTextColor, int facebookButtonColor) =>
+            DrawPlaceholder(canvas, CacheForFacebook.Paint, CacheForFacebook.OriginalFrame, CacheForFacebook.ResizedFrame, targetFrame, resizing, facebookIconTextColor);
+
+        public static void DrawFacebookShare(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int facebookOuterFillColor, int shareInnerFillColor) =>
+            DrawPlaceholder(canvas, CacheForFacebookShare.Paint, CacheForFacebookShare.OriginalFrame, CacheForFacebookShare.ResizedFrame, targetFrame, resizing, facebookOuterFillColor);
+
+        public static void DrawFavouriteLocation(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForFavouriteLocation.Paint, CacheForFavouriteLocation.OriginalFrame, CacheForFavouriteLocation.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawHomeLocation(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForHomeLocation.Paint, CacheForHomeLocation.OriginalFrame, CacheForHomeLocation.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawMessageShare(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int shareInnerFillColor, int messageInnerFillColor) =>
+            DrawPlaceholder(canvas, CacheForMessageShare.Paint, CacheForMessageShare.OriginalFrame, CacheForMessageShare.ResizedFrame, targetFrame, resizing, shareInnerFillColor);
+
+        public static void DrawNotificationsSettingsIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForNotificationsSettingsIcon.Paint, CacheForNotificationsSettingsIcon.OriginalFrame, CacheForNotificationsSettingsIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawOrView(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int textColor) =>
+            DrawPlaceholder(canvas, CacheForOrView.Paint, CacheForOrView.OriginalFrame, CacheForOrView.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawPassword(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForPassword.Paint, CacheForPassword.OriginalFrame, CacheForPassword.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawPaymentSettingsAccountIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForPaymentSettingsAccountIcon.Paint, CacheForPaymentSettingsAccountIcon.OriginalFrame, CacheForPaymentSettingsAccountIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawPaymentSettingsCardIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForPaymentSettingsCardIcon.Paint, CacheForPaymentSettingsCardIcon.OriginalFrame, CacheForPaymentSettingsCardIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawPaymentSettingsCashIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForPaymentSettingsCashIcon.Paint, CacheForPaymentSettingsCashIcon.OriginalFrame, CacheForPaymentSettingsCashIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawPrivacyPolicyIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForPrivacyPolicyIcon.Paint, CacheForPrivacyPolicyIcon.OriginalFrame, CacheForPrivacyPolicyIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawPromocode(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForPromocode.Paint, CacheForPromocode.OriginalFrame, CacheForPromocode.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawRateAppIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForRateAppIcon.Paint, CacheForRateAppIcon.OriginalFrame, CacheForRateAppIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawSearchIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForSearchIcon.Paint, CacheForSearchIcon.OriginalFrame, CacheForSearchIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawTermsNConditionIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForTermsNConditionIcon.Paint, CacheForTermsNConditionIcon.OriginalFrame, CacheForTermsNConditionIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawTipSettingsIcon(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForTipSettingsIcon.Paint, CacheForTipSettingsIcon.OriginalFrame, CacheForTipSettingsIcon.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawTwitterShare(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int shareInnerFillColor, int twitterOuterFillColor) =>
+            DrawPlaceholder(canvas, CacheForTwitterShare.Paint, CacheForTwitterShare.OriginalFrame, CacheForTwitterShare.ResizedFrame, targetFrame, resizing, shareInnerFillColor);
+
+        public static void DrawUser(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForUser.Paint, CacheForUser.OriginalFrame, CacheForUser.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawVehicleMarker(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForVehicleMarker.Paint, CacheForVehicleMarker.OriginalFrame, CacheForVehicleMarker.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawWorkLocation(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForWorkLocation.Paint, CacheForWorkLocation.OriginalFrame, CacheForWorkLocation.ResizedFrame, targetFrame, resizing, fillColor);
+
+        public static void DrawDriverPlaceHolder(Canvas canvas, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForDriverPhotoPlaceHolder.Paint, CacheForDriverPhotoPlaceHolder.OriginalFrame, CacheForDriverPhotoPlaceHolder.ResizedFrame, CacheForDriverPhotoPlaceHolder.OriginalFrame, ResizingBehavior.Stretch, innerFillColor);
+
+        public static void DrawFriends(Canvas canvas, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForFriends.Paint, CacheForFriends.OriginalFrame, CacheForFriends.ResizedFrame, CacheForFriends.OriginalFrame, ResizingBehavior.Stretch, fillColor);
+
+        public static void DrawLogIn(Canvas canvas, int fillColor) =>
+            DrawPlaceholder(canvas, CacheForLogIn.Paint, CacheForLogIn.OriginalFrame, CacheForLogIn.ResizedFrame, CacheForLogIn.OriginalFrame, ResizingBehavior.Stretch, fillColor);
+
+        public static void DrawContactNumber(Canvas canvas, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForContactNumber.Paint, CacheForContactNumber.OriginalFrame, CacheForContactNumber.ResizedFrame, CacheForContactNumber.OriginalFrame, ResizingBehavior.Stretch, fillColor);
+
+        public static void DrawDisclaimerIcon(Canvas canvas, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForDisclaimerIcon.Paint, CacheForDisclaimerIcon.OriginalFrame, CacheForDisclaimerIcon.ResizedFrame, CacheForDisclaimerIcon.OriginalFrame, ResizingBehavior.Stretch, fillColor);
+
+        public static void DrawEmailIcon(Canvas canvas, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForEmailIcon.Paint, CacheForEmailIcon.OriginalFrame, CacheForEmailIcon.ResizedFrame, CacheForEmailIcon.OriginalFrame, ResizingBehavior.Stretch, fillColor);
+
+        public static void DrawEmailShare(Canvas canvas, int shareInnerFillColor, int emailOuterFillColor) =>
+            DrawPlaceholder(canvas, CacheForEmailShare.Paint, CacheForEmailShare.OriginalFrame, CacheForEmailShare.ResizedFrame, CacheForEmailShare.OriginalFrame, ResizingBehavior.Stretch, shareInnerFillColor);
+
+        public static void DrawFacebook(Canvas canvas, int facebookIconTextColor, int facebookButtonColor) =>
+            DrawPlaceholder(canvas, CacheForFacebook.Paint, CacheForFacebook.OriginalFrame, CacheForFacebook.ResizedFrame, CacheForFacebook.OriginalFrame, ResizingBehavior.Stretch, facebookIconTextColor);
+
+        public static void DrawFacebookShare(Canvas canvas, int facebookOuterFillColor, int shareInnerFillColor) =>
+            DrawPlaceholder(canvas, CacheForFacebookShare.Paint, CacheForFacebookShare.OriginalFrame, CacheForFacebookShare.ResizedFrame, CacheForFacebookShare.OriginalFrame, ResizingBehavior.Stretch, facebookOuterFillColor);
+
+        public static void DrawMessageShare(Canvas canvas, int shareInnerFillColor, int messageInnerFillColor) =>
+            DrawPlaceholder(canvas, CacheForMessageShare.Paint, CacheForMessageShare.OriginalFrame, CacheForMessageShare.ResizedFrame, CacheForMessageShare.OriginalFrame, ResizingBehavior.Stretch, shareInnerFillColor);
+
+        public static void DrawOrView(Canvas canvas, int fillColor, int textColor) =>
+            DrawPlaceholder(canvas, CacheForOrView.Paint, CacheForOrView.OriginalFrame, CacheForOrView.ResizedFrame, CacheForOrView.OriginalFrame, ResizingBehavior.Stretch, fillColor);
+
+        public static void DrawPassword(Canvas canvas, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForPassword.Paint, CacheForPassword.OriginalFrame, CacheForPassword.ResizedFrame, CacheForPassword.OriginalFrame, ResizingBehavior.Stretch, fillColor);
+
+        public static void DrawPrivacyPolicyIcon(Canvas canvas, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForPrivacyPolicyIcon.Paint, CacheForPrivacyPolicyIcon.OriginalFrame, CacheForPrivacyPolicyIcon.ResizedFrame, CacheForPrivacyPolicyIcon.OriginalFrame, ResizingBehavior.Stretch, fillColor);
+
+        public static void DrawPromocode(Canvas canvas, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForPromocode.Paint, CacheForPromocode.OriginalFrame, CacheForPromocode.ResizedFrame, CacheForPromocode.OriginalFrame, ResizingBehavior.Stretch, fillColor);
+
+        public static void DrawRateAppIcon(Canvas canvas, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForRateAppIcon.Paint, CacheForRateAppIcon.OriginalFrame, CacheForRateAppIcon.ResizedFrame, CacheForRateAppIcon.OriginalFrame, ResizingBehavior.Stretch, fillColor);
+
+        public static void DrawTermsNConditionIcon(Canvas canvas, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForTermsNConditionIcon.Paint, CacheForTermsNConditionIcon.OriginalFrame, CacheForTermsNConditionIcon.ResizedFrame, CacheForTermsNConditionIcon.OriginalFrame, ResizingBehavior.Stretch, fillColor);
+
+        public static void DrawTwitterShare(Canvas canvas, int shareInnerFillColor, int twitterOuterFillColor) =>
+            DrawPlaceholder(canvas, CacheForTwitterShare.Paint, CacheForTwitterShare.OriginalFrame, CacheForTwitterShare.ResizedFrame, CacheForTwitterShare.OriginalFrame, ResizingBehavior.Stretch, shareInnerFillColor);
+
+        public static void DrawUser(Canvas canvas, int fillColor, int innerFillColor) =>
+            DrawPlaceholder(canvas, CacheForUser.Paint, CacheForUser.OriginalFrame, CacheForUser.ResizedFrame, CacheForUser.OriginalFrame, ResizingBehavior.Stretch, fillColor);
+
+        public static void DrawUserLocation(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, PaintCodeGradient userLocationOuterFillColor) =>
+            DrawPlaceholder(canvas, CacheForUserLocation.Paint, CacheForUserLocation.OriginalFrame, CacheForUserLocation.ResizedFrame, targetFrame, resizing, Color.Black,
+                CacheForUserLocation.UserLocationBezierPathGradient.Get(userLocationOuterFillColor, 150, 0, 150, 300));
+
+        /// <summary>
+        /// The tracking count is laid out as text over the placeholder frame.
+        /// </summary>
+        public static void DrawTrackLorlaZa(Canvas canvas, RectF targetFrame, ResizingBehavior resizing, int fillColor, string trackingCount)
+        {
+            DrawPlaceholder(canvas, CacheForTrackLorlaZa.Paint, CacheForTrackLorlaZa.OriginalFrame, CacheForTrackLorlaZa.ResizedFrame, targetFrame, resizing, fillColor);
+            Android.Text.TextPaint textPaint = CacheForTrackLorlaZa.TextTextPaint;
+            textPaint.Color = new Color(fillColor);
+            CacheForTrackLorlaZa.TextStaticLayout.Get((int)targetFrame.Width(), Android.Text.Layout.Alignment.AlignCenter, trackingCount, textPaint).Draw(canvas);
+        }
+
+        public static Bitmap ImageOfCircleView(RectF targetFrame, int fillColor)
+        {
+            Bitmap circleViewImage = Bitmap.CreateBitmap((int)targetFrame.Right, (int)targetFrame.Bottom, Bitmap.Config.Argb8888);
+            DrawCircleView(new Canvas(circleViewImage), targetFrame, ResizingBehavior.AspectFit, fillColor);
+            return circleViewImage;
+        }
+
     }
 }

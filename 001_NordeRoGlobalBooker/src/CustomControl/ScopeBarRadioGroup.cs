@@ -31,6 +31,20 @@ namespace NordeRo.GlobalBooker.CustomControl
 			UpdateBackGround();
 		}
 
+		/// <summary>
+		/// Gives the first button the left segment and the others the right one, and routes their
+		/// touches to OnTouch.
+		/// </summary>
+		void UpdateBackGround()
+		{
+			for (int i = 0; i < ChildCount; i++)
+			{
+				View child = GetChildAt(i);
+				child.SetBackgroundResource(i == 0 ? Resource.Drawable.scopebar_left : Resource.Drawable.scopebar_right);
+				child.SetOnTouchListener(this);
+			}
+		}
+
 
 		/// <summary>
 		/// Only touch-up counts as a selection. Returning false lets the button handle the touch

@@ -40,6 +40,10 @@ namespace NordeRo.GlobalBooker.Models
 
 		public bool IsAirport { get; set; }
 
+		/// <summary>Landmark of the service area the address lies in (ServiceDetails.Landmark).</summary>
+		[Ignored]
+		public string Landmark { get; set; }
+
 		[Ignored]
 		[JsonIgnore]
 		public string AddressLine1

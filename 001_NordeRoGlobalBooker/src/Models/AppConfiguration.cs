@@ -107,6 +107,14 @@ namespace NordeRo.GlobalBooker.Models
 
         public string ParentTrackerPrivacyPolicyMessage { get; set; }
 
+        /// <summary>Identifies the application on the platform; no reply of this app fills it.</summary>
+        [Ignored]
+        public string ApplicationId { get; set; }
+
+        /// <summary>Operating hours per day type for later pickups; no reply of this app fills them.</summary>
+        [Ignored]
+        public IList<OperatingHours> OperatingHours { get; } = new List<OperatingHours>();
+
         /// <summary>
         /// For RealmObjects
         /// </summary>

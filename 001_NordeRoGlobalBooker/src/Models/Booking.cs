@@ -6,7 +6,6 @@ using NordeRo.GlobalBooker.Utils;
 using Newtonsoft.Json;
 using Realms;
 using Realms.Weaving;
-using TimeZone = LORRIRIA.Dispatch.Common.Models.TimeZone;
 
 namespace NordeRo.GlobalBooker.Models
 {
@@ -61,6 +60,9 @@ namespace NordeRo.GlobalBooker.Models
         [Ignored] public string RouteStaticMapUrl { get; set; }
 
         [Ignored] public bool CashOnlyEnabled { get; set; }
+
+        /// <summary>Bookings a split booking was divided into; no reply of this app fills them.</summary>
+        [Ignored, JsonIgnore] public IList<Booking> ChildBookings { get; set; }
 
         [Ignored] public BookingOptions Options { get; set; }
 

@@ -64,5 +64,9 @@ namespace NordeRo.GlobalBooker.Models
 
         [Preserve]
         public NameIdentifierPair Remark { get; set; }
+
+        /// <summary>Zone of the service area the location lies in (ServiceDetails.Zone).</summary>
+        [Ignored]
+        public Zone Zone { get; set; }
     }
 }

@@ -43,6 +43,12 @@ namespace NordeRo.GlobalBooker.Models
 
 		public int? KeyVersion { get; set; }
 
+		/// <summary>
+		/// The gateway's own record of the card (TokenID is its number there); no reply fills it.
+		/// </summary>
+		[JsonIgnore]
+		public GatewayCardObject CardObject { get; set; }
+
 		[JsonIgnore]
 		public IEncryptionLogic EncryptionLogic
 		{

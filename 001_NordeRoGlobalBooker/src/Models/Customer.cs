@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using Realms;
+using Api = NordeRo.GlobalBooker.Models;
 
 namespace NordeRo.GlobalBooker.Models
 {

@@ -1,3 +1,5 @@
+using Api = NordeRo.GlobalBooker.Models;
+
 namespace NordeRo.GlobalBooker.Models
 {
     /// <summary>

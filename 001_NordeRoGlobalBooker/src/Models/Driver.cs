@@ -1,4 +1,3 @@
-using NordeRo.GlobalBooker.AV.ResponseData;
 using Realms;
 using System;
 

@@ -10,16 +10,12 @@ using NordeRo.GlobalBooker.Networking.General;
 using NordeRo.GlobalBooker.RequestData;
 using NordeRo.GlobalBooker.ResponseData;
 using Realms;
-using NordeRo.GlobalBooker.Services;
 using Newtonsoft.Json.Linq;
 using Xamarin.Essentials;
 using Android.OS;
 using Android.Util;
 using Android.App;
-using NordeRo.GlobalBooker.AppLogic;
-using Com.Google.Android.Gms.Maps.Model;
 using GeoTimeZone;
-using NordeRo.GlobalBooker.CustomMaps.GoogleMaps;
 using System.Text;
 
 namespace NordeRo.GlobalBooker.Models

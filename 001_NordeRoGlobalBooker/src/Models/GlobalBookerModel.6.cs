@@ -5,7 +5,6 @@ using NordeRo.GlobalBooker.Networking.Booking;
 using NordeRo.GlobalBooker.Networking.CustomerApp;
 using NordeRo.GlobalBooker.Networking.PromotionCode;
 using NordeRo.GlobalBooker.Networking.Registration;
-using NordeRo.GlobalBooker.Networking.SavedPlace;
 using NordeRo.GlobalBooker.RequestData;
 using NordeRo.GlobalBooker.ResponseData;
 using Realms;
@@ -18,7 +17,7 @@ namespace NordeRo.GlobalBooker.Models
     public partial class GlobalBookerModel : IWebAPIRequest
     {
         #region Main Methods
-        public void LogMessage(string message, LogType logType, string bookingIdentifier, bool isHome)
+        public void LogMessage(string message, LogType logType, string bookingIdentifier = null, bool isHome = false)
         {
             var requestData = new LogRequestData
             {
@@ -29,7 +28,7 @@ namespace NordeRo.GlobalBooker.Models
             var request = new LogRequest(isHome ? RequestType.HostHome : RequestType.Default, requestData) { Delegate = this };
             request.Execute(true);
         }
-        public void GetServiceDetails(GEOLocation location, bool forceHome, Action<ServiceDetails> callbackAction)
+        public void GetServiceDetails(GEOLocation location, bool forceHome, Action<ServiceDetails> callbackAction = null)
         {
             var isHome = forceHome;
             if (!isHome)

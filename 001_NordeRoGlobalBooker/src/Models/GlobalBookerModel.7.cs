@@ -9,19 +9,15 @@ using Android.OS;
 using AndroidX.Core.Content;
 using Java.Interop;
 using Microsoft.AppCenter.Analytics;
-using NordeRo.GlobalBooker.Exceptions;
 using NordeRo.GlobalBooker.Extensions;
 using NordeRo.GlobalBooker.Interfaces;
-using NordeRo.GlobalBooker.Listeners;
 using NordeRo.GlobalBooker.Managers;
 using NordeRo.GlobalBooker.Networking;
 using NordeRo.GlobalBooker.Networking.Booking;
 using NordeRo.GlobalBooker.Networking.Customer;
-using NordeRo.GlobalBooker.Networking.Miscellaneous;
 using NordeRo.GlobalBooker.Networking.Registration;
 using NordeRo.GlobalBooker.RequestData;
 using NordeRo.GlobalBooker.ResponseData;
-using NordeRo.PCL.Shared.Enumeration;
 using Newtonsoft.Json;
 using Realms;
 using Xamarin.Essentials;
@@ -34,13 +30,6 @@ namespace NordeRo.GlobalBooker.Models
 {
     public partial class GlobalBookerModel : IWebAPIRequest
     {
-        #region Properties
-
-        private static readonly Lazy<GlobalBookerModel> Lazy =
-            new Lazy<GlobalBookerModel>(() => new GlobalBookerModel());
-
-        #endregion
-
         public void ResendVerification(string email, VerificationType verificationType, Action<bool, string> callbackAction)
         {
             var reqData = new ResendVerificationRequestData
@@ -626,7 +615,7 @@ namespace NordeRo.GlobalBooker.Models
                                                              requiredAccountDetails.AccountPinRequired == false) ||
                                                             string.IsNullOrWhiteSpace(AccountDetails?.UserNumber
                                                                 ?.Trim()) &&
-                                                                requiredAccountDetails.UserPinRequired == true ||
+                                                                requiredAccountDetails.UserNumberRequired == true ||
                                                             (!string.IsNullOrWhiteSpace(AccountDetails?.UserNumber
                                                                  ?.Trim()) &&
                                                              requiredAccountDetails.UserNumberRequired == false) ||

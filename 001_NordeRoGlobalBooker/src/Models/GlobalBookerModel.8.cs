@@ -23,19 +23,11 @@ using System.Runtime.Serialization.Formatters.Binary;
 using Realms;
 using Firebase.Iid;
 using NordeRo.GlobalBooker.Helpers;
-using NordeRo.GlobalBooker.Networking.AppSettings;
-using NordeRo.GlobalBooker.Networking.BookingHistory;
 using NordeRo.GlobalBooker.Networking.Booking;
 using NordeRo.GlobalBooker.Networking.Fleet;
-using NordeRo.GlobalBooker.Networking.NoteToDriver;
-using NordeRo.GlobalBooker.Networking.PaymentProvider;
 using NordeRo.GlobalBooker.Networking.PromotionCode;
-using NordeRo.GlobalBooker.Networking.QuoteBeforeBooking;
-using NordeRo.GlobalBooker.Networking.Hail;
-using NordeRo.GlobalBooker.Networking.Global;
 using Org.Apache.Http;
 using Xamarin.Essentials;
-using PaymentMethod = NordeRo.GlobalBooker.ResponseData.PaymentMethod;
 
 namespace NordeRo.GlobalBooker.Models
 {

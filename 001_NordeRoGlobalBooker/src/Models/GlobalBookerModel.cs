@@ -17,18 +17,12 @@ using NordeRo.GlobalBooker.Networking.GeocodeService.LORRIRIA;
 using NordeRo.GlobalBooker.Networking.Host;
 using NordeRo.GlobalBooker.Networking.RoutingService;
 using NordeRo.GlobalBooker.Networking.RoutingService.Google;
-using NordeRo.GlobalBooker.Networking.ServiceArea;
 using NordeRo.GlobalBooker.Networking.Startup;
-using NordeRo.GlobalBooker.Networking.Logging;
-using NordeRo.GlobalBooker.Networking.Remarks;
 using NordeRo.GlobalBooker.Networking.ServiceProvider;
-using NordeRo.GlobalBooker.Networking.Tracking;
 using NordeRo.GlobalBooker.Utils;
 using System.Linq;
 using System.IO;
 using Java.Lang;
-using NordeRo.GlobalBooker.Networking.Exceptions;
-using NordeRo.GlobalBooker.Networking.Logging.Request;
 using NordeRo;
 using Realms;
 using Environment = System.Environment;
@@ -40,23 +34,13 @@ using Debug = System.Diagnostics.Debug;
 using Location = Android.Locations.Location;
 using System.Diagnostics;
 using System.Net.NetworkInformation;
-using NordeRo.GlobalBooker.Models.Favorites;
 using NordeRo.GlobalBooker.Networking.Favorites;
 using NordeRo.GlobalBooker.Networking.TrackLorlaZa;
-using NordeRo.GlobalBooker.Networking.DisclaimerAppVersion;
 using Android.Graphics;
 using Java.Util.Jar;
 using NordeRo.GlobalBooker.Networking.Account;
-using NordeRo.GlobalBooker.Networking.Login;
-using NordeRo.GlobalBooker.Networking.Remarks.Response;
-using NordeRo.GlobalBooker.Splitting;
-using NordeRo.GlobalBooker.Networking.PromoCode;
-using NordeRo.GlobalBooker.Networking.OpiumECard.Response;
-using NordeRo.GlobalBooker.Networking.OpiumECard.Request;
 
 using Xamarin.Essentials;
-using NordeRo.GlobalBooker.Networking.UpdateRegistration;
-using NordeRo.GlobalBooker.Networking.Booking.Response;
 
 namespace NordeRo.GlobalBooker.Models
 {
@@ -351,6 +335,7 @@ namespace NordeRo.GlobalBooker.Models
             set
             {
                 _appConfig = value;
+                if (value != null) OnStartupConfigLoaded?.Invoke(this, value);
             }
         }
 
@@ -557,7 +542,7 @@ namespace NordeRo.GlobalBooker.Models
                 // startup config; any name other than the LORRIRIA service falls back to Google.
                 if (AppConfiguration == null)
                 {
-                    Type hgsClass = Type.GetType(AppConfig.HomeGeocodeServiceClass);
+                    Type hgsClass = string.Equals(AppConfig.HomeGeocodeServiceClass, nameof(LORRIRIAGeocodeAddressService), StringComparison.OrdinalIgnoreCase) ? typeof(LORRIRIAGeocodeAddressService) : Type.GetType(AppConfig.HomeGeocodeServiceClass);
                     return hgsClass == typeof(LORRIRIAGeocodeAddressService) ? new LORRIRIAGeocodeAddressService() : new GoogleGeocodeAddressService() as IGeocodeService;
                 }
                 // Every read builds a new service instance.
@@ -632,7 +617,7 @@ namespace NordeRo.GlobalBooker.Models
                                 if (!IsHomeLocation(geoLocation))
                                 {
                                     // get roaming host details
-                                    GetServiceProviderDetails(true);
+                                    GetServiceProviderDetails(false);
                                 }
                             }
 
@@ -656,18 +641,16 @@ namespace NordeRo.GlobalBooker.Models
                             {
                                 RetrieveHostConfiguration(false);
                                 RetrieveFavorites(false);
-                                // Home cards are requested again here, so with roaming enabled
-                                // that call runs twice.
-                                RetrieveCards(true);
+                                RetrieveCards(false);
                             }
 
                             // make sure that there are no account details to authenticate
-                            if (!IgnoreAccountAuthenticationOnLogin) GetCustomerAccountDetails(true);
+                            if (!IgnoreAccountAuthenticationOnLogin) GetAccountDetails(true, null);
                             else
                             {
                                 // The skip flag applies to a single login; it is cleared after
                                 // use.
-                                GetCustomerAccountDetails(false);
+                                GetAccountDetails(false, null);
                                 IgnoreAccountAuthenticationOnLogin = false;
                             }
 
@@ -687,6 +670,9 @@ namespace NordeRo.GlobalBooker.Models
                         case LoginState.OpenAuthRegistrationRequired:
                             break;
                         case LoginState.Signup:
+                            break;
+                        case LoginState.AutoLoginFailure:
+                        case LoginState.ProviderLogin:
                             break;
                         default:
                             // Any value not listed here throws, so a new LoginState member needs

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using NordeRo.GlobalBooker.AV.ResponseData;
 using NordeRo.GlobalBooker.ResponseData;
 
 namespace NordeRo.GlobalBooker.Models

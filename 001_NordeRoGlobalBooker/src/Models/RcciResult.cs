@@ -33,7 +33,9 @@ namespace NordeRo.GlobalBooker.Models
 
             InvalidCreditCard,
 
-            Error
+            Error,
+
+            InternalError
         }
 
         #endregion

@@ -44,6 +44,12 @@ namespace NordeRo.GlobalBooker.Models
 
         public string? PaymentGatewaysDataStamp { get; set; }
 
+        /// <summary>Landmark and zone of the service area; no reply of this app fills them.</summary>
+        [Ignored]
+        public string? Landmark { get; set; }
+        [Ignored]
+        public Zone? Zone { get; set; }
+
         /// <summary>
         /// Not stored by Realm; it is rebuilt from PaymentGatewaysJson on every read, so each
         /// access yields a new list and edits to it are never saved.

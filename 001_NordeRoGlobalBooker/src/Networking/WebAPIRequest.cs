@@ -42,6 +42,11 @@ namespace NordeRo.GlobalBooker.Networking
 
 		public Guid RequestID { get; }
 
+		public enum Priority
+		{
+			Low
+		}
+
 		internal WebAPIRequest(RequestType requestType, string controller, string id, HttpMethod requestMethod, string methodName)
 		{
 			GlobalBookerModel globalBookerModel = GlobalBookerModel.Instance;
@@ -65,13 +70,17 @@ namespace NordeRo.GlobalBooker.Networking
 					_baseURL = (globalBookerModel.DefaultURL.EndsWith("/") ? globalBookerModel.DefaultURL : (globalBookerModel.DefaultURL + "/"));
 				}
 				break;
+			// LocalDirect and Roaming reach the same home and roaming hosts as HostHome and
+			// HostRoaming, which later poll, cancel and rate the bookings they create.
 			case RequestType.HostHome:
+			case RequestType.LocalDirect:
 				if (!string.IsNullOrWhiteSpace(globalBookerModel.HostHomeURL))
 				{
 					_baseURL = (globalBookerModel.HostHomeURL.EndsWith("/") ? globalBookerModel.HostHomeURL : (globalBookerModel.HostHomeURL + "/"));
 				}
 				break;
 			case RequestType.HostRoaming:
+			case RequestType.Roaming:
 				if (!string.IsNullOrWhiteSpace(globalBookerModel.HostRoamingURL))
 				{
 					_baseURL = (globalBookerModel.HostRoamingURL.EndsWith("/") ? globalBookerModel.HostRoamingURL : (globalBookerModel.HostRoamingURL + "/"));
@@ -126,9 +135,11 @@ namespace NordeRo.GlobalBooker.Networking
 						globalBookerWebAPIClient = GlobalBookerWebAPIClient.DefaultInstance;
 						break;
 					case RequestType.HostHome:
+					case RequestType.LocalDirect:
 						globalBookerWebAPIClient = GlobalBookerWebAPIClient.HostHomeInstanceWithImage;
 						break;
 					case RequestType.HostRoaming:
+					case RequestType.Roaming:
 						globalBookerWebAPIClient = GlobalBookerWebAPIClient.HostRoamingInstanceWithImage;
 						break;
 					case RequestType.ServiceHome:
@@ -154,9 +165,11 @@ namespace NordeRo.GlobalBooker.Networking
 						globalBookerWebAPIClient = GlobalBookerWebAPIClient.DefaultInstance;
 						break;
 					case RequestType.HostHome:
+					case RequestType.LocalDirect:
 						globalBookerWebAPIClient = GlobalBookerWebAPIClient.HostHomeInstanceWithoutImage;
 						break;
 					case RequestType.HostRoaming:
+					case RequestType.Roaming:
 						globalBookerWebAPIClient = GlobalBookerWebAPIClient.HostRoamingInstanceWithoutImage;
 						break;
 					case RequestType.ServiceHome:

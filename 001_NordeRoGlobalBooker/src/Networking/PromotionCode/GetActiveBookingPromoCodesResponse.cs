@@ -20,6 +20,8 @@ namespace NordeRo.GlobalBooker.Networking.PromotionCode
 
     public class GetActiveBookingPromoCodesResponse : WebAPIResponse
     {
+        public new GetActiveBookingPromoCodesResponseData Response { get => (GetActiveBookingPromoCodesResponseData)base.Response; private set => base.Response = value; }
+
         public GetActiveBookingPromoCodesResponse(string responseJson)
             : base(responseJson)
         {

@@ -22,6 +22,8 @@ namespace NordeRo.GlobalBooker.Networking.PromotionCode
 
     public class GetActivePromoCodesResponse : WebAPIResponse
     {
+        public new DataStampedResponse<List<CustomerPromocode>> Response { get => (DataStampedResponse<List<CustomerPromocode>>)base.Response; private set => base.Response = value; }
+
         public GetActivePromoCodesResponse(string responseJson)
             : base(responseJson)
         {

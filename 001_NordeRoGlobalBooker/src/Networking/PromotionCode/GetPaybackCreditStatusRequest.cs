@@ -23,6 +23,8 @@ namespace NordeRo.GlobalBooker.Networking.PromotionCode
 
     public class GetPaybackCreditStatusResponse : WebAPIResponse
     {
+        public new DataStampedResponse<String> Response { get => (DataStampedResponse<String>)base.Response; private set => base.Response = value; }
+
         public GetPaybackCreditStatusResponse(string responseJson)
             : base(responseJson)
         {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Web.Services.Description;
 using RealexPayments.RealAuth;
 using System.Xml;
 using System.Net;

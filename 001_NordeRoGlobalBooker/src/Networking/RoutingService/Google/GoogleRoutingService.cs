@@ -3,7 +3,6 @@ using NordeRo.GlobalBooker.Models;
 using Newtonsoft.Json;
 using System.Net.Http;
 using System.Text;
-using System.Web.Services;
 
 namespace NordeRo.GlobalBooker.Networking.RoutingService.Google
 {
@@ -19,7 +18,7 @@ namespace NordeRo.GlobalBooker.Networking.RoutingService.Google
             {
                 // The origin and destination are formatted as "lat,lng". The client ID is appended
                 // before signing because the signature covers the whole query string.
-                string apiUrl = "https://maps.googleapis.com/maps/api/directions/json?origin={0},{1}&destination={2},{3}&client={4}&sensor=true";
+                string apiUrl = GeocodeService.Google.API.GoogleWebService.BaseUrl + "/maps/api/directions/json?origin={0},{1}&destination={2},{3}&client={4}&sensor=true";
                 apiUrl = string.Format(apiUrl, pickup.Latitude, pickup.Longitude, destination.Latitude, destination.Longitude, GlobalBookerModel.Instance.AppConfiguration?.GoogleClientID);
 
                 // Signing happens before the request, so any change to the URL after this line
@@ -85,7 +84,7 @@ namespace NordeRo.GlobalBooker.Networking.RoutingService.Google
             string signature = Convert.ToBase64String(hash).Replace("+", "-").Replace("/", "_");
 
             // Add the signature to the existing URI.
-            String signedUrl = uri.Scheme + "://" + uri.Host + uri.LocalPath + uri.Query + "&signature=" + signature;
+            String signedUrl = uri.GetLeftPart(UriPartial.Authority) + uri.LocalPath + uri.Query + "&signature=" + signature;
             // The signature has to stay the last parameter, since it is computed over everything
             // in front of it.
             return signedUrl;

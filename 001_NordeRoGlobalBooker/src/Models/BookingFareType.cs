@@ -1,0 +1,9 @@
+namespace NordeRo.GlobalBooker.Models
+{
+    /// <summary>
+    /// Kind of fare held in a customer's booking defaults.
+    /// </summary>
+    public enum BookingFareType
+    {
+    }
+}

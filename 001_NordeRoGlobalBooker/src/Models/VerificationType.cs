@@ -1,0 +1,10 @@
+namespace NordeRo.GlobalBooker.Models
+{
+    /// <summary>
+    /// Channel through which a registration code is sent.
+    /// </summary>
+    public enum VerificationType
+    {
+        SMS
+    }
+}

@@ -1,0 +1,14 @@
+using NordeRo.GlobalBooker.Models;
+
+namespace NordeRo.GlobalBooker.RequestData
+{
+    public class GetAccountRequiredDetailsRequestData
+    {
+        public AccountDetails Account { get; set; }
+
+        public GetAccountRequiredDetailsRequestData(AccountDetails account)
+        {
+            Account = account;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace NordeRo.GlobalBooker.RequestData
+{
+    public class GetHostConfigurationRequestData
+    {
+        public string FleetsDataStamp { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace NordeRo.GlobalBooker.RequestData
+{
+    public class GetPlaceByIDRequestData
+    {
+        public int PlaceID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace NordeRo.GlobalBooker.RequestData
+{
+    public class RemarksRequestData
+    {
+        public string DataStamp { get; set; }
+    }
+}

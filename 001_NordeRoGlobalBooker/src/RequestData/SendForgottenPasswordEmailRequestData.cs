@@ -1,0 +1,7 @@
+namespace NordeRo.GlobalBooker.RequestData
+{
+    public class SendForgottenPasswordEmailRequestData
+    {
+        public string Email { get; set; }
+    }
+}

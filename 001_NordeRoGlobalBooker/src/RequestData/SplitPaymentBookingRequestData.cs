@@ -1,0 +1,7 @@
+namespace NordeRo.GlobalBooker.RequestData
+{
+    public class SplitPaymentBookingRequestData
+    {
+        public string Token { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace NordeRo.GlobalBooker.RequestData
+{
+    public class VerifyPromoCodeRequestData
+    {
+        public string PromoCode { get; set; }
+    }
+}

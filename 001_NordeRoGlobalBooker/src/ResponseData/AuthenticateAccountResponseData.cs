@@ -1,0 +1,7 @@
+namespace NordeRo.GlobalBooker.ResponseData
+{
+    public class AuthenticateAccountResponseData
+    {
+        public bool Authenticated { get; set; }
+    }
+}

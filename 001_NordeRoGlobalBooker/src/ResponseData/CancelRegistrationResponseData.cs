@@ -1,0 +1,7 @@
+namespace NordeRo.GlobalBooker.ResponseData
+{
+    public class CancelRegistrationResponseData
+    {
+        public bool Cancelled { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using NordeRo.GlobalBooker.Models;
+
+namespace NordeRo.GlobalBooker.ResponseData
+{
+    public class GetAccountDetailsResponseData
+    {
+        public AccountDetails Account { get; set; }
+    }
+}

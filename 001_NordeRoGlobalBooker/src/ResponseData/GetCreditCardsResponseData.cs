@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using NordeRo.GlobalBooker.Models;
+
+namespace NordeRo.GlobalBooker.ResponseData
+{
+    public class GetCreditCardsResponseData
+    {
+        public IEnumerable<CreditCardRegistration> RegisteredCards { get; set; }
+    }
+}

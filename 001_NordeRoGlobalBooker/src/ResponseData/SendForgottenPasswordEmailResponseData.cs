@@ -1,0 +1,7 @@
+namespace NordeRo.GlobalBooker.ResponseData
+{
+    public class SendForgottenPasswordEmailResponseData
+    {
+        public string Message { get; set; }
+    }
+}

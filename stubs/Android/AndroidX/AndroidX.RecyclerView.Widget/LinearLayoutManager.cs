@@ -1,0 +1,36 @@
+// Stand-in for AndroidX.RecyclerView.Widget.LinearLayoutManager and GridLayoutManager (AndroidX):
+// they keep their orientation; every item is shown, so nothing else is laid out.
+using Android.Content;
+
+namespace AndroidX.RecyclerView.Widget
+{
+    public partial class LinearLayoutManager : RecyclerView.LayoutManager
+    {
+        public const int Horizontal = RecyclerView.Horizontal;
+        public const int Vertical = RecyclerView.Vertical;
+
+        public LinearLayoutManager(Context context) : this(context, Vertical, false)
+        {
+        }
+
+        public LinearLayoutManager(Context context, int orientation, bool reverseLayout)
+        {
+            Orientation = orientation;
+            ReverseLayout = reverseLayout;
+        }
+
+        public virtual int Orientation { get; set; }
+
+        public bool ReverseLayout { get; set; }
+    }
+
+    public partial class GridLayoutManager : LinearLayoutManager
+    {
+        public GridLayoutManager(Context context, int spanCount) : base(context)
+        {
+            SpanCount = spanCount;
+        }
+
+        public int SpanCount { get; set; }
+    }
+}

@@ -1,0 +1,149 @@
+// Stand-in for Android.App.Dialog (Mono.Android): a window shown on top of its activity. Show and
+// Dismiss add it to and remove it from the activity's ShownDialogs, which the host lists.
+using System;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Java.Lang;
+
+namespace Android.App
+{
+    public partial class Dialog : Java.Lang.Object
+    {
+        bool _created;
+        internal bool Cancelable = true;
+        internal bool CanceledOnTouchOutside = true;
+        internal Activity OwnerActivity;
+
+        public Dialog(Context context) : this(context, 0)
+        {
+        }
+
+        public Dialog(Context context, int themeResId)
+        {
+            Context = context;
+            OwnerActivity = context as Activity;
+            Window = new Window(context);
+        }
+
+        public Context Context { get; }
+
+        public Window Window { get; }
+
+        public bool IsShowing { get; private set; }
+
+        /// <summary>The title given with SetTitle (host view).</summary>
+        public string Title { get; private set; }
+
+        /// <summary>The view shown in the dialog (host view): what SetContentView put in.</summary>
+        public View ContentView => ((ViewGroup)Window.DecorView).GetChildAt(0);
+
+        public event EventHandler ShowEvent;
+        public event EventHandler CancelEvent;
+        public event EventHandler DismissEvent;
+
+        // Raised before the public events; DialogFragment listens here.
+        internal Action<Dialog> Cancelled;
+        internal Action<Dialog> Dismissed;
+
+        public void SetCancelable(bool flag) => Cancelable = flag;
+
+        public void SetCanceledOnTouchOutside(bool cancel)
+        {
+            if (cancel) Cancelable = true;
+            CanceledOnTouchOutside = cancel;
+        }
+
+        public virtual void SetTitle(string title) => Title = title;
+
+        public void SetTitle(int titleId) => SetTitle(Context.Resources.GetString(titleId));
+
+        public void SetTitle(ICharSequence title) => SetTitle(title?.ToString());
+
+        public virtual void SetContentView(View view)
+        {
+            (view?.Parent as ViewGroup)?.RemoveView(view);
+            Window.SetContentView(view);
+        }
+
+        public virtual void SetContentView(int layoutResID)
+        {
+            var decor = (ViewGroup)Window.DecorView;
+            decor.RemoveAllViews();
+            LayoutInflater.From(Context).Inflate(layoutResID, decor);
+        }
+
+        public View FindViewById(int id) => Window.FindViewById(id);
+
+        public T FindViewById<T>(int id) where T : View => Window.FindViewById(id) as T;
+
+        protected virtual void OnCreate(Bundle savedInstanceState)
+        {
+        }
+
+        protected virtual void OnStart()
+        {
+        }
+
+        protected virtual void OnStop()
+        {
+        }
+
+        internal void EnsureCreated()
+        {
+            if (_created) return;
+            _created = true;
+            OnCreate(null);
+        }
+
+        public virtual void Show()
+        {
+            if (IsShowing) return;
+            EnsureCreated();
+            IsShowing = true;
+            var owner = OwnerActivity ?? ActivityStack.Foreground;
+            OwnerActivity = owner;
+            if (owner != null && !owner.ShowingDialogs.Contains(this)) owner.ShowingDialogs.Add(this);
+            OnStart();
+            ShowEvent?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Hides the dialog without dismissing it (a DialogFragment while stopped).</summary>
+        public virtual void Hide()
+        {
+            if (!IsShowing) return;
+            IsShowing = false;
+            OwnerActivity?.ShowingDialogs.Remove(this);
+        }
+
+        public virtual void Dismiss()
+        {
+            bool wasShown = IsShowing || (OwnerActivity?.ShowingDialogs.Contains(this) ?? false);
+            IsShowing = false;
+            OwnerActivity?.ShowingDialogs.Remove(this);
+            if (!wasShown && !_created) return;
+            if (wasShown) OnStop();
+            Dismissed?.Invoke(this);
+            DismissEvent?.Invoke(this, EventArgs.Empty);
+        }
+
+        public virtual void Cancel()
+        {
+            Cancelled?.Invoke(this);
+            CancelEvent?.Invoke(this, EventArgs.Empty);
+            Dismiss();
+        }
+
+        /// <summary>Back on a shown dialog cancels it when it is cancelable.</summary>
+        public virtual void OnBackPressed()
+        {
+            if (Cancelable) Cancel();
+        }
+
+        /// <summary>A tap outside the dialog (host): cancels it when allowed.</summary>
+        public void TouchOutside()
+        {
+            if (Cancelable && CanceledOnTouchOutside) Cancel();
+        }
+    }
+}
