@@ -703,6 +703,7 @@ namespace NordeRo.GlobalBooker {
 			public static int withText;
 			public static int wrap;
 			public static int wrap_content;
+			public static int lblCoPaymentMethod;
 			
 			static Id() {
 				accessibility_action_clickable_span = 2131296263;
@@ -1399,6 +1400,8 @@ namespace NordeRo.GlobalBooker {
 				withText = 2131296947;
 				wrap = 2131296948;
 				wrap_content = 2131296949;
+				// 0x7f090340
+				lblCoPaymentMethod = 2131297088;
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			

@@ -1717,6 +1717,39 @@ namespace NordeRo.GlobalBooker {
 			// aapt resource value: 0x7f170058
 			public static int NavigationHeader = 2132213848;
 
+			// aapt resource value: 0x7f170060
+			public static int StartupFragment = 2132213856;
+
+			// aapt resource value: 0x7f170061
+			public static int AboutFragment = 2132213857;
+
+			// aapt resource value: 0x7f170062
+			public static int ShareFragment = 2132213858;
+
+			// aapt resource value: 0x7f170063
+			public static int FavoritesFragment = 2132213859;
+
+			// aapt resource value: 0x7f170064
+			public static int PromoCodesFragment = 2132213860;
+
+			// aapt resource value: 0x7f170080
+			public static int ContactsFragment = 2132213888;
+
+			// aapt resource value: 0x7f170081
+			public static int CreditCardAVSFragment = 2132213889;
+
+			// aapt resource value: 0x7f170070
+			public static int BookingDetailsFragment = 2132213872;
+
+			// aapt resource value: 0x7f170071
+			public static int RegisteredCardsFragment = 2132213873;
+
+			// aapt resource value: 0x7f170072
+			public static int AccountFragment = 2132213874;
+
+			// aapt resource value: 0x7f170073
+			public static int CoPaymentFragment = 2132213875;
+
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

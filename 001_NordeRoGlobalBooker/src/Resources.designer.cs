@@ -1804,6 +1804,15 @@ namespace NordeRo.GlobalBooker {
 			// aapt resource value: 0x7f100255
 			public static int valid_pickup_time_selection = 2131755605;
 			
+			// aapt resource value: 0x7f100280
+			public static int card_remove_failed = 2131755648;
+			
+			// aapt resource value: 0x7f100281
+			public static int card_update_failed = 2131755649;
+			
+			// aapt resource value: 0x7f100282
+			public static int account_details_required = 2131755650;
+			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

@@ -39,6 +39,7 @@ namespace NordeRo.GlobalBooker.Activities
         private IMenuItem _aboutMenuItem;
         private ICallbackManager _callbackManager;
         private LoginResult _loginResult;
+        private CustomProfileTracker _profileTracker;
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -145,6 +146,35 @@ namespace NordeRo.GlobalBooker.Activities
         {
             base.OnActivityResult(requestCode, resultCode, data);
             _callbackManager?.OnActivityResult(requestCode, (int)resultCode, data);
+        }
+
+        /// <summary>
+        /// Signs in with Facebook for the signed-out screen. Once Facebook has signed the user in,
+        /// the profile (at once, or when Facebook reports it) goes to ProcessFacebookLoginResult,
+        /// which signs in to the booking service. Cancel reports (false, LoggedOut, null, true,
+        /// null); a Facebook error reports its message with false.
+        /// </summary>
+        public void LoginWithFacebook(Action<bool, LoginState, string, bool, CustomerDetailsMain> callbackAction)
+        {
+            _callbackManager = CallbackManagerFactory.Create();
+            LoginManager.Instance.RegisterCallback(_callbackManager, new FacebookCallback<LoginResult>
+            {
+                HandleSuccess = loginResult =>
+                {
+                    _loginResult = loginResult;
+                    if (Profile.CurrentProfile != null)
+                        ProcessFacebookLoginResult(Profile.CurrentProfile, callbackAction);
+                    else
+                        _profileTracker = new CustomProfileTracker
+                        {
+                            HandleCurrentProfileChanged = (oldProfile, currentProfile) => ProcessFacebookLoginResult(currentProfile, callbackAction)
+                        };
+                },
+                HandleCancel = () => callbackAction?.Invoke(false, LoginState.LoggedOut, null, true, null),
+                HandleError = error => callbackAction?.Invoke(false, LoginState.LoggedOut, Resources.GetString(Resource.String.facebook_login_failed), false, null)
+            });
+
+            LoginManager.Instance.LogInWithReadPermissions(this, new[] { "public_profile", "email" });
         }
 
         private void ProcessFacebookLoginResult(Profile profile, Action<bool, LoginState, string, bool, CustomerDetailsMain> callbackAction)

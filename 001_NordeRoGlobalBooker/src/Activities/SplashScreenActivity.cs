@@ -17,6 +17,7 @@ using Android.Util;
 using AndroidX.AppCompat.App;
 
 using NordeRo.GlobalBooker.Fragments.DialogFragments;
+using NordeRo.GlobalBooker.LocationProvider;
 using NordeRo.GlobalBooker.Managers;
 using NordeRo.GlobalBooker.Models;
 
@@ -58,6 +59,79 @@ namespace NordeRo.GlobalBooker.Activities
         private string _splitToken;
 
         #endregion
+
+        // The fused location client, its request and its callback are made here, and the launch
+        // intent is read as a later one is, so a split-payment link that starts the app keeps its
+        // token.
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+
+            _fusedLocationProviderClient = LocationServices.GetFusedLocationProviderClient(this);
+            _locationRequest = new LocationRequest()
+                .SetPriority(LocationRequest.PriorityBalancedPowerAccuracy)
+                .SetInterval(FiveSeconds);
+            _locationCallback = new FusedLocationProviderCallback(
+                locationAvailable => GlobalBookerModel.Instance.IsLocationAvailable = locationAvailable,
+                location =>
+                {
+                    if (location != null)
+                        GlobalBookerModel.Instance.LastLocation = location;
+                });
+
+            OnNewIntent(Intent);
+        }
+
+        // Runs once the startup config is there: the app configuration is loaded, the minimum
+        // version it names is checked against this app's version, and sign-in goes on. A second
+        // call, from a later resume or the config event, does nothing.
+        private void OnStartupConfigLoaded(object sender, object config)
+        {
+            GlobalBookerModel.Instance.OnStartupConfigLoaded -= OnStartupConfigLoaded;
+
+            lock (_configLock)
+            {
+                if (_loadingConfig || _configLoaded)
+                    return;
+                _loadingConfig = true;
+            }
+
+            GlobalBookerModel.Instance.RetrieveConfiguration(appConfiguration => RunOnUiThread(() =>
+            {
+                lock (_configLock)
+                {
+                    _loadingConfig = false;
+                    _configLoaded = true;
+                }
+
+                string minimumVersion = appConfiguration?.AndroidMinVersion;
+                if (!string.IsNullOrWhiteSpace(minimumVersion) && !IsValidVersion(minimumVersion, Xamarin.Essentials.AppInfo.VersionString))
+                {
+                    // A version below the minimum can only go to the store.
+                    string message = !string.IsNullOrWhiteSpace(appConfiguration.ForcedAppUpdateMessage)
+                        ? appConfiguration.ForcedAppUpdateMessage
+                        : Resources.GetString(Resource.String.default_app_update_message);
+                    var updateDialog = new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.update_available), message, () =>
+                    {
+                        StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse("market://details?id=" + Xamarin.Essentials.AppInfo.PackageName)));
+                        Finish();
+                    });
+                    updateDialog.Cancelable = false;
+                    updateDialog.Show(SupportFragmentManager, @"Update Required Dialog");
+                    return;
+                }
+
+                ContinueToLoginScreen(GlobalBookerModel.Instance);
+            }));
+        }
+
+        // Without the location permission the app cannot book, so it says so and closes.
+        private void ShowLocationPermissionDeniedDialog()
+        {
+            var deniedDialog = new LORRIRIAAlertDialogFragment(null, Resources.GetString(Resource.String.permission_not_granted_terminating_app), Finish);
+            deniedDialog.Cancelable = false;
+            deniedDialog.Show(SupportFragmentManager, @"Permission Location Denied Dialog");
+        }
         
         // A split-payment link arriving while this activity exists carries its token in the
         // "token" query value; a blank data string leaves the earlier token unchanged.

@@ -439,7 +439,7 @@ namespace NordeRo.GlobalBooker.Adapters
                 case BookingFeatureType.None:
                     break;
                 case BookingFeatureType.FareEstimate:
-                    homeFragment?.EstimatePressed(forceEstimate: true);
+                    homeFragment?.EstimatePressed(buttonPressed: true);
                     break;
 
                 case BookingFeatureType.Tips:

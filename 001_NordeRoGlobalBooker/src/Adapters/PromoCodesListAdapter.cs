@@ -21,9 +21,9 @@ namespace NordeRo.GlobalBooker.Adapters
     /// </summary>
     public class PromoCodesListAdapter : RecyclerView.Adapter, ITouchHelperAdapter
     {
-        private readonly List<CustomerPromocode> _customerPromoCodes;
-        private readonly List<CurrentPromoCode> _currentPromoCodes;
-        private readonly CustomerPromocode _freeformPromocode;
+        private List<CustomerPromocode> _customerPromoCodes;
+        private List<CurrentPromoCode> _currentPromoCodes;
+        private CustomerPromocode _freeformPromocode;
         private PromocodeViewHolder _freeFormPromocodeViewHolder;
 
         /// <summary>
@@ -59,8 +59,11 @@ namespace NordeRo.GlobalBooker.Adapters
         public void UpdateDataSet(CustomerPromocode freeformPromocode, List<CurrentPromoCode> currentPromoCodes,
                                            List<CustomerPromocode> customerPromocodes, object selectedPromocode)
         {
-            // The list reports no rows until this is called; its arguments are not stored, and
-            // only the current-code count feeds the header index.
+            // The list reports no rows until this is called; the codes given here are the ones shown.
+            _freeformPromocode = freeformPromocode;
+            _currentPromoCodes = currentPromoCodes;
+            _customerPromoCodes = customerPromocodes;
+            SelectedPromocode = selectedPromocode;
             _dataUpdated = true;
             _customerPromotionsHeaderIndex = _currentPromoCodes.Count + 4;
         }

@@ -18,7 +18,6 @@ using AndroidX.Core.App;
 using AndroidX.Core.Content;
 using Card.IO;
 using Google.Android.Material.Snackbar;
-using GlobalBooker;
 using NordeRo.GlobalBooker.CustomControl;
 using NordeRo.GlobalBooker.Fragments.DialogFragments;
 using NordeRo.GlobalBooker.Interfaces;

@@ -26,7 +26,6 @@ using Android.Graphics;
 using Javax.Net.Ssl;
 using Android.Content;
 using Android.Media.Session;
-using static Android.Webkit.WebSettings;
 
 namespace NordeRo.GlobalBooker.Fragments
 {
@@ -274,7 +273,8 @@ namespace NordeRo.GlobalBooker.Fragments
 					GeocodeService.RetrievePlaceDetail(placeID, placeAddress =>
 					{
 						_addressDetailsInProcess = false;
-						_callbackAction?.Invoke(new BookingLocation() { Address = placeAddress, AddressType = LocationAddressType.Address }, this);
+						if (placeAddress != null)
+							_callbackAction?.Invoke(new BookingLocation() { Address = placeAddress, AddressType = LocationAddressType.Address }, this);
 					});
 				}
 			});

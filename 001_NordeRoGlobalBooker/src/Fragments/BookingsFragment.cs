@@ -61,7 +61,7 @@ namespace NordeRo.GlobalBooker.Fragments
                 {
                     FragmentsManager.Instance.AddTripSummaryFragment((AppCompatActivity)Activity, Resource.Id.frameContainer, new TripSummaryFragment(booking, (bookingDetailsFragment) =>
                     {
-                        FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, bookingDetailsFragment, animated: true, addToBackStack: true);
+                        FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, bookingDetailsFragment, true, true);
                         // After the summary closes, the list is rebuilt so the rated booking shows
                         // its new state.
                         BindBookings(true);
@@ -71,7 +71,7 @@ namespace NordeRo.GlobalBooker.Fragments
                 {
                     FragmentsManager.Instance.AddFragment((AppCompatActivity)Activity, Resource.Id.frameContainer, new BookingDetailsFragment(booking, isNew: false, (bookingDetailsFragment, showTripRating) =>
                     {
-                        FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, bookingDetailsFragment, animated: true, addToBackStack: true);
+                        FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, bookingDetailsFragment, true, true);
                         // Rebinds before the summary opens, so the list underneath is already
                         // current.
                         BindBookings(true);
@@ -79,7 +79,7 @@ namespace NordeRo.GlobalBooker.Fragments
                         {
                             FragmentsManager.Instance.AddTripSummaryFragment((AppCompatActivity)Activity, Resource.Id.frameContainer, new TripSummaryFragment(booking, (summaryFragment) =>
                             {
-                                FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, summaryFragment, animated: true, addToBackStack: true);
+                                FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, summaryFragment, true, true);
                             }));
                         }
                     }));
@@ -176,7 +176,7 @@ namespace NordeRo.GlobalBooker.Fragments
         public void OnBackButtonClick()
         {
             // Back closes this screen through the same manager that opened the child screens.
-            FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, this, animated: true, addToBackStack: true);
+            FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, this, true, true);
         }
     }
 }

@@ -218,11 +218,12 @@ namespace NordeRo.GlobalBooker.Fragments
                 }
                 else if (_geocodeService.GetType() == typeof(GoogleGeocodeAddressService))
                 {
-                    // Google suggestions are always resolved through their place ID, even when the
-                    // result is null, so the caller may receive null here.
+                    // Google suggestions are always resolved through their place ID; a failed
+                    // lookup (null) is not handed on.
                     _geocodeService.RetrievePlaceDetail(placeID, (placeAddress) =>
                     {
-                        _callbackAction?.Invoke(placeAddress, this);
+                        if (placeAddress != null)
+                            _callbackAction?.Invoke(placeAddress, this);
                     });
                 }
             });

@@ -202,7 +202,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                             (location, fragment) =>
                                             {
 
-                                            }, isReadOnly: false));
+                                            }, false));
                             }
 
                             break;

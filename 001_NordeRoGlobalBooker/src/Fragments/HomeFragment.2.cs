@@ -17,13 +17,9 @@ using Android.Runtime;
 using Microsoft.AppCenter.Crashes;
 using Com.Cottacush.Android.Currencyedittext;
 using NordeRo.GlobalBooker.Utils;
-using Com.Google.Android.Gms.Tasks;
 using System.Diagnostics;
-using Com.Lorriria.Pcs;
 using System.Text;
-using NordeRo.GlobalBooker.Resources.RefitInternalGenerated;
 using NordeRo.GlobalBooker.Managers;
-using NordeRo.GlobalBooker.CustomViews;
 using System.Linq;
 using static Android.Provider.CallLog;
 using NordeRo.GlobalBooker.Fragments.DialogFragments;
@@ -43,6 +39,82 @@ namespace NordeRo.GlobalBooker.Fragments
         GoogleMap.IOnMyLocationButtonClickListener, GoogleMap.IOnCameraMoveStartedListener,
         IBackButton
     {
+        /// <summary>The last pickup address that got service details.</summary>
+        object _previousBookingAddress;
+
+        // Holding-location views: this layout has none, so they stay null.
+        ListView _lvEtas;
+        ImageView _ivHoldingLocation;
+        View _holdingLocationViewGroup;
+        View _revertToDailyButton;
+        TextView _revertToDailyText;
+        readonly object _dataLock = new object();
+        string _holdingLocationHash;
+        bool _withinGeoFence;
+        readonly List<Tuple<string, int>> _offersList = new List<Tuple<string, int>>();
+        EtaAdapter _etaAdapter;
+
+        /// <summary>
+        /// The holding-location offers for _lvEtas: one row per area with its ETA in minutes.
+        /// </summary>
+        class EtaAdapter : BaseAdapter<Tuple<string, int>>
+        {
+            readonly Android.App.Activity _activity;
+            readonly List<Tuple<string, int>> _offers;
+
+            public EtaAdapter(Android.App.Activity activity, List<Tuple<string, int>> offers)
+            {
+                _activity = activity;
+                _offers = offers;
+            }
+
+            public override Tuple<string, int> this[int position] => _offers[position];
+
+            public override int Count => _offers.Count;
+
+            public override long GetItemId(int position) => position;
+
+            public override View GetView(int position, View convertView, ViewGroup parent)
+            {
+                var row = convertView as TextView ?? new TextView(_activity);
+                row.Text = $"{_offers[position].Item1} {_offers[position].Item2}{_activity.Resources.GetString(_offers[position].Item2 > 1 ? Resource.String.mins : Resource.String.min)}";
+                return row;
+            }
+        }
+
+        /// <summary>
+        /// A new pickup keeps the booking's destination on screen; UpdateUI sets the rest.
+        /// </summary>
+        private void LockDestinationLayout()
+        {
+            if (CurBooking?.Destination == null)
+                return;
+            Activity?.RunOnUiThread(() =>
+            {
+                _llShowDestination.Visibility = ViewStates.Gone;
+                _rlDestinationDetails.Visibility = ViewStates.Visible;
+            });
+        }
+
+        /// <summary>
+        /// A serviced area offers the booking options, any other the non-serviced message; the
+        /// carousel's features follow in UpdateUI.
+        /// </summary>
+        private void CalculateFeatureAvailability(ServiceDetails details)
+        {
+            EnableDisableServicedComponents(details.IsServiced);
+        }
+
+        private void EnableDisableServicedComponents(bool enable)
+        {
+            Activity?.RunOnUiThread(() =>
+            {
+                _llServicedAreaBookingOptions.Visibility = enable ? ViewStates.Visible : ViewStates.Gone;
+                _llNonServicedAreaBookingOptions.Visibility = enable ? ViewStates.Gone : ViewStates.Visible;
+                EnableDisableButtons(enable);
+            });
+        }
+
         private void OnBookingHistoryChanged(object sender, EventArgs e)
         {
             // History changes are ignored while a booking is being submitted, so the status screen
@@ -281,10 +353,9 @@ namespace NordeRo.GlobalBooker.Fragments
         {
             Activity?.RunOnUiThread(() =>
             {
-                _btnBookNow.Text = Resources.GetString(Resource.String.checking_address);
+                _lblEtaMins.Text = Resources.GetString(Resource.String.checking_address);
                 _btnBookNow.Enabled = false;
 
-                _btnBookLater.Text = Resources.GetString(Resource.String.checking_address);
                 _btnBookLater.Enabled = false;
                 EnableDisableButtons(false);
             });
@@ -299,9 +370,11 @@ namespace NordeRo.GlobalBooker.Fragments
             _dataFieldsChecked = false;
             model.GetServiceDetails(address?.GEOLocation, false, details =>
             {
+                // The booking is built from the details, or only its pickup moved, before they
+                // are stored here.
+                if (details != null)
+                    new hx { ccq = this, model = model }.ccs(details);
                 _serviceDetails = details;
-                _homeGeocodeService = null;
-                _roamingGeocodeService = null;
 
                 // Compared against the last address that got service details; when it differs, the
                 // destination layout is locked.
@@ -317,6 +390,7 @@ namespace NordeRo.GlobalBooker.Fragments
 
                 Activity?.RunOnUiThread(() =>
                 {
+                    _lblEtaMins.SetText(EtaDescription(_eta), TextView.BufferType.Spannable);
                     _btnBookNow.Enabled = true;
                     _btnBookLater.Enabled = true;
                     _checkNearbyCars = true;
@@ -359,10 +433,9 @@ namespace NordeRo.GlobalBooker.Fragments
                     EnableDisableServicedComponents(false);
                     Activity?.RunOnUiThread(() =>
                     {
-                        _btnBookNow.Text = Resources.GetString(Resource.String.not_servicing_lower_case);
+                        _lblEtaMins.Text = Resources.GetString(Resource.String.not_servicing_lower_case);
                         _btnBookNow.Enabled = false;
 
-                        _btnBookLater.Text = Resources.GetString(Resource.String.not_servicing_lower_case);
                         _btnBookLater.Enabled = false;
                     });
                 }
@@ -430,7 +503,7 @@ namespace NordeRo.GlobalBooker.Fragments
             var camUpdate = CameraUpdateFactory.NewCameraPosition(target);
             // The camera is animated here, not moved at once as on map load, so the idle callback
             // fires after the move ends and the pickup is geocoded again.
-            _map.AnimateCamera(camUpdate);
+            _map?.AnimateCamera(camUpdate);
 
             // Returning true consumes the click, so the map's own my-location behaviour does not
             // also run.
@@ -479,6 +552,9 @@ namespace NordeRo.GlobalBooker.Fragments
                         {
                             Activity?.RunOnUiThread(() =>
                             {
+                                // The nearest car's ETA and the car markers.
+                                new ib { cdc = this, data = data }.cdd();
+
                                 // near by car etas
                                 ListView list = _lvEtas;
                                 OperatingHours operatingHours;
@@ -694,8 +770,7 @@ namespace NordeRo.GlobalBooker.Fragments
 
             bool isHome = model.IsHomeLocation(location);
 
-            // Home and roaming areas use separate geocoders; both are cleared after each service
-            // lookup, so a second idle before a new one is set does nothing in the home case.
+            // Home and roaming areas use separate geocoders.
             if (isHome)
             {
                 _homeGeocodeService?.ReverseGeocode(

@@ -20,11 +20,9 @@ using NordeRo.GlobalBooker.ResponseData;
 using NordeRo.GlobalBooker.Networking.Booking;
 using NordeRo.GlobalBooker.Utils;
 using Xamarin.Essentials;
-using App = NordeRo.GlobalBooker.Application;
 using Android.Net;
 using Android.Gms.Maps;
 using Android.Gms.Location;
-using Android.Gms.Maps.Utils.Clustering;
 using Android.Locations;
 using NordeRo.GlobalBooker.Fragments.DialogFragments;
 using NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments;
@@ -271,22 +269,9 @@ namespace NordeRo.GlobalBooker.Fragments
                 {
                     EstimateBottomSheetDialogFragment dialog = new EstimateBottomSheetDialogFragment(() =>
                     {
-                        FragmentsManager.Instance.AddFragment((AppCompatActivity)Activity, Resource.Id.frameContainer, new SearchFragment((object)null, (MapPlace place, SearchFragment fragment) =>
-                        {
-                            // The picked place becomes the destination before its point info is
-                            // fetched. The home screen reloads only after that lookup calls back.
-                            CurBooking.Destination = new BookingLocation(place);
-
-                            GlobalBookerModel.Instance.Geocoder.StartRetrievePointInfo(CurBooking, (pointInfo) =>
-                            {
-                                Activity?.RunOnUiThread(() =>
-                                {
-                                    ((MainActivity)Activity)?.LoadHomeFragment();
-
-                                    FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, fragment, true, true);
-                                });
-                            });
-                        }, canSelectFreeWordAddress: false), false);
+                        // The destination is searched as from the destination row: the picked
+                        // address becomes the destination and the estimate is requested.
+                        _rlDestinationDetails.PerformClick();
                     });
                     dialog.Show(ParentFragmentManager, "Select Destination Dialog");
                 }
@@ -313,20 +298,19 @@ namespace NordeRo.GlobalBooker.Fragments
                         string title = string.Format(Resources.GetString(Resource.String.quote_for_trip), priceQuote.ToString());
 
                         Activity?.RunOnUiThread(() =>
-                            ShowMessageAllowCancel($"{Resources.GetString(Resource.String.fare_estimate_price_quote_disclaimer)}\n\n{title}", string.Empty, null, ((object sender, DialogClickEventArgs args) =>
+                            new AcceptQuoteAndBookBottomSheetDialogFragment($"{Resources.GetString(Resource.String.fare_estimate_price_quote_disclaimer)}\n\n{title}", (withTip) =>
                             {
-                                ((AlertDialog)sender)?.Dismiss();
-
                                 // Accepting the quote fixes the booking price to the rounded
-                                // estimate, copies its currency and drops the tip, then books at
-                                // once.
+                                // estimate, copies its currency and drops the tip unless it was
+                                // accepted with the tip, then books at once.
                                 CurBooking.Price = new BookingPrice() { Type = BookingPriceType.Quote, Amount = EstimateAmount(Estimate) };
                                 CurBooking.CurrencySymbol = Estimate?.CurrencySymbol?.Clone() as string;
                                 CurBooking.CurrencyCode = Estimate?.CurrencyCode?.Clone() as string;
-                                CurBooking.Tip = null;
+                                if (!withTip)
+                                    CurBooking.Tip = null;
 
                                 _btnBookNow.PerformClick();
-                            }), null)
+                            }, (AppCompatActivity)Activity, tipString).Show(ParentFragmentManager, "Quote Dialog")
                         );
                     }
                     else

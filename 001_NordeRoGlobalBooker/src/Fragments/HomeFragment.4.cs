@@ -5,20 +5,16 @@ using AndroidX.RecyclerView.Widget;
 using Android.OS;
 using Android.Views;
 using NordeRo.GlobalBooker.Adapters;
-using NordeRo.GlobalBooker.Dispatcher;
 using NordeRo.GlobalBooker.Helpers;
 using NordeRo.GlobalBooker.Interfaces;
 using NordeRo.GlobalBooker.Managers;
 using NordeRo.GlobalBooker.Models;
-using NordeRo.GlobalBooker.Models.NetworkModels;
-using NordeRo.GlobalBooker.Utilities;
 using Xamarin.Essentials;
 using Android.Gms.Maps;
 using System;
 using Android.Widget;
 using Android.Content;
 using System.Text;
-using NordeRo.GlobalBooker.Constants;
 using Android.Content.Res;
 
 using Java.Lang;
@@ -26,10 +22,8 @@ using System.Linq;
 using System.Collections.Generic;
 using Android.Gms.Maps.Model;
 using Xamarin.Essentials;
-using NordeRo.GlobalBooker.Models.NetworkModels;
 using NordeRo.GlobalBooker.Managers;
 using NordeRo.GlobalBooker.Fragments.DialogFragments;
-using NordeRo.GlobalBooker.Controls;
 using AndroidX.RecyclerView.Widget;
 using NordeRo.GlobalBooker.Interfaces;
 using NordeRo.GlobalBooker.Helpers;
@@ -37,7 +31,6 @@ using Android.Gms.Maps;
 using Android.Widget;
 using ImageView = Android.Widget.ImageView;
 using Android.Gms.Maps.Model;
-using NordeRo.GlobalBooker.Utilities;
 
 namespace NordeRo.GlobalBooker.Fragments
 {
@@ -179,29 +172,21 @@ namespace NordeRo.GlobalBooker.Fragments
 
 			FragmentsManager.Instance.AddFragment((AppCompatActivity)Activity, Resource.Id.frameContainer, new ConfirmBookingFragment(CurBooking, _eta, fleetServiceSettings, _serviceDetails, _remarks, _dataFieldsChecked, (newBooking, confirmBookingFragment) => 
 			{
-				// The confirm screen and this screen are removed before the status screen starts,
-				// so that Back from the status screen does not return to a stale booking form.
+				// The confirm screen is removed and the booking form cleared before the status screen
+				// starts, so that Back from the status screen does not return to a stale booking form.
 				FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, confirmBookingFragment);
-				FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, this);
+				OnClearBooking(null, null);
 
-                DispatcherHistory dispatcherHistory = DispatcherHistory.Instance;
                 // With split bookings on, the child booking at index 0 replaces the parent
-                // everywhere the trip is tracked. Any other children are not put in the container.
+                // where the trip is tracked.
                 if (GlobalBookerModel.Instance.ZoneSettings?.SplitBookingEnabled == true && newBooking.ChildBookings?.Count > 0)
                 {
                     Booking splitParentBooking = newBooking;
                     Booking childBooking = newBooking.ChildBookings[0];
 
-					BookingContainer.Instance.Clear();
-					BookingContainer.Instance.Add(childBooking);
-
-                    DispatcherManager.Instance.ChildBookingSummaryDispatcher.ActivityBookingSummary = childBooking;
-                    dispatcherHistory.ActivityBookingSummary = childBooking;
-
-					// The container was just cleared and given one booking, so it is not empty
-					// here. CurBooking becomes a copy of the child booking, and the markers and
-					// preferred driver below are refreshed from it.
-					CurBooking = BookingContainer.Instance.IsEmpty() ? new BookingDetails() : new BookingDetails(BookingContainer.Instance.Bookings[0]);
+					// CurBooking takes the child booking's trip, and the markers and preferred
+					// driver below are refreshed from it.
+					CurBooking = new BookingDetails { Fleet = childBooking.Fleet, CarType = childBooking.CarType, Pickup = childBooking.Pickup, Destination = childBooking.Destination, PaymentMethod = childBooking.PaymentMethod };
 
 					UpdateMarkers();
 					UpdatePreferredDriver();
@@ -210,7 +195,6 @@ namespace NordeRo.GlobalBooker.Fragments
                 }
 				else
 				{
-                    dispatcherHistory.ActivityBookingSummary = newBooking;
 					ShowTripSummary(newBooking);
                 }
 			}), false);
@@ -289,7 +273,7 @@ namespace NordeRo.GlobalBooker.Fragments
                 // rejected.
                 if (distance > model.RemoteSettings?.MaxJourneyKms)
 				{
-					new LORRIRIAAlertDialogFragment(Resources.GetString(CultureHelper.Instance.LanguageServiceInstance.GetTextValue(LanguageKeyConstants.INVALID_TRIP_ID, Resource.String.invalid_trip)), model.RemoteSettings?.MaxJourneyMessage, null).Show(ParentFragmentManager, "Invalid Trip Dialog");
+					new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.invalid_trip), model.RemoteSettings?.MaxJourneyMessage, null).Show(ParentFragmentManager, "Invalid Trip Dialog");
 					return;
 				}
 			}
@@ -302,6 +286,8 @@ namespace NordeRo.GlobalBooker.Fragments
 				FragmentsManager.Instance.AddFragment((AppCompatActivity)Activity, Resource.Id.frameContainer, new PlaceDetailFragment(CurBooking?.Pickup?.Address?.GEOLocation, CurBooking?.Pickup?.Address?.DataFields, (placeDetailFragment, resultDataFields) =>
 				{
 					FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, placeDetailFragment);
+					if (resultDataFields != null)
+						CurBooking.Pickup.Address.DataFields = resultDataFields;
 					CheckDataFields();
 				}), false);
 
@@ -332,7 +318,7 @@ namespace NordeRo.GlobalBooker.Fragments
 						case BookingPaymentMethod.Account:
                                 if (model.AccountReValidationRequired)
                                 {
-                                    LORRIRIAAlertDialogWithTwoButtons lorriRiaAlertDialog = new LORRIRIAAlertDialogWithTwoButtons(Resources.GetString(CultureHelper.Instance.LanguageServiceInstance.GetTextValue(LanguageKeyConstants.ACCOUNT, Resource.String.account)), Resources.GetString(CultureHelper.Instance.LanguageServiceInstance.GetTextValue(LanguageKeyConstants.REVALIDATE_ACCOUNT, Resource.String.revalidate_account)), Resources.GetString(CultureHelper.Instance.LanguageServiceInstance.GetTextValue(LanguageKeyConstants.CANCEL, Resource.String.cancel)), Resources.GetString(CultureHelper.Instance.LanguageServiceInstance.GetTextValue(LanguageKeyConstants.OK, Resource.String.ok)), null, () => { 
+                                    LORRIRIAAlertDialogWithTwoButtons lorriRiaAlertDialog = new LORRIRIAAlertDialogWithTwoButtons(Resources.GetString(Resource.String.account), Resources.GetString(Resource.String.revalidate_account), Resources.GetString(Resource.String.cancel), Resources.GetString(Resource.String.ok), null, () => { 
                                     });
                                     lorriRiaAlertDialog.Show(ParentFragmentManager, "Revalidate Account Dialog");
                                 }
@@ -353,7 +339,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                         // length 6, "12345" is ignored.
                                         if ((model.AccountDetails?.OrderNumberRequired ?? false) && string.IsNullOrWhiteSpace(CurBooking.Account?.OrderNumber))
                                         {
-                                            new AccountInfoDialogFragment(Resources.GetString(CultureHelper.Instance.LanguageServiceInstance.GetTextValue(LanguageKeyConstants.ORDER_NUMBER_ID, Resource.String.order_number)), CurBooking.Account?.OrderNumber, false, false, (orderNumber) =>
+                                            new AccountInfoDialogFragment(Resources.GetString(Resource.String.order_number), CurBooking.Account?.OrderNumber, false, false, (orderNumber) =>
                                             {
                                                 string trimmedOrderNr = orderNumber?.Trim();
                                                 if (!string.IsNullOrWhiteSpace(trimmedOrderNr))
@@ -374,10 +360,17 @@ namespace NordeRo.GlobalBooker.Fragments
                                                 }
                                             }, false).Show(ParentFragmentManager, "Order Number Dialog");
                                         }
-                                        else if (model.AccountDetails?.ExternallyVerified == true && model.AccountDetails?.RequiresCoPayment == true && CurBooking.CoPaymentMethod == BookingPaymentMethod.None)
+                                        else if (model.AccountDetails?.ExternallyVerified == true && model.AccountDetails?.RequiresCoPayment == true && (CurBooking.CoPaymentMethod ?? BookingPaymentMethod.None) == BookingPaymentMethod.None)
                                         {
                                             FragmentsManager.Instance.AddFragment((AppCompatActivity)Activity, Resource.Id.frameContainer, new CoPaymentFragment(model.AccountDetails, bookLaterPressed, false, false, (accountDetails, coPaymentFragment) =>
                                             {
+                                                // The co-payment chosen on that screen goes with the
+                                                // booking, which then continues as for any account.
+                                                FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, coPaymentFragment);
+                                                CurBooking.CoPaymentMethod = coPaymentFragment.CoPaymentMethod;
+                                                if (bookLaterPressed)
+                                                    CreateFutureBooking();
+                                                else CreateCurrentBooking();
                                             }));
                                         }
                                         else
@@ -392,6 +385,8 @@ namespace NordeRo.GlobalBooker.Fragments
                                         FragmentsManager.Instance.AddFragment((AppCompatActivity)Activity, Resource.Id.frameContainer, new AccountFragment((accountDetails, accountFragment) =>
                                         {
                                             FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, accountFragment);
+                                            if (CurBooking != null && accountDetails != null)
+                                                CurBooking.Account = new BookingAccount(accountDetails);
 
                                             // After the account screen closes, the booking is
                                             // retried only if the booking can still be made.
@@ -436,6 +431,32 @@ namespace NordeRo.GlobalBooker.Fragments
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// The pickup's data fields count as checked once every mandatory field has content.
+		/// </summary>
+		private void CheckDataFields()
+		{
+			_dataFieldsChecked = CurBooking?.Pickup?.Address?.DataFields?.All(df => df?.IsMandatory != true || !string.IsNullOrWhiteSpace(df.FieldContent)) ?? true;
+		}
+
+		/// <summary>
+		/// Polls the nearby cars at once, which redraws their markers around the booking's pickup.
+		/// </summary>
+		private void UpdateMarkers()
+		{
+			_nearbyCarHandler?.Post(_nearbyCarRunnable);
+		}
+
+		/// <summary>
+		/// Applies the home defaults' preferred driver to the booking, as CreateBooking does.
+		/// </summary>
+		private void UpdatePreferredDriver()
+		{
+			GlobalBookerModel model = GlobalBookerModel.Instance;
+			CurBooking.IsPreferredDriver = IsHomeBooking() && model.HomeBookingDefaults?.PreferredDriverNumber != null && model.HostConfigurationHome?.HostSettings?.PreferredDriverEnabled == true;
+			CurBooking.PreferredDriverNumber = CurBooking.IsPreferredDriver ? model.HomeBookingDefaults?.PreferredDriverNumber?.ToString() : null;
 		}
 	}
 }

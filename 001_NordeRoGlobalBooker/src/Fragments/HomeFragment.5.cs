@@ -341,7 +341,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                     FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, fragment, true, true);
                                     UI(() =>
                                     {
-                                        OnActiveRide(_bookingDetailsFragment.Booking.Id, true);
+                                        OnActiveRide(_bookingDetailsFragment.Booking.Identifier?.Identifier, true);
                                     });
                                     _bookingDetailsFragment = null;
                                     lock (_bookingLock)
@@ -374,7 +374,7 @@ namespace NordeRo.GlobalBooker.Fragments
                             FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, fragment, true, true);
                             UI(() =>
                             {
-                                OnActiveRide(_bookingDetailsFragment.Booking.Id, true);
+                                OnActiveRide(_bookingDetailsFragment.Booking.Identifier?.Identifier, true);
                             });
                             _bookingDetailsFragment = null;
                             lock (_bookingLock)
@@ -397,7 +397,7 @@ namespace NordeRo.GlobalBooker.Fragments
                     // at once with that method. Any other failure only shows the message.
                     if (externalVerificationFailed)
                     {
-                        if (CurBooking?.CoPaymentMethod != BookingPaymentMethod.None)
+                        if ((CurBooking?.CoPaymentMethod ?? BookingPaymentMethod.None) != BookingPaymentMethod.None)
                         {
                             // The fleet's own name for the payment method is preferred. The
                             // generic cash, card and other strings are used only when the fleet
@@ -479,7 +479,7 @@ namespace NordeRo.GlobalBooker.Fragments
             // loop.
             foreach (var marker in _vehicleMarkers.ToDictionary(entry => entry.Key, entry => entry.Value))
             {
-                var vehicleDetails = vehiclesList.Find(vehicle => vehicle.Id == marker.Key);
+                var vehicleDetails = vehiclesList.Find(vehicle => vehicle.Identifier == marker.Key);
                 if (vehicleDetails == null)
                 {
                     Activity?.RunOnUiThread(() =>
@@ -680,5 +680,25 @@ namespace NordeRo.GlobalBooker.Fragments
         }
 
         private static int REASON_GESTURE = 1;
+
+        // This home screen has no shake detector and no floating ride card: the detector is only
+        // marked on or off, the card stays null and the active ride is only remembered.
+        bool _shakeDetectorStarted;
+        string _activeRideBookingId;
+
+        private void StartShakeDetector() => _shakeDetectorStarted = true;
+
+        private void ReleaseShakeDetector() => _shakeDetectorStarted = false;
+
+        private void UI(Action action) => Activity?.RunOnUiThread(action);
+
+        private void OnActiveRide(string bookingId, bool isActive) => _activeRideBookingId = isActive ? bookingId : null;
+
+        private ActiveRideCard FloatingCard { get; set; }
+
+        private class ActiveRideCard
+        {
+            public bool Clicked { get; set; }
+        }
     }
 }

@@ -6,6 +6,7 @@ using Android.Widget;
 using AndroidX.AppCompat.App;
 using AndroidX.RecyclerView.Widget;
 using NordeRo.GlobalBooker.Activities;
+using NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments;
 using NordeRo.GlobalBooker.Fragments.DialogFragments;
 using NordeRo.GlobalBooker.Interfaces;
 using NordeRo.GlobalBooker.Managers;
@@ -674,6 +675,53 @@ namespace NordeRo.GlobalBooker.Fragments
                         dialogFragment.Show(cdw.ParentFragmentManager, "Estimate Error Dialog");
                     }
                 }
+            }
+
+            /// <summary>
+            /// Back from the destination picker closes only the picker.
+            /// </summary>
+            internal void ceg(AddressSelectionFragment fragment)
+            {
+                FragmentsManager.Instance.RemoveFragment(cdw.Activity as AppCompatActivity, fragment, true, true);
+            }
+        }
+
+        /// <summary>
+        /// An estimate that came back for the destination prompt.
+        /// </summary>
+        private sealed class io
+        {
+            public im cej;
+
+            public ServiceEstimateResponseData data;
+        }
+
+        /// <summary>
+        /// The quote prompt for an estimate.
+        /// </summary>
+        private sealed class ip
+        {
+            public io cem;
+
+            public string title;
+
+            /// <summary>
+            /// Accepting books at once at the quoted price, keeping the tip only when it was
+            /// accepted with the tip.
+            /// </summary>
+            internal void cen()
+            {
+                HomeFragment fragment = cem.cej.cdw;
+                new AcceptQuoteAndBookBottomSheetDialogFragment(title, withTip =>
+                {
+                    fragment.CurBooking.Price = new BookingPrice() { Type = BookingPriceType.Quote, Amount = fragment.EstimateAmount(cem.data) };
+                    fragment.CurBooking.CurrencySymbol = cem.data?.CurrencySymbol?.Clone() as string;
+                    fragment.CurBooking.CurrencyCode = cem.data?.CurrencyCode?.Clone() as string;
+                    if (!withTip)
+                        fragment.CurBooking.Tip = null;
+
+                    fragment._btnBookNow.PerformClick();
+                }, fragment.Activity as AppCompatActivity, cem.cej.tipString).Show(fragment.ParentFragmentManager, "Quote Dialog");
             }
         }
     }

@@ -118,7 +118,7 @@ namespace NordeRo.GlobalBooker.Fragments
                     else if (_rvRoamingSettings.Visibility == Android.Views.ViewStates.Visible)
                     {
                         Activity?.RunOnUiThread(() => { _progressBar.Visibility = Android.Views.ViewStates.Visible; });
-                        GlobalBookerModel.Instance.ChangeDefaults(_roamingBookingDefaults, null, true, (string errorMessage) =>
+                        GlobalBookerModel.Instance.ChangeDefaults(_roamingBookingDefaults, null, false, (string errorMessage) =>
                         {
                             Activity?.RunOnUiThread(() =>
                             {
@@ -156,7 +156,7 @@ namespace NordeRo.GlobalBooker.Fragments
                             _customerSettings = GlobalBookerModel.Instance?.Customer?.Settings?.Clone() as CustomerSettings;
                             _notificationSettingsAdapter.NotifyDataSetChanged();
                         }
-                        else if (string.IsNullOrWhiteSpace(errorMessage))
+                        else
                         {
                             new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.notification_settings_update_failed), errorMessage, null)?.Show(ParentFragmentManager, "Notification Settings Update Failed Dialog");
                         }
@@ -611,12 +611,12 @@ namespace NordeRo.GlobalBooker.Fragments
                         _homeSettingsAdapter.NotifyDataSetChanged();
                     }));
                 else
-                    FragmentsManager.Instance.AddFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, Resource.Id.frameContainer, new AddCardFragment(paymentGateway, isUseCase:true, isCityRoaming:false, cameFromRegisteredCardsFragment:false, onCloseCalled: (bool isSuccess, CreditCardRegistration registration, AddCardFragment addCardFragment) =>
+                    FragmentsManager.Instance.AddFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, Resource.Id.frameContainer, new AddCardFragment(paymentGateway, isHomeGateway:true, addAsDefault:false, canBeSkipped:false, callbackAction: (bool isSuccess, CreditCardRegistration registration, AddCardFragment addCardFragment) =>
                     {
                         FragmentsManager.Instance.RemoveFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, addCardFragment, true, true);
                         _homeBookingDefaults = GlobalBookerModel.Instance.HomeBookingDefaults;
                         _homeSettingsAdapter.NotifyDataSetChanged();
-                    }, isValidProfileName: IsValidProfileName));
+                    }, checkDuplicateNameFunc: IsValidProfileName));
             }
             else if(type == SettingType.PreferredDriver)
             {
@@ -684,12 +684,12 @@ namespace NordeRo.GlobalBooker.Fragments
                         _roamingSettingsAdapter.NotifyDataSetChanged();
                     }));
                 else
-                    FragmentsManager.Instance.AddFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, Resource.Id.frameContainer, new AddCardFragment(paymentGateway, isUseCase: false, isCityRoaming: false, cameFromRegisteredCardsFragment: false, onCloseCalled: (bool isSuccess, CreditCardRegistration registration, AddCardFragment addCardFragment) =>
+                    FragmentsManager.Instance.AddFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, Resource.Id.frameContainer, new AddCardFragment(paymentGateway, isHomeGateway: false, addAsDefault: false, canBeSkipped: false, callbackAction: (bool isSuccess, CreditCardRegistration registration, AddCardFragment addCardFragment) =>
                     {
                         FragmentsManager.Instance.RemoveFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, addCardFragment, true, true);
                         _roamingBookingDefaults = GlobalBookerModel.Instance.RoamingBookingDefaults;
                         _roamingSettingsAdapter.NotifyDataSetChanged();
-                    }, isValidProfileName: IsValidProfileName));
+                    }, checkDuplicateNameFunc: IsValidProfileName));
             }
         }
     }

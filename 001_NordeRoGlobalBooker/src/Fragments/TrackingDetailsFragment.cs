@@ -512,6 +512,7 @@ namespace NordeRo.GlobalBooker.Fragments
                             // On success only the saved list is reloaded, so numbers the user
                             // picked or typed but has not saved yet are kept.
                             BindTrackerContacts(true, false, true);
+                            onDone?.Invoke(true);
                         }
                         else
                         {

@@ -169,18 +169,11 @@ namespace NordeRo.GlobalBooker.Models
                                     booking = BookingHistory.AddBooking(responseData.Booking, _customerRealm);
                                 }
 
-                                // The text response is preferred, then the server error message,
-                                // then the generic resource string. This order applies whether or
-                                // not a booking was stored.
-                                if(!string.IsNullOrWhiteSpace(response.Response as string))
-                                    callbackAction?.Invoke((string)response.Response, booking);
-                                else if(!string.IsNullOrWhiteSpace(response.ErrorMessage))
-                                    callbackAction?.Invoke(response.ErrorMessage, booking);
-                                else
-                                    callbackAction?.Invoke(Application.Context.Resources.GetString(Resource.String.booking_creation_error), booking);
+                                // The server's message, if any, is shown before the booking opens.
+                                callbackAction?.Invoke(responseData.Message, booking);
                             }
-                            else if(!string.IsNullOrWhiteSpace(response.Response as string))
-                                callbackAction?.Invoke((string)response.Response, null);
+                            else if(!string.IsNullOrWhiteSpace(responseData.Message))
+                                callbackAction?.Invoke(responseData.Message, null);
                             else if(!string.IsNullOrWhiteSpace(response.ErrorMessage))
                                 callbackAction?.Invoke(response.ErrorMessage, null);
                             else

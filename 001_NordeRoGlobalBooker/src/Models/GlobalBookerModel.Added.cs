@@ -544,6 +544,61 @@ namespace NordeRo.GlobalBooker.Models
             request.Execute(true);
         }
 
+        /// <summary>
+        /// Removes a registered card (RegisteredCardsFragment); the callback gets whether that
+        /// worked and the error text.
+        /// </summary>
+        public void RemoveCard(CreditCardRegistration card, bool isHome, Action<bool, string> callbackAction)
+        {
+            var requestData = new RemoveCreditCardRequestData { Identifier = card?.Identifier };
+
+            var request = new RemoveCreditCardRequest(isHome ? RequestType.HostHome : RequestType.HostRoaming, requestData) { Delegate = this };
+            request.OnSuccess += (apiRequest, response) =>
+            {
+                if (response is RemoveCreditCardResponse && response.Success &&
+                    response.Response is RemoveCreditCardResponseData cards)
+                {
+                    ProcessCards(cards, isHome);
+                    callbackAction?.Invoke(true, null);
+                }
+                else callbackAction?.Invoke(false, ErrorText(response, Resource.String.card_remove_failed));
+            };
+            request.OnFailed += apiRequest =>
+            {
+                callbackAction?.Invoke(false, Application.Context.Resources.GetString(Resource.String.card_remove_failed));
+            };
+            request.Execute(true);
+        }
+
+        /// <summary>
+        /// Makes a registered card the default one (RegisteredCardsFragment); the callback gets
+        /// whether that worked and the error text.
+        /// </summary>
+        public void SetDefaultCard(CreditCardRegistration card, bool isHome, Action<bool, string> callbackAction)
+        {
+            var defaultCard = card?.Clone() as CreditCardRegistration;
+            if (defaultCard != null)
+                defaultCard.IsDefault = true;
+            var requestData = new UpdateCreditCardRequestData { Card = defaultCard };
+
+            var request = new UpdateCreditCardRequest(isHome ? RequestType.HostHome : RequestType.HostRoaming, requestData) { Delegate = this };
+            request.OnSuccess += (apiRequest, response) =>
+            {
+                if (response is UpdateCreditCardResponse && response.Success &&
+                    response.Response is UpdateCreditCardResponseData cards)
+                {
+                    ProcessCards(cards, isHome);
+                    callbackAction?.Invoke(true, null);
+                }
+                else callbackAction?.Invoke(false, ErrorText(response, Resource.String.card_update_failed));
+            };
+            request.OnFailed += apiRequest =>
+            {
+                callbackAction?.Invoke(false, Application.Context.Resources.GetString(Resource.String.card_update_failed));
+            };
+            request.Execute(true);
+        }
+
         #endregion
 
         #region Bookings

@@ -39,7 +39,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
         public DefaultTipSelectionDialogFragment(Action<TipInfo> callbackAction)
         {
             // _bookingTip is not assigned before this line runs, so the type starts as Unknown
-            // unless one tip list is dropped below.
+            // until one tip list is dropped below or the first listed type is taken.
             _selectedTipType = _bookingTip?.TipType ?? TipType.Unknown;
             _callbackAction = callbackAction;
 
@@ -74,6 +74,9 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
             // Keeps the first tip of each type in order of first appearance. Tip type picker
             // indexes map straight into this list.
             _uniqueTips = _allTips?.GroupBy(t => t.TipType)?.Select(t => t.First())?.ToList();
+            // The type wheel starts on the first type, so the amounts of that type are shown.
+            if (_selectedTipType == TipType.Unknown && _uniqueTips?.Count > 0)
+                _selectedTipType = _uniqueTips[0].TipType;
         }
 
         #endregion
@@ -198,8 +201,8 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
         /// </summary>
         private void OnSelectClicked(object sender, EventArgs args)
         {
-            // _bookingTip is only assigned when the tip picker value changes, so this can pass
-            // null if the user never moved the picker.
+            // The tip shown on the amount wheel is the one chosen, whether or not the wheel moved.
+            _bookingTip = _allTips?.Where(i => i.TipType == _selectedTipType).ElementAtOrDefault(_tipPicker.Value) ?? _bookingTip;
             _callbackAction.Invoke(_bookingTip);
             Dismiss();
         }

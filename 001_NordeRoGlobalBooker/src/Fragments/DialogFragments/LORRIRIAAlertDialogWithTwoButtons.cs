@@ -17,7 +17,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
         private readonly Action _firstCallbackAction, _secondCallbackAction;
 
         public LORRIRIAAlertDialogWithTwoButtons(string title, string message, string firstButtonTitle,
-            string secondButtonTitle, Action firstCallbackAction, Action secondCallbackAction)
+            string secondButtonTitle, Action firstCallbackAction, Action secondCallbackAction = null)
         {
             _title = title;
             _message = message;

@@ -51,7 +51,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
                 minimumTip = _bookingTip.Amount;
 
             _allTips            = v?.Tips?.Where(t => t.Amount >= minimumTip)?.ToList();
-            _fixedTips          = v?.Tips?.Where(t => t.TipType == TipType.Fixed && t.Amount >= minimumTip)?.ToList();
+            _fixedTips          = v?.Tips?.Where(t => t.TipType == TipType.Amount && t.Amount >= minimumTip)?.ToList();
             // An empty filtered list is replaced by a single zero-amount placeholder, so the
             // identifier check below still has an element to read.
             if (_fixedTips?.Count == 0)
@@ -215,7 +215,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
             var position = args.NewVal;
             // The wheel position indexes the fixed or percentage list directly, so both lists must
             // keep the order used to fill the wheel.
-            _bookingTip = _selectedTipType == TipType.Fixed ? _fixedTips[position] : _percentageTips[position];
+            _bookingTip = _selectedTipType == TipType.Amount ? _fixedTips[position] : _percentageTips[position];
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for AndroidX.AppCompat.App.ActionBar (AndroidX): the support action bar over a Toolbar.
-// Its home (up) button reaches the activity's OnOptionsItemSelected with Android.Resource.Id.Home.
+// With home-as-up shown, the toolbar's navigation button reaches the activity's
+// OnOptionsItemSelected with the item Android.Resource.Id.Home.
 using Android.Graphics.Drawables;
 using Android.Views;
 using AndroidX.AppCompat.Widget;
@@ -8,21 +9,17 @@ namespace AndroidX.AppCompat.App
 {
     public partial class ActionBar : Java.Lang.Object
     {
-        public const int HomeId = 16908332;
+        readonly Toolbar _toolbar;
 
         internal ActionBar(AppCompatActivity activity, Toolbar toolbar)
         {
-            Toolbar = toolbar;
-            toolbar.HomeAction = () => activity.OnOptionsItemSelected(new MenuItemImpl(HomeId));
+            _toolbar = toolbar;
+            toolbar.HomeAction = () => activity.OnOptionsItemSelected(new MenuItemImpl(Android.Resource.Id.Home));
         }
-
-        internal Toolbar Toolbar { get; }
-
-        public bool DisplayHomeAsUpEnabled { get; private set; }
 
         public Drawable HomeAsUpIndicator { get; private set; }
 
-        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => DisplayHomeAsUpEnabled = showHomeAsUp;
+        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => _toolbar.ShowsNavigation = showHomeAsUp;
 
         public void SetHomeAsUpIndicator(Drawable indicator) => HomeAsUpIndicator = indicator;
     }

@@ -19,10 +19,7 @@ namespace AndroidX.AppCompat.App
 
         public ActionBar SupportActionBar { get; private set; }
 
-        public void SetSupportActionBar(Toolbar toolbar)
-        {
-            if (SupportActionBar?.Toolbar != null) SupportActionBar.Toolbar.HomeAction = null;
-            SupportActionBar = toolbar == null ? null : new ActionBar(this, toolbar);
-        }
+        // A toolbar that was the action bar before keeps its navigation button, as on Android.
+        public void SetSupportActionBar(Toolbar toolbar) => SupportActionBar = toolbar == null ? null : new ActionBar(this, toolbar);
     }
 }

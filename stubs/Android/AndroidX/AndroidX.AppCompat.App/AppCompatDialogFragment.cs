@@ -18,6 +18,6 @@ namespace AndroidX.AppCompat.App
         {
         }
 
-        public override Dialog OnCreateDialog(Bundle savedInstanceState) => new AppCompatDialog(RequireContext());
+        public override Dialog OnCreateDialog(Bundle savedInstanceState) => new AppCompatDialog(RequireActivity());
     }
 }

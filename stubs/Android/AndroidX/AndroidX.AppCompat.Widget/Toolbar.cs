@@ -1,10 +1,12 @@
-// Stand-in for AndroidX.AppCompat.Widget.Toolbar (AndroidX): a view group for the screen's title
-// bar. Its navigation (up/menu) button is pressed with PerformNavigationClick (the host): the
-// NavigationClick handlers run, else the support action bar's home item reaches the activity.
+// Stand-in for AndroidX.AppCompat.Widget.Toolbar (AndroidX): the screen's title bar. Its navigation
+// (up/menu) button is a child view with the id android:id/home, shown once the support action bar
+// over it has SetDisplayHomeAsUpEnabled(true); tapping it (or PerformNavigationClick) runs the
+// NavigationClick handlers, else the activity's OnOptionsItemSelected with the home item.
 using System;
 using Android.Content;
 using Android.Util;
 using Android.Views;
+using Android.Widget;
 
 namespace AndroidX.AppCompat.Widget
 {
@@ -12,27 +14,26 @@ namespace AndroidX.AppCompat.Widget
     {
         public Toolbar(Context context) : base(context)
         {
+            AddView(new NavigationButton(this));
         }
 
         public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs)
         {
+            AddView(new NavigationButton(this));
         }
 
         public event EventHandler<NavigationClickEventArgs> NavigationClick;
 
-        // Set while this toolbar is an activity's support action bar.
+        // Set by the support action bar over this toolbar.
         internal Action HomeAction;
+        internal bool ShowsNavigation;
 
-        /// <summary>Presses the navigation button; false when nothing handles it.</summary>
+        /// <summary>Presses the navigation button (host); false when it is not shown.</summary>
         public bool PerformNavigationClick()
         {
-            if (NavigationClick != null)
-            {
-                NavigationClick(this, new NavigationClickEventArgs(this));
-                return true;
-            }
-            if (HomeAction == null) return false;
-            HomeAction();
+            if (!ShowsNavigation) return false;
+            if (NavigationClick != null) NavigationClick(this, new NavigationClickEventArgs(this));
+            else HomeAction?.Invoke();
             return true;
         }
 
@@ -44,6 +45,25 @@ namespace AndroidX.AppCompat.Widget
             }
 
             public View View { get; }
+        }
+
+        sealed class NavigationButton : ImageView
+        {
+            readonly Toolbar _toolbar;
+
+            public NavigationButton(Toolbar toolbar) : base(toolbar.Context)
+            {
+                _toolbar = toolbar;
+                Id = Android.Resource.Id.Home;
+                Clickable = true;
+                Click += (sender, e) => toolbar.PerformNavigationClick();
+            }
+
+            public override ViewStates Visibility
+            {
+                get => _toolbar.ShowsNavigation ? base.Visibility : ViewStates.Gone;
+                set => base.Visibility = value;
+            }
         }
     }
 }

@@ -34,13 +34,7 @@ namespace AndroidX.DrawerLayout.Widget
 
         public void AddDrawerListener(IDrawerListener listener) => _listeners.Add(listener);
 
-        public void RemoveDrawerListener(IDrawerListener listener) => _listeners.Remove(listener);
-
-        public bool IsDrawerOpen(int gravity) => FindDrawer(gravity)?.Visibility == ViewStates.Visible;
-
         public void OpenDrawer(int gravity) => SetOpen(FindDrawer(gravity), true);
-
-        public void CloseDrawer(int gravity) => SetOpen(FindDrawer(gravity), false);
 
         public void CloseDrawers()
         {

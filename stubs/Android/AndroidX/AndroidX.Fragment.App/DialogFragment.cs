@@ -26,8 +26,6 @@ namespace AndroidX.Fragment.App
 
         public Dialog Dialog { get; private set; }
 
-        public bool ShowsDialog { get; set; } = true;
-
         public bool Cancelable
         {
             get => _cancelable;
@@ -38,7 +36,7 @@ namespace AndroidX.Fragment.App
             }
         }
 
-        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(RequireContext());
+        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(RequireActivity());
 
         public virtual void Show(FragmentManager manager, string tag)
         {
@@ -48,11 +46,9 @@ namespace AndroidX.Fragment.App
             manager.BeginTransaction().Add(this, tag).Commit();
         }
 
-        public virtual void Dismiss() => DismissInternal(false);
+        public virtual void Dismiss() => DismissInternal();
 
-        public virtual void DismissAllowingStateLoss() => DismissInternal(true);
-
-        void DismissInternal(bool allowStateLoss)
+        void DismissInternal()
         {
             if (_dismissed) return;
             _dismissed = true;
@@ -68,7 +64,7 @@ namespace AndroidX.Fragment.App
         public override LayoutInflater OnGetLayoutInflater(Bundle savedInstanceState)
         {
             var inflater = base.OnGetLayoutInflater(savedInstanceState);
-            if (!ShowsDialog || Dialog != null) return inflater;
+            if (Dialog != null) return inflater;
             Dialog = OnCreateDialog(savedInstanceState);
             if (Dialog == null) return inflater;
             Dialog.OwnerActivity = Activity;
@@ -84,7 +80,7 @@ namespace AndroidX.Fragment.App
 
         internal virtual void OnDismiss(Dialog dialog)
         {
-            DismissInternal(true);
+            DismissInternal();
         }
 
         internal override void AfterActivityCreated()

@@ -41,29 +41,13 @@ namespace AndroidX.Fragment.App
         /// <summary>The container view id it was added to (or its layout id).</summary>
         public int Id { get; internal set; }
 
-        public Fragment ParentFragment { get; internal set; }
-
         public FragmentManager ParentFragmentManager { get; internal set; }
-
-        public FragmentManager FragmentManager => ParentFragmentManager;
 
         public FragmentManager ChildFragmentManager => _childFragmentManager ?? (_childFragmentManager = new FragmentManager(this));
 
         public bool IsAdded { get; internal set; }
 
-        public bool IsHidden { get; internal set; }
-
-        public bool IsRemoving { get; internal set; }
-
-        public bool IsResumed => State == Resumed;
-
-        public bool IsVisible => IsAdded && !IsHidden && View != null && View.Parent != null && View.Visibility == ViewStates.Visible;
-
-        public LayoutInflater LayoutInflater => OnGetLayoutInflater(null);
-
-        public FragmentActivity RequireActivity() => Activity ?? throw new InvalidOperationException("Fragment " + this + " not attached to an activity.");
-
-        public Context RequireContext() => RequireActivity();
+        internal FragmentActivity RequireActivity() => Activity ?? throw new InvalidOperationException("Fragment " + this + " not attached to an activity.");
 
         // ---- lifecycle -----------------------------------------------------------------------
 
@@ -118,10 +102,6 @@ namespace AndroidX.Fragment.App
         }
 
         public virtual void OnDetach()
-        {
-        }
-
-        public virtual void OnHiddenChanged(bool hidden)
         {
         }
 

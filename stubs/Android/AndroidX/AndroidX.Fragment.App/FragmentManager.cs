@@ -104,9 +104,7 @@ namespace AndroidX.Fragment.App
             if (containerId != 0) fragment.Id = containerId;
             if (tag != null) fragment.Tag = tag;
             fragment.ParentFragmentManager = this;
-            fragment.ParentFragment = _parent;
             fragment.IsAdded = true;
-            fragment.IsRemoving = false;
             _added.Add(fragment);
             MoveToState(fragment, _hostState);
         }
@@ -114,10 +112,8 @@ namespace AndroidX.Fragment.App
         internal void RemoveFragment(Fragment fragment)
         {
             if (!_added.Remove(fragment)) return;
-            fragment.IsRemoving = true;
             fragment.IsAdded = false;
             MoveToState(fragment, Fragment.Initializing);
-            fragment.IsRemoving = false;
         }
 
         internal void ReplaceFragments(int containerId, Fragment fragment, string tag)
@@ -125,14 +121,6 @@ namespace AndroidX.Fragment.App
             foreach (var old in _added.Where(f => f.Id == containerId && f != fragment).ToList())
                 RemoveFragment(old);
             if (!_added.Contains(fragment)) AddFragment(fragment, containerId, tag);
-        }
-
-        internal void SetHidden(Fragment fragment, bool hidden)
-        {
-            if (fragment.IsHidden == hidden) return;
-            fragment.IsHidden = hidden;
-            if (fragment.View != null) fragment.View.Visibility = hidden ? ViewStates.Gone : ViewStates.Visible;
-            fragment.OnHiddenChanged(hidden);
         }
 
         // ---- lifecycle ----------------------------------------------------------------------
@@ -154,7 +142,6 @@ namespace AndroidX.Fragment.App
             {
                 f.Activity = Activity;
                 f.ParentFragmentManager = this;
-                f.ParentFragment = _parent;
                 f.OnAttach(Activity);
                 f.State = Fragment.Attached;
                 f.OnCreate(null);

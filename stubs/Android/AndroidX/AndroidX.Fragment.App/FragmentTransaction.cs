@@ -1,5 +1,5 @@
-// Stand-in for AndroidX.Fragment.App.FragmentTransaction (AndroidX): records add, replace,
-// remove, show and hide; Commit queues them on their FragmentManager, which runs them in order.
+// Stand-in for AndroidX.Fragment.App.FragmentTransaction (AndroidX): records add, replace and
+// remove; Commit queues them on their FragmentManager, which runs them in order.
 using System;
 using System.Collections.Generic;
 
@@ -7,10 +7,7 @@ namespace AndroidX.Fragment.App
 {
     public partial class FragmentTransaction : Java.Lang.Object
     {
-        public const int TransitNone = 0;
         public const int TransitFragmentOpen = 4097;
-        public const int TransitFragmentClose = 8194;
-        public const int TransitFragmentFade = 4099;
 
         readonly FragmentManager _manager;
         readonly List<Action> _ops = new List<Action>();
@@ -23,15 +20,11 @@ namespace AndroidX.Fragment.App
 
         public FragmentTransaction Add(Fragment fragment, string tag) => Add(0, fragment, tag);
 
-        public FragmentTransaction Add(int containerViewId, Fragment fragment) => Add(containerViewId, fragment, null);
-
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
         {
             _ops.Add(() => _manager.AddFragment(fragment, containerViewId, tag));
             return this;
         }
-
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Replace(containerViewId, fragment, null);
 
         public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag)
         {
@@ -46,41 +39,18 @@ namespace AndroidX.Fragment.App
             return this;
         }
 
-        public FragmentTransaction Show(Fragment fragment)
-        {
-            _ops.Add(() => _manager.SetHidden(fragment, false));
-            return this;
-        }
-
-        public FragmentTransaction Hide(Fragment fragment)
-        {
-            _ops.Add(() => _manager.SetHidden(fragment, true));
-            return this;
-        }
-
         public FragmentTransaction SetTransition(int transit) => this;
 
         public int Commit() => CommitInternal();
 
         public int CommitAllowingStateLoss() => CommitInternal();
 
-        public void CommitNow()
-        {
-            CheckNotCommitted();
-            Execute();
-        }
-
         int CommitInternal()
-        {
-            CheckNotCommitted();
-            _manager.Enqueue(this);
-            return -1;
-        }
-
-        void CheckNotCommitted()
         {
             if (_committed) throw new InvalidOperationException("commit already called");
             _committed = true;
+            _manager.Enqueue(this);
+            return -1;
         }
 
         internal void Execute()

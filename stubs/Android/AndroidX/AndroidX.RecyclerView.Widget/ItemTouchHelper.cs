@@ -10,7 +10,7 @@ namespace AndroidX.RecyclerView.Widget
 {
     public partial class ItemTouchHelper : RecyclerView.ItemDecoration
     {
-        public const int Up = 1, Down = 2, Left = 4, Right = 8, Start = 16, End = 32;
+        public const int Left = 4, Right = 8, Start = 16, End = 32;
         public const int ActionStateIdle = 0, ActionStateSwipe = 1, ActionStateDrag = 2;
 
         readonly Callback _callback;
@@ -49,8 +49,7 @@ namespace AndroidX.RecyclerView.Widget
             else return false;
 
             var canvas = new Canvas();
-            float dX = direction == Left ? -holder.ItemView.Width : direction == Right ? holder.ItemView.Width : 0;
-            float dY = direction == Up ? -holder.ItemView.Height : direction == Down ? holder.ItemView.Height : 0;
+            float dX = direction == Left ? -holder.ItemView.Width : holder.ItemView.Width, dY = 0;
             _callback.OnSelectedChanged(holder, ActionStateSwipe);
             _callback.OnChildDraw(canvas, _recyclerView, holder, dX, dY, ActionStateSwipe, true);
             _callback.OnChildDrawOver(canvas, _recyclerView, holder, dX, dY, ActionStateSwipe, true);
@@ -67,7 +66,7 @@ namespace AndroidX.RecyclerView.Widget
             public static int MakeMovementFlags(int dragFlags, int swipeFlags) =>
                 MakeFlag(ActionStateIdle, swipeFlags | dragFlags) | MakeFlag(ActionStateSwipe, swipeFlags) | MakeFlag(ActionStateDrag, dragFlags);
 
-            public static int MakeFlag(int actionState, int directions) => directions << (actionState * 8);
+            static int MakeFlag(int actionState, int directions) => directions << (actionState * 8);
 
             public abstract int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder);
 
@@ -99,12 +98,8 @@ namespace AndroidX.RecyclerView.Widget
                 _swipeDirs = swipeDirs;
             }
 
-            public virtual int GetSwipeDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => _swipeDirs;
-
-            public virtual int GetDragDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => _dragDirs;
-
             public override int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) =>
-                MakeMovementFlags(GetDragDirs(recyclerView, viewHolder), GetSwipeDirs(recyclerView, viewHolder));
+                MakeMovementFlags(_dragDirs, _swipeDirs);
         }
 
         // Moving a row's view with the finger; nothing moves on this screen, so nothing is kept.

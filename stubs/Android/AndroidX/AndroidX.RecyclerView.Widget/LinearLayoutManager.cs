@@ -9,28 +9,19 @@ namespace AndroidX.RecyclerView.Widget
         public const int Horizontal = RecyclerView.Horizontal;
         public const int Vertical = RecyclerView.Vertical;
 
-        public LinearLayoutManager(Context context) : this(context, Vertical, false)
-        {
-        }
-
         public LinearLayoutManager(Context context, int orientation, bool reverseLayout)
         {
             Orientation = orientation;
-            ReverseLayout = reverseLayout;
         }
 
         public virtual int Orientation { get; set; }
-
-        public bool ReverseLayout { get; set; }
     }
 
     public partial class GridLayoutManager : LinearLayoutManager
     {
-        public GridLayoutManager(Context context, int spanCount) : base(context)
+        // One span per row is all the app asks for; spans are not laid out here.
+        public GridLayoutManager(Context context, int spanCount) : base(context, Vertical, false)
         {
-            SpanCount = spanCount;
         }
-
-        public int SpanCount { get; set; }
     }
 }

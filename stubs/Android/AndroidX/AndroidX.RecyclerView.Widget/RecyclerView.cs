@@ -73,8 +73,6 @@ namespace AndroidX.RecyclerView.Widget
 
         public void SetItemAnimator(ItemAnimator animator) => _animator = animator;
 
-        public ItemAnimator GetItemAnimator() => _animator;
-
         public void AddItemDecoration(ItemDecoration decor) => _decorations.Add(decor);
 
         public void AddOnScrollListener(OnScrollListener listener) => _scrollListeners.Add(listener);
@@ -89,9 +87,7 @@ namespace AndroidX.RecyclerView.Widget
             return position >= 0 && position < _holders.Count ? _holders[position] : null;
         }
 
-        public ViewHolder GetChildViewHolder(View child) => _holders.FirstOrDefault(h => h != null && h.ItemView == child);
-
-        public int GetChildAdapterPosition(View child) => GetChildViewHolder(child)?.AdapterPosition ?? NoPosition;
+        public int GetChildAdapterPosition(View child) => _holders.FirstOrDefault(h => h != null && h.ItemView == child)?.AdapterPosition ?? NoPosition;
 
         internal int PositionOf(ViewHolder holder) => _holders.IndexOf(holder);
 
@@ -106,13 +102,7 @@ namespace AndroidX.RecyclerView.Widget
 
         public void SmoothScrollBy(int dx, int dy) => ScrollByInternal(dx, dy);
 
-        public void ScrollBy(int x, int y) => ScrollByInternal(x, y);
-
-        public void SmoothScrollToPosition(int position) => ScrollToPositionInternal(position);
-
-        public void ScrollToPosition(int position) => ScrollToPositionInternal(position);
-
-        void ScrollToPositionInternal(int position)
+        public void SmoothScrollToPosition(int position)
         {
             bool horizontal = (_layout as LinearLayoutManager)?.Orientation == Horizontal;
             var first = GetChildAt(0);
@@ -146,16 +136,6 @@ namespace AndroidX.RecyclerView.Widget
             PostLayout();
         }
 
-        internal void ItemRangeInserted(int start, int count)
-        {
-            lock (_holders)
-            {
-                start = Math.Max(0, Math.Min(start, _holders.Count));
-                _holders.InsertRange(start, new ViewHolder[count]);
-            }
-            PostLayout();
-        }
-
         internal void ItemRangeRemoved(int start, int count)
         {
             lock (_holders)
@@ -168,18 +148,6 @@ namespace AndroidX.RecyclerView.Widget
                     if (holder.ItemView.Parent == this) RemoveView(holder.ItemView);
                 }
                 if (start < _holders.Count) _holders.RemoveRange(start, Math.Min(count, _holders.Count - start));
-            }
-            PostLayout();
-        }
-
-        internal void ItemMoved(int from, int to)
-        {
-            lock (_holders)
-            {
-                if (from < 0 || from >= _holders.Count || to < 0 || to >= _holders.Count) return;
-                var holder = _holders[from];
-                _holders.RemoveAt(from);
-                _holders.Insert(to, holder);
             }
             PostLayout();
         }
@@ -304,17 +272,9 @@ namespace AndroidX.RecyclerView.Widget
 
             public void NotifyItemChanged(int position) => Each(r => r.ItemRangeChanged(position, 1));
 
-            public void NotifyItemRangeChanged(int positionStart, int itemCount) => Each(r => r.ItemRangeChanged(positionStart, itemCount));
-
-            public void NotifyItemInserted(int position) => Each(r => r.ItemRangeInserted(position, 1));
-
-            public void NotifyItemRangeInserted(int positionStart, int itemCount) => Each(r => r.ItemRangeInserted(positionStart, itemCount));
-
             public void NotifyItemRemoved(int position) => Each(r => r.ItemRangeRemoved(position, 1));
 
             public void NotifyItemRangeRemoved(int positionStart, int itemCount) => Each(r => r.ItemRangeRemoved(positionStart, itemCount));
-
-            public void NotifyItemMoved(int fromPosition, int toPosition) => Each(r => r.ItemMoved(fromPosition, toPosition));
 
             void Each(Action<RecyclerView> change)
             {
@@ -342,7 +302,6 @@ namespace AndroidX.RecyclerView.Widget
 
             public int AdapterPosition => Owner?.PositionOf(this) ?? NoPosition;
 
-            public int LayoutPosition => AdapterPosition;
         }
 
         public abstract partial class LayoutManager : Java.Lang.Object
@@ -350,10 +309,6 @@ namespace AndroidX.RecyclerView.Widget
             internal RecyclerView RecyclerView;
 
             public int ItemCount => RecyclerView?.GetAdapter()?.ItemCount ?? 0;
-
-            public int ChildCount => RecyclerView?.ChildCount ?? 0;
-
-            public View GetChildAt(int index) => RecyclerView?.GetChildAt(index);
         }
 
         public abstract partial class ItemDecoration : Java.Lang.Object

@@ -20,7 +20,7 @@ namespace Google.Android.Material.BottomSheet
         {
         }
 
-        public override Dialog OnCreateDialog(Bundle savedInstanceState) => new BottomSheetDialog(RequireContext());
+        public override Dialog OnCreateDialog(Bundle savedInstanceState) => new BottomSheetDialog(RequireActivity());
     }
 
     public partial class BottomSheetDialog : AppCompatDialog

@@ -44,23 +44,15 @@ namespace Google.Android.Material.Navigation
             column.AddView(_items);
             AddView(column);
             int header = ResourceTable.Resolve(attrs?.GetAttributeValue(AppNs, "headerLayout"));
-            if (header != 0) InflateHeaderView(header);
+            if (header != 0) _headers.AddView(LayoutInflater.From(Context).Inflate(header, _headers, false));
             var menu = attrs?.GetAttributeValue(AppNs, "menu");
             if (menu != null) InflateMenu(menu.Substring(menu.IndexOf('/') + 1));
         }
 
         public IMenu Menu => _menu;
 
-        public int HeaderCount => _headers.ChildCount;
-
         public View GetHeaderView(int index) => _headers.GetChildAt(index);
 
-        public View InflateHeaderView(int res)
-        {
-            var view = LayoutInflater.From(Context).Inflate(res, _headers, false);
-            _headers.AddView(view);
-            return view;
-        }
 
         public void SetNavigationItemSelectedListener(IOnNavigationItemSelectedListener listener) => _listener = listener;
 

@@ -1,6 +1,6 @@
 // Stand-in for Google.Android.Material.Snackbar (Material): a message bar at the bottom of the
-// screen. Show makes it Snackbar.Current (dismissing the one before) and Snackbar.Last; a timed
-// one is dismissed by the main looper after its duration. The host presses its action with
+// screen. Show makes it Snackbar.Current (dismissing the one before) and Snackbar.Last; one with a
+// duration in milliseconds is dismissed by the main looper after it. The host presses its action with
 // PerformAction.
 using System;
 using System.Collections.Generic;
@@ -14,15 +14,11 @@ namespace Google.Android.Material.Snackbar
     public abstract partial class BaseTransientBottomBar : Java.Lang.Object
     {
         public const int LengthIndefinite = -2;
-        public const int LengthShort = -1;
-        public const int LengthLong = 0;
 
         public abstract partial class BaseCallback : Java.Lang.Object
         {
-            public const int DismissEventSwipe = 0;
             public const int DismissEventAction = 1;
             public const int DismissEventTimeout = 2;
-            public const int DismissEventManual = 3;
             public const int DismissEventConsecutive = 4;
         }
     }
@@ -55,14 +51,11 @@ namespace Google.Android.Material.Snackbar
 
         public bool IsShown { get; private set; }
 
-        public static Snackbar Make(View view, int resId, int duration) => Make(view, view.Resources.GetString(resId), duration);
+        public static Snackbar Make(View view, int resId, int duration) => new Snackbar(view, view.Resources.GetString(resId), duration);
 
-        public static Snackbar Make(View view, string text, int duration) => new Snackbar(view, text, duration);
-
-        public Snackbar SetAction(int resId, Action<View> clickHandler) => SetAction(_parent.Resources.GetString(resId), clickHandler);
-
-        public Snackbar SetAction(string text, Action<View> clickHandler)
+        public Snackbar SetAction(int resId, Action<View> clickHandler)
         {
+            string text = _parent.Resources.GetString(resId);
             ActionText = text;
             _action = clickHandler;
             _actionView = new Button(_parent.Context) { Text = text };
@@ -82,14 +75,8 @@ namespace Google.Android.Material.Snackbar
             Current = Last = this;
             IsShown = true;
             foreach (var callback in _callbacks.OfType<Callback>().ToList()) callback.OnShown(this);
-            if (Duration != LengthIndefinite)
-            {
-                long millis = Duration == LengthShort ? 1500 : Duration == LengthLong ? 2750 : Duration;
-                Looper.MainLooper.Post(() => DismissWith(BaseCallback.DismissEventTimeout), millis);
-            }
+            if (Duration > 0) Looper.MainLooper.Post(() => DismissWith(BaseCallback.DismissEventTimeout), Duration);
         }
-
-        public void Dismiss() => DismissWith(BaseCallback.DismissEventManual);
 
         /// <summary>Presses the action button (host): runs the action, then dismisses.</summary>
         public bool PerformAction()

@@ -17,7 +17,6 @@ namespace Android.App
         internal LifecycleState State = LifecycleState.Initialized;
         internal readonly List<Dialog> ShowingDialogs = new List<Dialog>();
         internal Result ResultCode = Result.Canceled;
-        internal Intent ResultData;
         // Who asked for a result from this activity: the activity (or its fragment) and the code.
         internal Activity ResultTo;
         internal object ResultWho;
@@ -62,8 +61,6 @@ namespace Android.App
             decor.RemoveAllViews();
             LayoutInflater.Inflate(layoutResID, decor);
         }
-
-        public virtual void SetContentView(View view) => Window.SetContentView(view);
 
         public View FindViewById(int id) => Window.FindViewById(id);
 
@@ -186,8 +183,6 @@ namespace Android.App
             State = LifecycleState.Destroyed;
         }
 
-        internal void PerformNewIntent(Intent intent) => OnNewIntent(intent);
-
         internal virtual void DispatchActivityResult(object who, int requestCode, Result resultCode, Intent data)
         {
             OnActivityResult(requestCode, resultCode, data);
@@ -200,24 +195,14 @@ namespace Android.App
 
         // ---- starting, finishing, results --------------------------------------------------
 
-        public override void StartActivity(Intent intent) => StartActivityForResult(intent, -1);
+        public override void StartActivity(Intent intent) => StartActivityFromChild(this, intent, -1);
 
-        public virtual void StartActivityForResult(Intent intent, int requestCode)
-        {
-            ActivityStack.Post(() => ActivityStack.Launch(intent, this, this, requestCode));
-        }
+        public void SetResult([GeneratedEnum] Result resultCode) => ResultCode = resultCode;
 
+        // A fragment's StartActivityForResult: its result goes back to that fragment.
         internal void StartActivityFromChild(object who, Intent intent, int requestCode)
         {
             ActivityStack.Post(() => ActivityStack.Launch(intent, this, who, requestCode));
-        }
-
-        public void SetResult([GeneratedEnum] Result resultCode) => SetResult(resultCode, null);
-
-        public void SetResult([GeneratedEnum] Result resultCode, Intent data)
-        {
-            ResultCode = resultCode;
-            ResultData = data;
         }
 
         /// <summary>Marks the activity finishing now; the host runs the rest of its lifecycle next.</summary>

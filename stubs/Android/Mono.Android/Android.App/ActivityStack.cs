@@ -127,7 +127,7 @@ namespace Android.App
             if (activity.State == Activity.LifecycleState.Resumed) activity.PerformPause();
 
             if (activity.ResultTo != null && !activity.ResultTo.IsDestroyed)
-                activity.ResultTo.DispatchActivityResult(activity.ResultWho, activity.RequestCode, activity.ResultCode, activity.ResultData);
+                activity.ResultTo.DispatchActivityResult(activity.ResultWho, activity.RequestCode, activity.ResultCode, null);
 
             if (below != null && !below.IsFinishing)
             {

@@ -4,7 +4,6 @@ using System;
 using Android.Content;
 using Android.OS;
 using Android.Views;
-using Java.Lang;
 
 namespace Android.App
 {
@@ -38,11 +37,7 @@ namespace Android.App
         /// <summary>The view shown in the dialog (host view): what SetContentView put in.</summary>
         public View ContentView => ((ViewGroup)Window.DecorView).GetChildAt(0);
 
-        public event EventHandler ShowEvent;
-        public event EventHandler CancelEvent;
-        public event EventHandler DismissEvent;
-
-        // Raised before the public events; DialogFragment listens here.
+        // DialogFragment listens here.
         internal Action<Dialog> Cancelled;
         internal Action<Dialog> Dismissed;
 
@@ -56,36 +51,15 @@ namespace Android.App
 
         public virtual void SetTitle(string title) => Title = title;
 
-        public void SetTitle(int titleId) => SetTitle(Context.Resources.GetString(titleId));
-
-        public void SetTitle(ICharSequence title) => SetTitle(title?.ToString());
-
         public virtual void SetContentView(View view)
         {
             (view?.Parent as ViewGroup)?.RemoveView(view);
             Window.SetContentView(view);
         }
 
-        public virtual void SetContentView(int layoutResID)
-        {
-            var decor = (ViewGroup)Window.DecorView;
-            decor.RemoveAllViews();
-            LayoutInflater.From(Context).Inflate(layoutResID, decor);
-        }
-
-        public View FindViewById(int id) => Window.FindViewById(id);
-
         public T FindViewById<T>(int id) where T : View => Window.FindViewById(id) as T;
 
         protected virtual void OnCreate(Bundle savedInstanceState)
-        {
-        }
-
-        protected virtual void OnStart()
-        {
-        }
-
-        protected virtual void OnStop()
         {
         }
 
@@ -104,12 +78,10 @@ namespace Android.App
             var owner = OwnerActivity ?? ActivityStack.Foreground;
             OwnerActivity = owner;
             if (owner != null && !owner.ShowingDialogs.Contains(this)) owner.ShowingDialogs.Add(this);
-            OnStart();
-            ShowEvent?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>Hides the dialog without dismissing it (a DialogFragment while stopped).</summary>
-        public virtual void Hide()
+        internal void Hide()
         {
             if (!IsShowing) return;
             IsShowing = false;
@@ -122,15 +94,12 @@ namespace Android.App
             IsShowing = false;
             OwnerActivity?.ShowingDialogs.Remove(this);
             if (!wasShown && !_created) return;
-            if (wasShown) OnStop();
             Dismissed?.Invoke(this);
-            DismissEvent?.Invoke(this, EventArgs.Empty);
         }
 
         public virtual void Cancel()
         {
             Cancelled?.Invoke(this);
-            CancelEvent?.Invoke(this, EventArgs.Empty);
             Dismiss();
         }
 

@@ -1,5 +1,5 @@
-// Stand-in for Android.Widget.ImageView and ImageButton (Mono.Android): keeps the bitmap, drawable
-// or resource id it was last given; nothing is drawn.
+// Stand-in for Android.Widget.ImageView (Mono.Android): keeps the bitmap, drawable or resource id
+// it was last given; nothing is drawn.
 using System;
 using Android.Content;
 using Android.Graphics;
@@ -56,33 +56,6 @@ namespace Android.Widget
             ImageBitmap = null;
             Drawable = null;
             ImageResource = resId;
-        }
-    }
-
-    public partial class ImageButton : ImageView
-    {
-        public ImageButton(Context context) : base(context)
-        {
-            Clickable = true;
-        }
-
-        public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-            Clickable = true;
-        }
-
-        public ImageButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-            Clickable = true;
-        }
-
-        public ImageButton(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes)
-        {
-            Clickable = true;
-        }
-
-        protected ImageButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-        {
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for Android.Widget.LinearLayout (Mono.Android): a view group that keeps its orientation
-// and gives its children LinearLayout.LayoutParams; nothing is measured.
+// Stand-in for Android.Widget.LinearLayout (Mono.Android): a view group that keeps its orientation;
+// nothing is measured.
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -32,35 +32,6 @@ namespace Android.Widget
         }
 
         public Orientation Orientation { get; set; } = Orientation.Horizontal;
-
-        public GravityFlags Gravity { get; set; }
-
-        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
-
-        public new partial class LayoutParams : MarginLayoutParams
-        {
-            public LayoutParams(int width, int height) : base(width, height)
-            {
-            }
-
-            public LayoutParams(int width, int height, float weight) : base(width, height)
-            {
-                Weight = weight;
-            }
-
-            public LayoutParams(ViewGroup.LayoutParams source) : base(source)
-            {
-            }
-
-            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs)
-            {
-                if (float.TryParse(attrs?.GetAttributeValue(AndroidNamespace, "layout_weight"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var weight))
-                    Weight = weight;
-            }
-
-            public float Weight { get; set; }
-            public GravityFlags Gravity { get; set; } = (GravityFlags)(-1);
-        }
     }
 
     public enum Orientation

@@ -142,21 +142,19 @@ namespace Android.Widget
         /// <summary>Runs an editor action, as the keyboard's action key does: raises EditorAction.</summary>
         public void OnEditorAction(ImeAction actionCode)
         {
-            EditorAction?.Invoke(this, new EditorActionEventArgs(false, actionCode, null));
+            EditorAction?.Invoke(this, new EditorActionEventArgs(false, actionCode));
         }
 
         public partial class EditorActionEventArgs : EventArgs
         {
-            public EditorActionEventArgs(bool handled, ImeAction actionId, KeyEvent e)
+            public EditorActionEventArgs(bool handled, ImeAction actionId)
             {
                 Handled = handled;
                 ActionId = actionId;
-                Event = e;
             }
 
             public bool Handled { get; set; }
             public ImeAction ActionId { get; private set; }
-            public KeyEvent Event { get; private set; }
         }
 
         public enum BufferType

@@ -70,7 +70,7 @@ namespace Realms
     }
 
     /// <summary>A write: Commit saves the file; Dispose without Commit undoes the changes.</summary>
-    public class Transaction : IDisposable
+    public partial class Transaction : IDisposable
     {
         RealmStore _store;
 

@@ -7,7 +7,7 @@ namespace Realms
 {
     public delegate void MigrationCallbackDelegate(Migration migration, ulong oldSchemaVersion);
 
-    public class RealmConfiguration
+    public partial class RealmConfiguration
     {
         public RealmConfiguration()
         {
@@ -32,7 +32,7 @@ namespace Realms
         }
     }
 
-    public class Migration
+    public partial class Migration
     {
         internal Migration(Realm newRealm)
         {

@@ -211,9 +211,10 @@ namespace NordeRo.GlobalBooker.Networking.GeocodeService.Google
 			   Fields = FieldTypes.Basic
 		   };
 
-		   // This await sits outside the try, so a failed query is not caught here and the
-		   // callback is not invoked.
-		   var response = await API.GooglePlaces.Details.QueryAsync(request);
+		   // A failed query or an error response calls back with null, like the other lookups.
+		   API.Entities.Places.Details.Response.PlacesDetailsResponse response = null;
+		   try { response = await API.GooglePlaces.Details.QueryAsync(request); }
+		   catch (Exception ex) { Console.WriteLine(ex); }
 		   if (string.IsNullOrWhiteSpace(response?.ErrorMessage) && response?.Result != null)
 		   {
 			   try
@@ -276,7 +277,7 @@ namespace NordeRo.GlobalBooker.Networking.GeocodeService.Google
 			   }
 
 		   }
-
+		   else callbackAction?.Invoke(null);
 	   }
    }
 }

@@ -1,0 +1,274 @@
+using System;
+using System.Collections.Generic;
+using Android.Graphics;
+using Android.OS;
+using Android.Text;
+using Android.Text.Style;
+using Android.Views;
+using Android.Widget;
+using AndroidX.AppCompat.App;
+using AndroidX.Core.Content;
+using AndroidX.RecyclerView.Widget;
+using NordeRo.GlobalBooker.Adapters;
+using NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments;
+using NordeRo.GlobalBooker.Fragments.DialogFragments;
+using NordeRo.GlobalBooker.Interfaces;
+using NordeRo.GlobalBooker.Models;
+using Fragment = AndroidX.Fragment.App.Fragment;
+using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
+
+namespace NordeRo.GlobalBooker.Fragments
+{
+    /// <summary>
+    /// A booking's status: the status text, the driver with the driver's photo, the vehicle and
+    /// the booking's details, following the booking's status updates. The booking can be
+    /// cancelled here. The callback runs on Back or after a cancel (no rating), and once the trip
+    /// is completed, asking for the trip rating when the trip can still be rated.
+    /// </summary>
+    public class BookingDetailsFragment : Fragment, IBackButton, IBookingDetails
+    {
+        private readonly Action<BookingDetailsFragment, bool> _onDone;
+        private readonly List<BookingItemType> _bookingItemTypes = new List<BookingItemType>();
+        private TextView _txtStatus;
+        private LinearLayout _llDriverInfo;
+        private ImageView _imgDriverPhoto;
+        private TextView _lblDriverName;
+        private TextView _lblAddressInfo;
+        private View _llCancel;
+        private ProgressBar _progressBar;
+        private BookingDetailsListAdapter _bookingDetailsListAdapter;
+        private bool _driverPhotoRequested;
+        private bool _done;
+
+        public Booking Booking { get; }
+
+        /// <param name="isNew">True when the status screen shows the booking, false when it is
+        /// opened from the home screen or the bookings list.</param>
+        public BookingDetailsFragment(Booking booking, bool isNew, Action<BookingDetailsFragment, bool> onDone)
+        {
+            Booking = booking;
+            _onDone = onDone;
+        }
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            View view = inflater.Inflate(Resource.Layout.BookingDetailsFragment, null);
+
+            Toolbar toolbar = view.FindViewById<Toolbar>(Resource.Id.toolbar);
+            toolbar?.SetBackgroundColor(new Color(ContextCompat.GetColor(Activity, Resource.Color.toolbarColor)));
+            ((AppCompatActivity)Activity).SetSupportActionBar(toolbar);
+            ((AppCompatActivity)Activity).SupportActionBar?.SetDisplayHomeAsUpEnabled(true);
+            if (toolbar != null)
+                toolbar.NavigationClick += (sender, args) => { OnBackButtonClick(); };
+
+            _txtStatus = view.FindViewById<TextView>(Resource.Id.txtStatus);
+            _llDriverInfo = view.FindViewById<LinearLayout>(Resource.Id.llDriverInfo);
+            _imgDriverPhoto = view.FindViewById<ImageView>(Resource.Id.imgDriverPhoto);
+            _lblDriverName = view.FindViewById<TextView>(Resource.Id.lblDriverName);
+            _lblAddressInfo = view.FindViewById<TextView>(Resource.Id.lblAddressInfo);
+            _progressBar = view.FindViewById<ProgressBar>(Resource.Id.progressBar);
+
+            _llCancel = view.FindViewById<View>(Resource.Id.llCancel);
+            _llCancel.Click += (sender, args) =>
+                new CancelBookingBottomSheetDialogFragment(CancelBooking).Show(ParentFragmentManager, "Cancel Booking Dialog");
+
+            _bookingDetailsListAdapter = new BookingDetailsListAdapter(_bookingItemTypes, () => this, null);
+            RecyclerView rvBookingDetails = view.FindViewById<RecyclerView>(Resource.Id.rvBookingDetails);
+            rvBookingDetails.SetLayoutManager(new LinearLayoutManager(Activity, LinearLayoutManager.Vertical, false));
+            rvBookingDetails.SetAdapter(_bookingDetailsListAdapter);
+
+            UpdateUI();
+
+            return view;
+        }
+
+        public override void OnResume()
+        {
+            base.OnResume();
+            Booking.OnStatusUpdate += OnStatusUpdate;
+            UpdateUI();
+        }
+
+        public override void OnPause()
+        {
+            Booking.OnStatusUpdate -= OnStatusUpdate;
+            base.OnPause();
+        }
+
+        private void OnStatusUpdate(object sender, Booking booking)
+        {
+            Activity?.RunOnUiThread(UpdateUI);
+        }
+
+        private void UpdateUI()
+        {
+            if (_txtStatus == null)
+                return;
+
+            _txtStatus.Text = Booking.DisplayStatusText;
+            _lblAddressInfo.Text = Booking.Pickup?.Address?.HomeScreenAddress +
+                                   (Booking.Destination?.Address?.GEOLocation?.IsValidLocation() == true ? "\n" + Booking.Destination.Address.HomeScreenAddress : string.Empty);
+            _llCancel.Visibility = Booking.CanCancel ? ViewStates.Visible : ViewStates.Gone;
+
+            Driver driver = Booking.BookingStatus?.Driver;
+            _llDriverInfo.Visibility = Booking.CanShowDriverInfo ? ViewStates.Visible : ViewStates.Gone;
+            _lblDriverName.Text = !string.IsNullOrWhiteSpace(driver?.DriverName) ? driver.DriverName : driver?.DriverTaxiLicenceNumber;
+            if (Booking.CanShowDriverPhoto && driver?.DriverPhoto?.Length > 0)
+            {
+                _imgDriverPhoto.Visibility = ViewStates.Visible;
+                _imgDriverPhoto.SetImageBitmap(BitmapFactory.DecodeByteArray(driver.DriverPhoto, 0, driver.DriverPhoto.Length));
+            }
+            else
+            {
+                _imgDriverPhoto.Visibility = ViewStates.Gone;
+                if (Booking.CanShowDriverPhoto && Booking.CanDownloadDriverPhoto && !_driverPhotoRequested)
+                    RetrieveDriverPhoto(driver);
+            }
+
+            UpdateBookingItemTypes();
+
+            // A completed trip closes the details once, asking for a rating while none was given.
+            if (Booking.Status == DispatchStatus.Completed && !_done)
+            {
+                _done = true;
+                _onDone?.Invoke(this, Booking.CanRateTrip && !Booking.DriverRatingSubmitted);
+            }
+        }
+
+        private void RetrieveDriverPhoto(Driver driver)
+        {
+            _driverPhotoRequested = true;
+            GlobalBookerModel.Instance.GetDriverPhoto(Booking.Identifier, driver, (isSuccess, photo) =>
+            {
+                if (!isSuccess || photo == null)
+                    return;
+                driver.DriverPhoto = photo;
+                Activity?.RunOnUiThread(UpdateUI);
+            });
+        }
+
+        private void UpdateBookingItemTypes()
+        {
+            _bookingItemTypes.Clear();
+            if (Booking.VehicleETAInMinutes > 0 && Booking.IsActive)
+                _bookingItemTypes.Add(BookingItemType.Eta);
+            if (Booking.RequestedDateUTC != null && Booking.Pickup?.Address?.GEOLocation != null)
+                _bookingItemTypes.Add(BookingItemType.PickupTime);
+            if (!string.IsNullOrWhiteSpace(Booking.Identifier?.UserBookingReference))
+                _bookingItemTypes.Add(BookingItemType.BookingNumber);
+            _bookingItemTypes.Add(BookingItemType.PaymentType);
+            // The vehicle once one is known, else the car type asked for.
+            _bookingItemTypes.Add(!string.IsNullOrWhiteSpace(Booking.VehicleDescription) || !string.IsNullOrWhiteSpace(Booking.BookingStatus?.Vehicle?.Description)
+                ? BookingItemType.CarNumber
+                : BookingItemType.CarType);
+            if (Booking.Tip?.Amount > 0)
+                _bookingItemTypes.Add(BookingItemType.Tip);
+            if (Booking.Price?.Type == BookingPriceType.Quote && Booking.Price?.Amount > 0)
+                _bookingItemTypes.Add(BookingItemType.Quote);
+            if (!string.IsNullOrWhiteSpace(Booking.Pickup?.Remark?.Name))
+                _bookingItemTypes.Add(BookingItemType.Remarks);
+            if (Booking.IsPreferredDriver)
+                _bookingItemTypes.Add(BookingItemType.PreferredDriver);
+            if (!string.IsNullOrWhiteSpace(Booking.PromoCode))
+                _bookingItemTypes.Add(BookingItemType.Promocode);
+            _bookingDetailsListAdapter?.NotifyDataSetChanged();
+        }
+
+        private void CancelBooking()
+        {
+            _progressBar.Visibility = ViewStates.Visible;
+            GlobalBookerModel.Instance.CancelBooking(Booking.Identifier, (isSuccess, errorMessage) =>
+            {
+                Activity?.RunOnUiThread(() =>
+                {
+                    _progressBar.Visibility = ViewStates.Gone;
+                    if (isSuccess)
+                    {
+                        _done = true;
+                        _onDone?.Invoke(this, false);
+                    }
+                    else
+                        new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.cancel_booking), errorMessage).Show(ParentFragmentManager, "Cancel Booking Failed Dialog");
+                });
+            });
+        }
+
+        public void OnBackButtonClick()
+        {
+            _onDone?.Invoke(this, false);
+        }
+
+        #region IBookingDetails
+
+        public bool HideDetailsViewVisible => true;
+
+        public SpannableString EtaDescription
+        {
+            get
+            {
+                // Whole minutes, at least 1, with the number shown larger: "ETA 5MINS".
+                int eta = Math.Max(1, (int)(Booking.VehicleETAInMinutes ?? 1));
+                string description = $"{Resources.GetString(Resource.String.eta)} {eta}{Resources.GetString(eta > 1 ? Resource.String.mins : Resource.String.min)}".ToUpper();
+                int start = description.IndexOf($"{eta}", StringComparison.Ordinal);
+                var spannable = new SpannableString(description);
+                spannable.SetSpan(new RelativeSizeSpan(1.5f), start, start + $"{eta}".Length, SpanTypes.ExclusiveExclusive);
+                return spannable;
+            }
+        }
+
+        public string PickupTimeDescription => Booking.BookingDetailTimeDescription?.ToUpper();
+
+        public string BookingNumberDescription => "#" + Booking.Identifier?.UserBookingReference;
+
+        public string BookingSplitPaymentDescription => string.Empty;
+
+        public string ParentTrackerDescription => Booking.TrackingContacts.Count.ToString();
+
+        public string PaymentDescription
+        {
+            get
+            {
+                switch (Booking.PaymentMethod)
+                {
+                    case BookingPaymentMethod.Account:
+                        return Resources.GetString(Resource.String.account);
+                    case BookingPaymentMethod.Card:
+                        return Resources.GetString(Resource.String.card) + (string.IsNullOrWhiteSpace(Booking.Card?.CardName) ? string.Empty : " - " + Booking.Card.CardName);
+                    case BookingPaymentMethod.Other:
+                        return Resources.GetString(Resource.String.other);
+                    default:
+                        return Resources.GetString(Resource.String.cash);
+                }
+            }
+        }
+
+        public string CarTypeDescription
+        {
+            get
+            {
+                if (!string.IsNullOrWhiteSpace(Booking.BookingStatus?.Vehicle?.Description))
+                    return Booking.BookingStatus.Vehicle.Description;
+                if (!string.IsNullOrWhiteSpace(Booking.VehicleDescription))
+                    return Booking.VehicleDescription;
+                return Booking.CarType?.Identifier == "0" || string.IsNullOrWhiteSpace(Booking.CarType?.Name) ? Resources.GetString(Resource.String.any) : Booking.CarType.Name;
+            }
+        }
+
+        public string TipDescription => Booking.Tip?.Amount > 0 ? Booking.Tip.Name : Resources.GetString(Resource.String.none);
+
+        public string RemarksDescription => string.IsNullOrWhiteSpace(Booking.Pickup?.Remark?.Name) ? Resources.GetString(Resource.String.none) : Booking.Pickup.Remark.Name;
+
+        public string BidDescription => Resources.GetString(Resource.String.none);
+
+        public string QuoteDescription => Booking.Price?.Type == BookingPriceType.Quote && Booking.Price?.Amount > 0
+            ? $"{Booking.CurrencySymbol}{(int)Booking.Price.Amount}" : Resources.GetString(Resource.String.none);
+
+        public string PreferredServiceDescription => Resources.GetString(Booking.IsPreferredService ? Resource.String.@using : Resource.String.not_using);
+
+        public string PreferredDriverDescription => Booking.PreferredDriverNumber ?? string.Empty;
+
+        public string PromoCodeDescription => Booking.PromoCode ?? string.Empty;
+
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+namespace NordeRo.GlobalBooker.Models
+{
+    /// <summary>
+    /// A row of the account details list.
+    /// </summary>
+    public enum AccountItemType
+    {
+        AccountNumber,
+        AccountPin,
+        UserNumber,
+        UserPin,
+        CostCentre
+    }
+}
