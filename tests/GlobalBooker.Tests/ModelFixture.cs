@@ -1,7 +1,8 @@
 // Starts the app as the host does (WelraRenApplication through its JNI constructor, then OnCreate)
-// in a fresh home folder, with GLOBALBOOKER_DEFAULT_URL pointing at a local HTTP listener whose
-// replies each test sets. The model and its web clients are process-wide, so the tests that use
-// them share this fixture in the "model" collection.
+// in a fresh home folder, and a local HTTP listener whose replies each test sets. The model and its
+// web clients are process-wide, so the tests that use them share this fixture in the "model"
+// collection; the listener serves the ServiceHome lane, which no job of the app (nor the Device
+// tests, which bind the Default and Host clients to the server stand-in) uses.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,7 +46,6 @@ namespace GlobalBooker.Tests
             _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
             _listener.Start();
             Task.Run(Serve);
-            Environment.SetEnvironmentVariable("GLOBALBOOKER_DEFAULT_URL", BaseUrl);
             var context = SynchronizationContext.Current;
             Looper.PrepareMainLooper();
             new WelraRenApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();

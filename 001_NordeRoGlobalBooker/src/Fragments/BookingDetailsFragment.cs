@@ -77,6 +77,8 @@ namespace NordeRo.GlobalBooker.Fragments
             rvBookingDetails.SetLayoutManager(new LinearLayoutManager(Activity, LinearLayoutManager.Vertical, false));
             rvBookingDetails.SetAdapter(_bookingDetailsListAdapter);
 
+            // The rows are chosen once: each row keeps the holder made for its position.
+            UpdateBookingItemTypes();
             UpdateUI();
 
             return view;
@@ -125,7 +127,7 @@ namespace NordeRo.GlobalBooker.Fragments
                     RetrieveDriverPhoto(driver);
             }
 
-            UpdateBookingItemTypes();
+            _bookingDetailsListAdapter?.NotifyDataSetChanged();
 
             // A completed trip closes the details once, asking for a rating while none was given.
             if (Booking.Status == DispatchStatus.Completed && !_done)
@@ -171,7 +173,6 @@ namespace NordeRo.GlobalBooker.Fragments
                 _bookingItemTypes.Add(BookingItemType.PreferredDriver);
             if (!string.IsNullOrWhiteSpace(Booking.PromoCode))
                 _bookingItemTypes.Add(BookingItemType.Promocode);
-            _bookingDetailsListAdapter?.NotifyDataSetChanged();
         }
 
         private void CancelBooking()

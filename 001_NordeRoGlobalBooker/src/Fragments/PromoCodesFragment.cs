@@ -30,6 +30,7 @@ namespace NordeRo.GlobalBooker.Fragments
         private readonly Action<string, PromoCodesFragment> _callbackAction;
         private readonly CustomerPromocode _freeformPromocode = new CustomerPromocode();
 
+        private RecyclerView _rvPromotionCodes;
         private PromoCodesListAdapter _adapter;
         private ProgressBar _progressBar;
 
@@ -59,11 +60,8 @@ namespace NordeRo.GlobalBooker.Fragments
 
             _progressBar = view.FindViewById<ProgressBar>(Resource.Id.progressBar);
 
-            var rvPromotionCodes = view.FindViewById<RecyclerView>(Resource.Id.rvPromotionCodes);
-            rvPromotionCodes.SetLayoutManager(new LinearLayoutManager(Activity, LinearLayoutManager.Vertical, false));
-            _adapter = new PromoCodesListAdapter(_freeformPromocode, new List<CurrentPromoCode>(), new List<CustomerPromocode>(), _selectedPromocode, (AppCompatActivity)Activity);
-            _adapter.PaybackCreditStatusClick += (sender, args) => ShowPaybackCreditStatus();
-            rvPromotionCodes.SetAdapter(_adapter);
+            _rvPromotionCodes = view.FindViewById<RecyclerView>(Resource.Id.rvPromotionCodes);
+            _rvPromotionCodes.SetLayoutManager(new LinearLayoutManager(Activity, LinearLayoutManager.Vertical, false));
 
             view.FindViewById<Button>(Resource.Id.btnDone).Click += (sender, args) => Done();
 
@@ -73,7 +71,9 @@ namespace NordeRo.GlobalBooker.Fragments
         }
 
         /// <summary>
-        /// The current promotions, then the customer's codes, fresh from the host.
+        /// The current promotions, then the customer's codes, fresh from the host. Each load gets
+        /// a new adapter: its rows are typed by position, so they cannot take a list of another
+        /// length.
         /// </summary>
         private void LoadPromoCodes()
         {
@@ -82,9 +82,13 @@ namespace NordeRo.GlobalBooker.Fragments
                 GlobalBookerModel.Instance.RetrievePromocodes(true, customerPromoCodes => Activity?.RunOnUiThread(() =>
                 {
                     _progressBar.Visibility = ViewStates.Gone;
-                    _adapter.UpdateDataSet(_freeformPromocode, currentPromoCodes ?? new List<CurrentPromoCode>(),
-                        customerPromoCodes ?? new List<CustomerPromocode>(), _adapter.SelectedPromocode);
-                    _adapter.NotifyDataSetChanged();
+                    var current = currentPromoCodes ?? new List<CurrentPromoCode>();
+                    var customer = customerPromoCodes ?? new List<CustomerPromocode>();
+                    var selected = _adapter != null ? _adapter.SelectedPromocode : _selectedPromocode;
+                    _adapter = new PromoCodesListAdapter(_freeformPromocode, current, customer, selected, (AppCompatActivity)Activity);
+                    _adapter.UpdateDataSet(_freeformPromocode, current, customer, selected);
+                    _adapter.PaybackCreditStatusClick += (sender, args) => ShowPaybackCreditStatus();
+                    _rvPromotionCodes.SetAdapter(_adapter);
                 })));
         }
 
@@ -102,6 +106,9 @@ namespace NordeRo.GlobalBooker.Fragments
         /// </summary>
         private void Done()
         {
+            if (_adapter == null)
+                return;
+
             var selected = _adapter.SelectedPromocode;
             if ((selected == null || selected == _freeformPromocode) && !string.IsNullOrWhiteSpace(_freeformPromocode.PromotionCode))
             {
