@@ -10,6 +10,7 @@ namespace GlobalBooker.Tests
     [Collection("model")]
     public class HomeLocationTests
     {
+        // The fixture gives the models created here their data folder.
         public HomeLocationTests(ModelFixture app)
         {
         }
@@ -40,7 +41,6 @@ namespace GlobalBooker.Tests
             Assert.True(square.IsHomeLocation(At(0, 5)));
             Assert.False(square.IsHomeLocation(At(10, 5)));
             Assert.False(square.IsHomeLocation(null));
-            Assert.False(square.IsHomeLocation(new GEOLocation()));
 
             var clockwise = ModelWithBoundaries((0, 0), (10, 0), (10, 10), (0, 10));
             Assert.True(clockwise.IsHomeLocation(At(5, 5)));

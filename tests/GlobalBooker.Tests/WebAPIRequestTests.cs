@@ -32,7 +32,7 @@ namespace GlobalBooker.Tests
             lock (server.Calls) server.Calls.Clear();
         }
 
-        // Sent through the model as delegate, allowed while logged out, as EmailLogin sends.
+        // With the model as delegate, as the model sends its requests; allowed while logged out.
         T Send<T>(T request) where T : WebAPIRequest
         {
             request.Delegate = GlobalBookerModel.Instance;
