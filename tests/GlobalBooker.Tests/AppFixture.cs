@@ -1,0 +1,87 @@
+// One app for the tests that run it through the Device's host: the server stand-in, the app and
+// the main looper are started once per test run (the model and its web clients are process-wide),
+// and each test brings the app to the screen it starts from through the app's own screens.
+using System;
+using System.Linq;
+using System.Reflection;
+using Android.App;
+using AndroidX.Fragment.App;
+using Device;
+using NordeRo.GlobalBooker.Models;
+using Xunit;
+
+namespace GlobalBooker.Tests
+{
+    [CollectionDefinition("device", DisableParallelization = true)]
+    public class DeviceCollection : ICollectionFixture<AppFixture>
+    {
+    }
+
+    public sealed class AppFixture : IDisposable
+    {
+        static int _customers;
+
+        public Host Host { get; } = Host.Start();
+
+        public void Dispose() => Host.Dispose();
+
+        public string Foreground => Host.Foreground?.GetType().Name;
+
+        /// <summary>The fragment shown in the foreground activity's frameContainer.</summary>
+        public string Content => (Host.Foreground as FragmentActivity)?.SupportFragmentManager
+            .FindFragmentById(Host.IdOf("frameContainer"))?.GetType().Name;
+
+        public bool SignedIn => GlobalBookerModel.Instance.LoginState == LoginState.LoggedIn;
+
+        /// <summary>Opens the app again in its live process, as from the launcher: every activity
+        /// finishes and the launcher activity starts.</summary>
+        public void Restart()
+        {
+            foreach (var activity in ActivityStack.Activities.Reverse())
+                activity.Finish();
+            Host.PumpUntilIdle();
+            var launcher = typeof(GlobalBookerModel).Assembly;
+            Android.OS.Looper.MainLooper.Post(() => ActivityStack.StartMainLauncher(launcher), 0);
+            Host.PumpUntilIdle();
+        }
+
+        /// <summary>The signed-out start screen, signing out through the drawer when signed in.</summary>
+        public void SignedOut()
+        {
+            Restart();
+            if (SignedIn)
+            {
+                Assert.True(Host.RunUntil(() => Foreground == "HomeActivity"), Host.Screen());
+                Host.Tap("m_logout");
+            }
+            Assert.True(Host.RunUntil(() => Foreground == "LoggedOutActivity" && Content == "StartupFragment",
+                TimeSpan.FromSeconds(15)), Host.Screen());
+            Host.PumpUntilIdle();
+        }
+
+        /// <summary>Signs up a new customer from the start screen (form, SMS code) and returns its
+        /// e-mail; the app is then on the home screen.</summary>
+        public string SignUp(string password = "secret1")
+        {
+            SignedOut();
+            int n = System.Threading.Interlocked.Increment(ref _customers);
+            string email = $"rider{n}.{Guid.NewGuid().ToString("N").Substring(0, 6)}@example.com";
+            string phone = "215555" + (1000 + n % 9000);
+            Host.Tap("signupButton");
+            Host.Type("txtFirstName", "Ann");
+            Host.Type("txtLastName", "Rider");
+            Host.Type("txtEmail", email);
+            Host.Type("txtContactNumber", phone);
+            Host.Type("txtPassword", password);
+            Host.Type("txtPasswordConfirm", password);
+            Host.Tap("btnSignup");
+            Host.Tap("btnAction");
+            string sms = Host.Server.State.LastMessageTo(phone)?.Text;
+            Assert.False(string.IsNullOrEmpty(sms), Host.Screen());
+            Host.Type("txtVerificationCode", sms.Split(' ').Last().TrimEnd('.'));
+            Assert.True(Host.RunUntil(() => Foreground == "HomeActivity" && SignedIn, TimeSpan.FromSeconds(15)), Host.Screen());
+            Host.PumpUntilIdle();
+            return email;
+        }
+    }
+}
