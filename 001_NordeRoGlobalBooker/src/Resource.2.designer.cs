@@ -704,6 +704,7 @@ namespace NordeRo.GlobalBooker {
 			public static int wrap;
 			public static int wrap_content;
 			public static int lblCoPaymentMethod;
+			public static int btnBookingOptions;
 			
 			static Id() {
 				accessibility_action_clickable_span = 2131296263;
@@ -1402,6 +1403,8 @@ namespace NordeRo.GlobalBooker {
 				wrap_content = 2131296949;
 				// 0x7f090340
 				lblCoPaymentMethod = 2131297088;
+				// 0x7f090440
+				btnBookingOptions = 2131297344;
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			

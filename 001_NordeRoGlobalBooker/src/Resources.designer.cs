@@ -1813,6 +1813,15 @@ namespace NordeRo.GlobalBooker {
 			// aapt resource value: 0x7f100282
 			public static int account_details_required = 2131755650;
 			
+			// aapt resource value: 0x7f100300
+			public static int booking_options = 2131755776;
+			
+			// aapt resource value: 0x7f100301
+			public static int split_payment_invitation = 2131755777;
+			
+			// aapt resource value: 0x7f100302
+			public static int decline = 2131755778;
+			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

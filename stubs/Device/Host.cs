@@ -1,6 +1,7 @@
 // The host's part of a phone, for the Device and the tests: the server stand-in in this process,
 // the app's data folder, the [Application] class made as Android makes it, the launcher activity,
-// the main looper pumped until the app is idle, and a finger for the screen (tap, type, item, back).
+// the main looper pumped until the app is idle, and a finger for the screen (tap, type, item, swipe,
+// pick, drag, back).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -30,7 +31,7 @@ namespace Device
         }
     }
 
-    public sealed class Host : IDisposable
+    public sealed partial class Host : IDisposable
     {
         // How long the app must stay quiet (nothing run, no HTTP in flight) to count as idle.
         static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(300);
@@ -114,13 +115,15 @@ namespace Device
         public bool RunUntil(Func<bool> done, TimeSpan? timeout = null) => Pump(done, timeout ?? TimeSpan.FromSeconds(10));
 
         /// <summary>Lets time pass for the app (the looper clock) and the server (its clock) in
-        /// short steps, running what falls due, without waiting for real.</summary>
+        /// short steps, running what falls due (with the server's pushes to this phone), without
+        /// waiting for real.</summary>
         public void Wait(TimeSpan time)
         {
             for (var left = time; left > TimeSpan.Zero; left -= Step)
             {
                 var step = left < Step ? left : Step;
                 Server.AdvanceTime(step);
+                DeliverPushes();
                 Looper.MainLooper.AdvanceTime(step);
                 if (RunPending() > 0) PumpUntilIdle();
             }
@@ -193,16 +196,24 @@ namespace Device
 
         View Require(string id) => Find(id) ?? throw new CommandException("No view " + id + " is shown.");
 
-        /// <summary>Taps the shown view with that id (a checkable toggles); the id of an item of a
-        /// drawer's menu selects that item even while the drawer is closed. Then pumps until idle.</summary>
+        /// <summary>Taps the shown view with that id (a checkable toggles); the id of a shown item of a
+        /// drawer's menu selects that item even while the drawer is closed; snackbar_action presses
+        /// the shown snackbar's button. Then pumps until idle.</summary>
         public void Tap(string id)
         {
+            if (id == "snackbar_action" && Snackbar.Current != null)
+            {
+                if (!Snackbar.Current.PerformAction()) throw new CommandException("The snackbar has no button.");
+                PumpUntilIdle();
+                return;
+            }
             var view = Find(id);
             if (view == null)
             {
                 int n = IdOf(id);
                 var navigation = Windows().SelectMany(w => w.Descendants()).OfType<NavigationView>().FirstOrDefault(v => v.Menu.FindItem(n) != null);
-                view = navigation?.FindViewById(n) ?? throw new CommandException("No view " + id + " is shown.");
+                view = navigation?.FindViewById(n);
+                if (view?.Visibility != ViewStates.Visible) throw new CommandException("No view " + id + " is shown.");
             }
             Touch(view);
             PumpUntilIdle();
@@ -226,6 +237,48 @@ namespace Device
             var row = list is RecyclerView recycler ? recycler.FindViewHolderForAdapterPosition(n)?.ItemView : (list as ViewGroup)?.GetChildAt(n);
             Touch(row ?? throw new CommandException(listId + " has no row " + n + "."));
             PumpUntilIdle();
+        }
+
+        /// <summary>Swipes row n (0-based) of the shown RecyclerView with that id off to the left, as a
+        /// finger flings it, through the list's ItemTouchHelper. Then pumps until idle.</summary>
+        public void Swipe(string listId, int n)
+        {
+            var list = Require(listId) as RecyclerView ?? throw new CommandException(listId + " is no RecyclerView.");
+            if (!ItemTouchHelper.SwipeItem(list, n, ItemTouchHelper.Left)) throw new CommandException(listId + " has no row " + n + " that swipes.");
+            PumpUntilIdle();
+        }
+
+        /// <summary>Turns the shown number picker with that id to value n, as a finger scrolls its
+        /// wheel. Then pumps until idle.</summary>
+        public void Pick(string id, int n)
+        {
+            var picker = Require(id) as NumberPicker ?? throw new CommandException(id + " is no number picker.");
+            picker.SetValueByUser(n);
+            PumpUntilIdle();
+        }
+
+        /// <summary>Drags the shown map (the top-most one) until its centre is over the position
+        /// ("lat,lng"), as a finger does. Then pumps until idle.</summary>
+        public void Drag(string position)
+        {
+            string[] parts = (position ?? "").Split(',');
+            var target = new Android.Gms.Maps.Model.LatLng(double.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture),
+                double.Parse(parts[parts.Length - 1], System.Globalization.CultureInfo.InvariantCulture));
+            IEnumerable<AndroidX.Fragment.App.Fragment> All(AndroidX.Fragment.App.FragmentManager manager) =>
+                manager.Fragments.SelectMany(f => new[] { f }.Concat(All(f.ChildFragmentManager)));
+            var map = (Foreground as AndroidX.Fragment.App.FragmentActivity)?.SupportFragmentManager is AndroidX.Fragment.App.FragmentManager fragments
+                ? All(fragments).OfType<Android.Gms.Maps.SupportMapFragment>().LastOrDefault(f => f.View?.IsShown == true) : null;
+            (map ?? throw new CommandException("No map is shown.")).GetMapAsync(new MapReady(target));
+            PumpUntilIdle();
+        }
+
+        sealed class MapReady : Java.Lang.Object, Android.Gms.Maps.IOnMapReadyCallback
+        {
+            readonly Android.Gms.Maps.Model.LatLng _target;
+
+            public MapReady(Android.Gms.Maps.Model.LatLng target) => _target = target;
+
+            public void OnMapReady(Android.Gms.Maps.GoogleMap googleMap) => googleMap.Drag(_target);
         }
 
         /// <summary>Presses Back: cancels the top dialog when it is cancelable, else the activity's OnBackPressed. Then pumps until idle.</summary>
@@ -305,6 +358,7 @@ namespace Device
                 else if (view is EditText && !string.IsNullOrEmpty(t.Hint)) parts.Add("hint \"" + t.Hint + "\"");
             }
             if (view is CompoundButton c) parts.Add(c.Checked ? "[checked]" : "[unchecked]");
+            if (view is NumberPicker picker) parts.Add("= " + picker.Value + " \"" + picker.DisplayedValue + "\" (" + picker.MinValue + "-" + picker.MaxValue + ")");
             if (view is RecyclerView r) parts.Add("(" + (r.GetAdapter()?.ItemCount ?? 0) + " rows)");
             if (!view.Enabled) parts.Add("[disabled]");
             return string.Join(" ", parts);

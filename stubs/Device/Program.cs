@@ -11,9 +11,13 @@ namespace Device
 @"Commands, one a line (the screen and what the app sent out are printed after each):
   screen               show the screen again
   tap <id>             tap the shown view with that id, dialogs first (a checkbox toggles;
-                       a drawer menu item id selects that item, open drawer or not)
+                       a drawer menu item id selects that item, open drawer or not;
+                       snackbar_action presses the shown snackbar's button)
   type <id> <text>     type the text into that field (what was there is cleared first)
   item <list-id> <n>   tap row n of that list, counting from 0 (as the screen numbers them)
+  swipe <list-id> <n>  swipe row n of that list off to the left (as to delete it)
+  pick <id> <n>        turn that number picker's wheel to value n (the screen shows = value)
+  drag <lat>,<lng>     drag the map until its centre is over that position (e.g. 39.9656,-75.1810)
   back                 press Back (closes the top dialog when it can be cancelled)
   wait <seconds>       let that much time pass for the app and the server
   help                 show this text
@@ -23,7 +27,10 @@ Settings (environment variables):
   DEVICE_DATA=<folder>                the app's data folder (HOME); reuse it to keep the sign-in
                                       (default: a fresh temporary folder)
   DEVICE_LOCATION=<lat>,<lng>         the phone's position, e.g. 39.9526,-75.1652 (none when unset)
-  FACEBOOK_PROFILE=<id>;<first>;<last>;<email>   the Facebook account to sign in with (cancel when unset)";
+  FACEBOOK_PROFILE=<id>;<first>;<last>;<email>   the Facebook account to sign in with (cancel when unset)
+  DEVICE_CONTACTS=<name>:<number>;...  the phone's contacts (none when unset)
+  HOME_PAYMENT_GATEWAY=LORRIRIA|REALEX the card gateway of the server's home service (default LORRIRIA;
+                                      roaming cards go through BPoint)";
 
         public static int Main(string[] args)
         {
@@ -69,6 +76,15 @@ Settings (environment variables):
                                 break;
                             case "item":
                                 host.Item(Arg(words, 1), int.Parse(Arg(words, 2)));
+                                break;
+                            case "swipe":
+                                host.Swipe(Arg(words, 1), int.Parse(Arg(words, 2)));
+                                break;
+                            case "pick":
+                                host.Pick(Arg(words, 1), int.Parse(Arg(words, 2)));
+                                break;
+                            case "drag":
+                                host.Drag(Arg(words, 1));
                                 break;
                             case "back":
                                 host.Back();

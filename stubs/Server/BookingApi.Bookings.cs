@@ -24,6 +24,7 @@ namespace Server
                 var booking = c.D["Booking"] as JObject;
                 var pickup = Geo.Of(booking?["Pickup"]?["Address"]?["GEOLocation"]);
                 var area = Area.Of(pickup) ?? Area.Home;
+                HostServes(c, area);
                 double km = RouteKm(booking) ?? throw Refuse("An estimate needs a pickup and a destination.");
                 decimal fare = ServerData.Fare(ApiCall.Text(booking["CarType"]?["Identifier"]), km);
                 return new JObject
@@ -123,6 +124,7 @@ namespace Server
             var details = (c.D["Booking"] as JObject)?.DeepClone() as JObject ?? throw Refuse("The booking details are missing.");
             var pickup = Geo.Of(details["Pickup"]?["Address"]?["GEOLocation"]) ?? throw Refuse("Please choose a pickup address.");
             var area = Area.Of(pickup) ?? throw Refuse($"Sorry, there is no WelraRen service at this pickup; we serve {Area.Home.Name} and {Area.Roaming.Name}.");
+            HostServes(c, area);
             var booking = NewBooking(c, details, area, pickup);
 
             int dateType = (int?)c.D["RequestedDateType"] ?? 0;
@@ -145,6 +147,13 @@ namespace Server
             foreach (var contact in c.Customer.TrackContacts)
                 St.Send("SMS", contact.Mobile, null, $"{c.Customer.Name} booked a WelraRen taxi from {from} (booking {booking.Id}).");
             return new JObject { ["Booking"] = BookingJson(booking, c.Customer), ["Message"] = $"Thank you, your booking {booking.Id} is confirmed." };
+        }
+
+        /// <summary>Each system dispatches its own area only: the home host Philadelphia, the roaming host New York.</summary>
+        private static void HostServes(ApiCall c, Area area)
+        {
+            if (area != c.HostArea)
+                throw Refuse($"The {c.HostArea.Name} system does not dispatch in {area.Name}.");
         }
 
         /// <summary>A booking of the customer from the details sent, its fleet, car type and payment checked against the area's fleets.</summary>
@@ -271,7 +280,7 @@ namespace Server
                     continue;
                 var share = new SplitShare { Token = St.NewToken().Substring(0, 8).ToUpperInvariant(), Mobile = mobile };
                 booking.Splits.Add(share);
-                St.Send("SMS", mobile, null, $"{c.Customer.Name} invited you to split the fare of WelraRen booking {booking.Id}. Open the app and enter the code {share.Token}.");
+                St.Send("SMS", mobile, null, $"{c.Customer.Name} invited you to split the fare of WelraRen booking {booking.Id}: {ServerData.SplitPaymentLink}{share.Token}");
             }
             return StatusJson(booking, c.Customer);
         }

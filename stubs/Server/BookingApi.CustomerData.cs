@@ -160,6 +160,9 @@ namespace Server
                 throw Refuse($"You already have a favourite called {name}.");
             favourite["Name"] = name;
             favourite["IsHome"] = Area.Home.Contains(position);
+            // A favourite at a place of the gazetteer carries the place's id (GetPlaceByID gives its data fields).
+            var place = Places.Nearest(position);
+            favourite["PlaceID"] = place.Position.KmTo(position) < 0.05 ? (JToken)place.Id : JValue.CreateNull();
             return favourite;
         }
 

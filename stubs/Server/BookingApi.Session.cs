@@ -108,10 +108,10 @@ namespace Server
             ["TermsAndConditions"] = Stamped("By booking with WelraRen you agree to pay the metered fare and any tolls of your trip.", c.Str("TermsAndConditionsDataStamp")),
             ["DefaultHomeScreenZoomLevel"] = 15, ["DefaultBookingAcceptZoomLevel"] = 16, ["PromocodeEnabled"] = true,
             ["TermsAndConditionsUrl"] = _server.BaseUrl + "terms", ["PrivacyPolicyUrl"] = _server.BaseUrl + "privacy", ["ShowConfirmBookingMessage"] = true,
-            ["BookingFeatures"] = Stamped(new JArray(new[] { 1, 3, 5, 2, 4, 8 }.Select((type, i) => new JObject { ["BookingFeatureType"] = type, ["Order"] = i + 1 })),
+            ["BookingFeatures"] = Stamped(new JArray(new[] { 1, 3, 5, 2, 4, 7, 8 }.Select((type, i) => new JObject { ["BookingFeatureType"] = type, ["Order"] = i + 1 })),
                 c.Str("BookingFeaturesDataStamp")),
             ["ForceRateLastCompletedBooking"] = false, ["TipLabel"] = "Tip", ["RequiredAccuracy"] = 100,
-            ["DriverRatingFeedbackOptions"] = Stamped(ServerData.Pairs("1", "Clean car", "2", "Friendly driver", "3", "Good route", "4", "Late", "5", "Unsafe driving"),
+            ["DriverRatingFeedbackOptions"] = Stamped(ServerData.Pairs("1", "Clean car", "2", "Friendly driver", "3", "Good route", "4", "Late", "5", "Unsafe driving", "6", "Rude driver"),
                 c.Str("DriverRatingFeedbackOptionsDataStamp")),
             ["DriverRatingPromotionOptions"] = Stamped(ServerData.Pairs("1", "Tell me about new offers", "2", "No offers please"),
                 c.Str("DriverRatingPromotionOptionsDataStamp")),
@@ -164,7 +164,7 @@ namespace Server
                     ["BookingDestinationOptional"] = true, ["FullDestinationRequired"] = false, ["ShowPostCode"] = false,
                     ["ShowTipOption"] = true, ["ShowGuaranteedService"] = true, ["EstimateFareEnabled"] = true
                 }, c.Str("ServiceSettingsDataStamp")),
-                ["PaymentGateways"] = Stamped(ServerData.PaymentGateways(area, _server.BaseUrl), c.Str("PaymentGatewaysDataStamp")),
+                ["PaymentGateways"] = Stamped(ServerData.PaymentGateways(area, _server.BaseUrl, St.HomePaymentGateway), c.Str("PaymentGatewaysDataStamp")),
                 ["FleetSettings"] = Stamped(ServerData.FleetSettings(area), c.Str("FleetSettingsDataStamp")),
                 ["RoamingSystemBoundaries"] = Stamped(Area.Roaming.BoundaryJson(), c.Str("RoamingBoundariesDataStamp")),
                 ["ServiceAreaBoundaries"] = Stamped(area.BoundaryJson(), c.Str("ServiceAreaBoundaryDataStamp")),
@@ -288,7 +288,7 @@ namespace Server
             var reply = SessionReply(customer);
             reply["IsVerificationTextEnabled"] = true;
             reply["TaxiCompany"] = new JObject { ["CompanyName"] = "WelraRen Taxis", ["TelopContactNumber"] = "+12155550100" };
-            reply["DefaultPaymentGatewaySettings"] = ServerData.PaymentGateways(Area.Home, _server.BaseUrl).First(g => (bool)g["IsDefault"]);
+            reply["DefaultPaymentGatewaySettings"] = ServerData.PaymentGateways(Area.Home, _server.BaseUrl, St.HomePaymentGateway).First(g => (bool)g["IsDefault"]);
             reply["PaymentMethods"] = new JArray(1, 2, 3);
             return reply;
         }
@@ -326,7 +326,7 @@ namespace Server
             return new JObject { ["Customer"] = CustomerJson(c.Customer) };
         }
 
-        /// <summary>The stored defaults of the area, else its first fleet with that fleet's first car type and payment method.</summary>
+        /// <summary>The stored defaults of the area, else its first fleet with that fleet's first car type and payment method, and no tip chosen yet.</summary>
         private JObject Defaults(Customer customer, Area area)
         {
             if (customer.BookingDefaults.TryGetValue(area.Prefix, out var stored))
@@ -335,7 +335,7 @@ namespace Server
             return new JObject
             {
                 ["PaymentMethod"] = fleet.Payments[0], ["FleetID"] = fleet.Id, ["CarTypeID"] = fleet.CarTypes[0], ["IsAccountAvailable"] = customer.Account != null,
-                ["AllowFreeFormCostCentre"] = true, ["AllowFreeFormRemarks"] = true, ["OrderReferenceNumberRequired"] = false, ["TipID"] = "T0", ["FareType"] = 0
+                ["AllowFreeFormCostCentre"] = true, ["AllowFreeFormRemarks"] = true, ["OrderReferenceNumberRequired"] = false, ["TipID"] = null, ["FareType"] = 0
             };
         }
 

@@ -84,6 +84,9 @@ namespace Server
         };
 
         public const decimal ReferralAmount = 5m, LateCancellationFee = 5m, Toll = 6m;
+
+        /// <summary>The link of a split-fare invitation, before its token: the app opens it (its SplitPaymentRedirect link filter).</summary>
+        public const string SplitPaymentLink = "https://booking.example/SplitPaymentRedirect?token=";
         public const double TollOverKm = 15;
 
         public static JArray Tips() => new JArray(
@@ -113,8 +116,9 @@ namespace Server
 
         private static JObject Provider(string phone, string name) => new JObject { ["ContactNo"] = phone, ["ServiceProvider"] = name };
 
-        /// <summary>The payment gateways of an area (InterfaceType: 0 LORRIRIA/MELBEMEX, 1 BPOINT, 2 REALEX); URLs point back at this server.</summary>
-        public static JArray PaymentGateways(Area area, string baseUrl)
+        /// <summary>The payment gateways of an area (InterfaceType: 0 LORRIRIA/MELBEMEX, 1 BPOINT, 2 REALEX); URLs point back at this server.
+        /// homeDefault is the global identifier of the home gateway the home service hands the app as its default.</summary>
+        public static JArray PaymentGateways(Area area, string baseUrl, string homeDefault = "LORRIRIA")
         {
             JObject Gateway(string id, string global, string name, int type, string merchant, string user, string password, bool isDefault) => new JObject
             {
@@ -124,8 +128,8 @@ namespace Server
                 ["GatewayCardEnabled"] = false, ["AcceptedCardTypes"] = new JArray("VISA", "MASTERCARD", "AMEX"), ["AVSEnabled"] = false
             };
             return area == Area.Home
-                ? new JArray(Gateway("PG-LOR", "LORRIRIA", "LORRIRIA Card Services", 0, "MG-2150", null, null, true),
-                             Gateway("PG-RLX", "REALEX", "Realex Payments", 2, "welraren", null, "rlx-secret", false))
+                ? new JArray(Gateway("PG-LOR", "LORRIRIA", "LORRIRIA Card Services", 0, "MG-2150", null, null, homeDefault != "REALEX"),
+                             Gateway("PG-RLX", "REALEX", "Realex Payments", 2, "welraren", null, "rlx-secret", homeDefault == "REALEX"))
                 : new JArray(Gateway("PG-BPT", "BPOINT", "BPoint", 1, "5353109000000000", "welraren.api", "bp-secret", true));
         }
 

@@ -1,5 +1,5 @@
 // The server stand-in's state, all in memory and readable by tests: customers and their sessions,
-// bookings, sent SMS and e-mails, logs, push registrations and the payment gateways' tokens.
+// bookings, sent SMS and e-mails, logs, push registrations and pushes, and the payment gateways' tokens.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -80,6 +80,7 @@ namespace Server
         public DateTime CreatedUTC, StartUTC;
         public DateTime? RequestedUTC, DispatchedUTC, AcceptedUTC, PickedUpUTC, CompletedUTC, CancelledUTC;
         public int PaymentMethod, Status = 3;  // DispatchStatus: 3 Pending, 4 Dispatched, 5 Accepted, 6 PickedUp, 7 Completed, 9 Cancelled
+        public int PushedStatus = 3;  // the status of the last push sent about it
         public int? Rating;
         public Vehicle Vehicle;
         public Geo VehicleStart;
@@ -109,6 +110,15 @@ namespace Server
         public int PushTarget, PushEnvironment;
     }
 
+    /// <summary>A push the server sends through the push service to a registered device: To is its
+    /// push token (the registration's Context); Data the message's values ("rd" the details as JSON, "message").</summary>
+    public sealed class PushNotification
+    {
+        public DateTime TimeUTC;
+        public string To, CustomerID;
+        public Dictionary<string, string> Data;
+    }
+
     /// <summary>A card a payment gateway stand-in has tokenised.</summary>
     public sealed class GatewayToken
     {
@@ -124,10 +134,15 @@ namespace Server
         public readonly List<SentMessage> Messages = new List<SentMessage>();
         public readonly List<LogEntry> Logs = new List<LogEntry>();
         public readonly List<PushRegistration> PushRegistrations = new List<PushRegistration>();
+        public readonly List<PushNotification> Pushes = new List<PushNotification>();
         public readonly List<GatewayToken> GatewayTokens = new List<GatewayToken>();
         public readonly Dictionary<string, string> RealexPayers = new Dictionary<string, string>();  // payer ref -> name
         public readonly Random Random = new Random();
         public int NextId = 1000, NextBookingId = 100000;
+
+        /// <summary>The operator's setting of the home service's default card gateway, "LORRIRIA" or "REALEX"
+        /// (HOME_PAYMENT_GATEWAY when set); roaming cards go through BPoint.</summary>
+        public string HomePaymentGateway = Environment.GetEnvironmentVariable("HOME_PAYMENT_GATEWAY") ?? "LORRIRIA";
 
         // The server handles each request under lock (State); lock it too when reading the lists while the app runs.
         public SentMessage[] Sms
@@ -151,6 +166,7 @@ namespace Server
                 Messages.Clear();
                 Logs.Clear();
                 PushRegistrations.Clear();
+                Pushes.Clear();
                 GatewayTokens.Clear();
                 RealexPayers.Clear();
             }

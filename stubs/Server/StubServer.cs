@@ -80,11 +80,14 @@ namespace Server
             Environment.SetEnvironmentVariable("GOOGLE_MAPS_API_URL", GoogleMapsApiUrl);
         }
 
-        /// <summary>Moves the server's clock on.</summary>
+        /// <summary>Moves the server's clock on; bookings that move on with it are pushed to their customers' devices.</summary>
         public void AdvanceTime(TimeSpan by)
         {
             lock (State)
+            {
                 State.Clock.Advance(by);
+                _bookingApi.PushStatusChanges();
+            }
         }
 
         public void Stop()

@@ -51,7 +51,11 @@ namespace GlobalBooker.Tests
             Restart();
             if (SignedIn)
             {
-                Assert.True(Host.RunUntil(() => Foreground == "HomeActivity"), Host.Screen());
+                // An open booking brings its status screen over the home screen; Back closes it.
+                Assert.True(Host.RunUntil(() => Foreground == "HomeActivity" || Foreground == "BookingStatusActivity"), Host.Screen());
+                Host.PumpUntilIdle();
+                for (int i = 0; i < 3 && Foreground == "BookingStatusActivity"; i++)
+                    Host.Back();
                 Host.Tap("m_logout");
             }
             Assert.True(Host.RunUntil(() => Foreground == "LoggedOutActivity" && Content == "StartupFragment",

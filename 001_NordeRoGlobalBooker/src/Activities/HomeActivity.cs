@@ -151,6 +151,7 @@ namespace NordeRo.GlobalBooker.Activities
         {
             LocalBroadcastManager.GetInstance(this).UnregisterReceiver(_pushReceiver);
             UnregisterReceiver(_screenOnOffReceiver);
+            FragmentsManager.Instance.ClearBackStack(this);
 
             base.OnDestroy();
         }

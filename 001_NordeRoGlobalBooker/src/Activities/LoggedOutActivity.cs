@@ -53,6 +53,12 @@ namespace NordeRo.GlobalBooker.Activities
             SetupDrawer();
         }
 
+        protected override void OnDestroy()
+        {
+            FragmentsManager.Instance.ClearBackStack(this);
+            base.OnDestroy();
+        }
+
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
             switch (item.ItemId)

@@ -159,7 +159,7 @@ namespace NordeRo.GlobalBooker.Activities
                 _isLoggedIn = false;
                 
                 if (!string.IsNullOrEmpty(_splitToken))
-                    GlobalBookerModel.Instance.RetrieveSplitPaymentBooking(_splitToken?.Clone() as string, false);
+                    GlobalBookerModel.Instance.SubmitSplitPaymentJoinBooking(_splitToken?.Clone() as string, false);
 
                 _splitToken = null;
                 
@@ -239,7 +239,7 @@ namespace NordeRo.GlobalBooker.Activities
                             // The booking is fetched after the home screen is started, so its
                             // result lands on a live screen.
                             if (!string.IsNullOrEmpty(_splitToken))
-                                GlobalBookerModel.Instance.RetrieveSplitPaymentBooking(_splitToken?.Clone() as string, false);
+                                GlobalBookerModel.Instance.SubmitSplitPaymentJoinBooking(_splitToken?.Clone() as string, false);
 
                             _splitToken = null;
                             
@@ -284,7 +284,7 @@ namespace NordeRo.GlobalBooker.Activities
                             StartActivity(new Intent(this, typeof(HomeActivity)));
 
                             if (!string.IsNullOrEmpty(_splitToken))
-                                GlobalBookerModel.Instance.RetrieveSplitPaymentBooking(_splitToken?.Clone() as string, false);
+                                GlobalBookerModel.Instance.SubmitSplitPaymentJoinBooking(_splitToken?.Clone() as string, false);
 
                             _splitToken = null;
                             

@@ -173,7 +173,7 @@ namespace NordeRo.GlobalBooker.Fragments
                         Activity?.RunOnUiThread(() =>
                         {
                             ShowProgress(false);
-                            _onDone?.Invoke(_accountDetails.Clone() as AccountDetails, this);
+                            _onDone?.Invoke((model.AccountDetails ?? _accountDetails).Clone() as AccountDetails, this);
                         });
                     });
                 });

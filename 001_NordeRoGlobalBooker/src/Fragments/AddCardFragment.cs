@@ -891,7 +891,9 @@ namespace NordeRo.GlobalBooker.Fragments
                 if (!string.IsNullOrWhiteSpace(expiryYear))
                     _card.ExpiryYear = Convert.ToInt32(expiryYear);
                 _card.CardholderName = _txtCardHolderName.Text;
-                if (!ValidationManager.Instance.IsValidExpiry(expiryMonth, expiryYear))
+                if (!string.IsNullOrWhiteSpace(CardValidationError()))
+                    enableButton = false;
+                else if (!ValidationManager.Instance.IsValidExpiry(expiryMonth, expiryYear))
                     enableButton = false;
                 else if (!ValidationManager.Instance.IsValidCVV(_txtCVV.Text, _txtCardNumber.Text, out var expectedLength))
                     enableButton = false;

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Android.Content.PM;
 using Android.Graphics;
 using Android.OS;
 using Android.Text;
@@ -13,6 +15,7 @@ using NordeRo.GlobalBooker.Adapters;
 using NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments;
 using NordeRo.GlobalBooker.Fragments.DialogFragments;
 using NordeRo.GlobalBooker.Interfaces;
+using NordeRo.GlobalBooker.Managers;
 using NordeRo.GlobalBooker.Models;
 using Fragment = AndroidX.Fragment.App.Fragment;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
@@ -22,8 +25,10 @@ namespace NordeRo.GlobalBooker.Fragments
     /// <summary>
     /// A booking's status: the status text, the driver with the driver's photo, the vehicle and
     /// the booking's details, following the booking's status updates. The booking can be
-    /// cancelled here. The callback runs on Back or after a cancel (no rating), and once the trip
-    /// is completed, asking for the trip rating when the trip can still be rated.
+    /// cancelled here, and its owner's options (split the fare, track, tip) open here; an
+    /// invitation to share the fare is answered here. The callback runs on Back, after a cancel
+    /// or an answer (no rating), and once the trip is completed, asking for the trip rating when
+    /// the trip can still be rated.
     /// </summary>
     public class BookingDetailsFragment : Fragment, IBackButton, IBookingDetails
     {
@@ -35,10 +40,12 @@ namespace NordeRo.GlobalBooker.Fragments
         private TextView _lblDriverName;
         private TextView _lblAddressInfo;
         private View _llCancel;
+        private View _btnBookingOptions;
         private ProgressBar _progressBar;
         private BookingDetailsListAdapter _bookingDetailsListAdapter;
         private bool _driverPhotoRequested;
         private bool _done;
+        private bool _invitationAsked;
 
         public Booking Booking { get; }
 
@@ -71,6 +78,8 @@ namespace NordeRo.GlobalBooker.Fragments
             _llCancel = view.FindViewById<View>(Resource.Id.llCancel);
             _llCancel.Click += (sender, args) =>
                 new CancelBookingBottomSheetDialogFragment(CancelBooking).Show(ParentFragmentManager, "Cancel Booking Dialog");
+            _btnBookingOptions = view.FindViewById<View>(Resource.Id.btnBookingOptions);
+            _btnBookingOptions.Click += (sender, args) => ShowBookingOptions();
 
             _bookingDetailsListAdapter = new BookingDetailsListAdapter(_bookingItemTypes, () => this, null);
             RecyclerView rvBookingDetails = view.FindViewById<RecyclerView>(Resource.Id.rvBookingDetails);
@@ -89,7 +98,14 @@ namespace NordeRo.GlobalBooker.Fragments
             base.OnResume();
             Booking.OnStatusUpdate += OnStatusUpdate;
             UpdateUI();
+            if (Booking.Status == DispatchStatus.Invitation && !IsOwner && !_invitationAsked)
+            {
+                _invitationAsked = true;
+                AnswerInvitation();
+            }
         }
+
+        private bool IsOwner => Booking.BookingOwner || Booking.BookingStatus?.BookingOwner == true;
 
         public override void OnPause()
         {
@@ -111,6 +127,7 @@ namespace NordeRo.GlobalBooker.Fragments
             _lblAddressInfo.Text = Booking.Pickup?.Address?.HomeScreenAddress +
                                    (Booking.Destination?.Address?.GEOLocation?.IsValidLocation() == true ? "\n" + Booking.Destination.Address.HomeScreenAddress : string.Empty);
             _llCancel.Visibility = Booking.CanCancel ? ViewStates.Visible : ViewStates.Gone;
+            _btnBookingOptions.Visibility = IsOwner && Booking.IsActive ? ViewStates.Visible : ViewStates.Gone;
 
             Driver driver = Booking.BookingStatus?.Driver;
             _llDriverInfo.Visibility = Booking.CanShowDriverInfo ? ViewStates.Visible : ViewStates.Gone;
@@ -192,6 +209,81 @@ namespace NordeRo.GlobalBooker.Fragments
                         new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.cancel_booking), errorMessage).Show(ParentFragmentManager, "Cancel Booking Failed Dialog");
                 });
             });
+        }
+
+        /// <summary>The owner's options: split the fare, share the trip with tracking contacts (when
+        /// enabled) and add or raise the tip of a card booking.</summary>
+        private void ShowBookingOptions()
+        {
+            var model = GlobalBookerModel.Instance;
+            var fleetSettings = model.HomeServiceDetails?.FleetSettings?.FirstOrDefault(fs => string.CompareOrdinal(fs.Identifier, Booking.Fleet?.Identifier) == 0);
+            bool canTip = Booking.PaymentMethod == BookingPaymentMethod.Card && fleetSettings?.TipsEnabled == true && model.HomeServiceDetails?.Tips?.Count > 0;
+            new BookingOptionsDialogFragment(SplitFare, model.AppConfiguration?.TrackLorlaZaEnabled == true ? TrackBooking : (Action)null,
+                canTip ? UpdateTip : (Action)null, Booking.CurrencySymbol, Booking.Tip).Show(ParentFragmentManager, "Booking Options Dialog");
+        }
+
+        private bool ContactsPermitted => Activity?.CheckSelfPermission(Android.Manifest.Permission.ReadContacts) == Permission.Granted;
+
+        /// <summary>Invites friends to share the fare; the server sends each an invitation.</summary>
+        private void SplitFare()
+        {
+            var splitPayments = Booking.BookingStatus?.SplitPayments ?? Booking.SplitPaymentsList;
+            FragmentsManager.Instance.AddFragment((AppCompatActivity)Activity, Resource.Id.frameContainer, new SplitPaymentsFragment(splitPayments, Booking.IsActive, true, Booking.CurrencySymbol, ContactsPermitted, (numbers, fragment) =>
+                GlobalBookerModel.Instance.RequestSplitPayment(Booking.Identifier, numbers.Where(number => !string.IsNullOrWhiteSpace(number)).ToList(), () => Activity?.RunOnUiThread(() =>
+                {
+                    FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, fragment, true, true);
+                    new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.split_payments), Resources.GetString(Resource.String.invitations_sent)).Show(ParentFragmentManager, "Invitations Sent Dialog");
+                }))));
+        }
+
+        /// <summary>Shares the trip's progress with more tracking contacts.</summary>
+        private void TrackBooking()
+        {
+            FragmentsManager.Instance.AddFragment((AppCompatActivity)Activity, Resource.Id.frameContainer, new TrackingDetailsFragment(Booking.TrackingContacts, true, ContactsPermitted, (numbers, fragment) =>
+                GlobalBookerModel.Instance.AddTrackLorlaZaNumbersForBooking(numbers, Booking, errorMessage => Activity?.RunOnUiThread(() =>
+                {
+                    if (!string.IsNullOrWhiteSpace(errorMessage))
+                    {
+                        new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.track_lorlaza), errorMessage).Show(ParentFragmentManager, "Track Booking Failed Dialog");
+                        return;
+                    }
+                    FragmentsManager.Instance.RemoveFragment((AppCompatActivity)Activity, fragment, true, true);
+                    _bookingDetailsListAdapter.NotifyDataSetChanged();
+                }))));
+        }
+
+        /// <summary>Adds or raises the tip of the booking (a live booking's tip can only go up).</summary>
+        private void UpdateTip()
+        {
+            new TipSelectionDialogFragment(Booking.Tip?.Clone() as TipInfo, true, tip =>
+                GlobalBookerModel.Instance.UpdateBooking(Booking, tip, null, Booking.IsPreferredService, null, null, (isSuccess, message) => Activity?.RunOnUiThread(() =>
+                {
+                    _bookingDetailsListAdapter.NotifyDataSetChanged();
+                    new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.tip), message).Show(ParentFragmentManager, "Tip Update Dialog");
+                }))).Show(ParentFragmentManager, "Select Tip");
+        }
+
+        /// <summary>Asks whether to share the fare of the booking the customer was invited to: the
+        /// answer goes to the server (accepting adds the booking to the customer's), then the details close.</summary>
+        private void AnswerInvitation()
+        {
+            string token = Booking.SplitPaymentsList.FirstOrDefault(split => split.UserID == GlobalBookerModel.Instance.Customer?.CustomerID)?.Token;
+            void Answer(SplitPaymentRequestStatusType answer)
+            {
+                _progressBar.Visibility = ViewStates.Visible;
+                GlobalBookerModel.Instance.SubmitSplitPaymentBookingDecisionResponse(Booking, token, answer, (isSuccess, message, booking) => Activity?.RunOnUiThread(() =>
+                {
+                    _progressBar.Visibility = ViewStates.Gone;
+                    Action close = () => { _done = true; _onDone?.Invoke(this, false); };
+                    if (string.IsNullOrWhiteSpace(message))
+                        close();
+                    else
+                        new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.split_payments), message, isSuccess ? close : null).Show(ParentFragmentManager, "Split Payment Answer Dialog");
+                }));
+            }
+            new LORRIRIAAlertDialogWithTwoButtons(Resources.GetString(Resource.String.split_payments), Resources.GetString(Resource.String.split_payment_invitation),
+                Resources.GetString(Resource.String.accept), Resources.GetString(Resource.String.decline),
+                () => Answer(SplitPaymentRequestStatusType.Accepted), () => Answer(SplitPaymentRequestStatusType.Rejected)).Show(ParentFragmentManager, "Split Payment Invitation Dialog");
         }
 
         public void OnBackButtonClick()

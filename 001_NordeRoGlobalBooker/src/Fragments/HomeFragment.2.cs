@@ -242,6 +242,15 @@ namespace NordeRo.GlobalBooker.Fragments
             base.OnPause();
         }
 
+        public override void OnDestroyView()
+        {
+            // The split-payment prompts subscribed in OnCreateView end with the view: a home screen
+            // that is gone neither answers them nor stops the live one from hearing them.
+            GlobalBookerModel.Instance.OnPromptForSplitPaymentBooking -= OnPromptForSplitPaymentBooking;
+            GlobalBookerModel.Instance.OnLogonPromptForSplitPaymentBooking -= OnOnLogonPromptForSplitPaymentBooking;
+            base.OnDestroyView();
+        }
+
         public void OnMapReady(GoogleMap googleMap)
         {
             if (googleMap == null)
@@ -366,7 +375,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                  : ((BookingLocation)_bookingAddress).Address;
 
             // Data fields stay marked unchecked until the service lookup answers with details for
-            // this address.
+            // this address; then they count as checked once every mandatory one is filled.
             _dataFieldsChecked = false;
             model.GetServiceDetails(address?.GEOLocation, false, details =>
             {
@@ -425,7 +434,7 @@ namespace NordeRo.GlobalBooker.Fragments
                         _previousBookingAddress = _bookingAddress;
                         callbackAction?.Invoke(null, null, false);
                     }
-                    _dataFieldsChecked = true;
+                    CheckDataFields();
                     UpdateUI();
                 }
                 else

@@ -135,7 +135,7 @@ namespace NordeRo.GlobalBooker.Fragments
             _rvBookingDetails = view.FindViewById<RecyclerView>(Resource.Id.rvBookingDetails);
             // The adapter keeps this same list instance, so UpdateBookingItemTypes clears and
             // refills it in place instead of replacing it.
-            _bookingDetailsListAdapter = new BookingDetailsListAdapter(_bookingItemTypes, CallingFragment, null);
+            _bookingDetailsListAdapter = new BookingDetailsListAdapter(_bookingItemTypes, CallingFragment, OnBookingItemClicked);
             LinearLayoutManager llm;
             llm = new LinearLayoutManager(Activity, LinearLayoutManager.Vertical, false);
             _rvBookingDetails?.SetLayoutManager(llm);
@@ -197,6 +197,27 @@ namespace NordeRo.GlobalBooker.Fragments
                 return;
             string remarks = btn.Text;
             SubmitRating(ratingIdentifier, remarks);
+        }
+
+        /// <summary>
+        /// The tip row adds or raises the tip after the trip: the chosen tip is sent to the server
+        /// with the booking's update and the row shows it.
+        /// </summary>
+        private void OnBookingItemClicked(BookingItemType itemType)
+        {
+            if (itemType != BookingItemType.Tip)
+                return;
+
+            new TipSelectionDialogFragment(_booking.Tip?.Clone() as TipInfo, true, tip =>
+            {
+                _progressBar.Visibility = ViewStates.Visible;
+                GlobalBookerModel.Instance.UpdateBooking(_booking, tip, null, _booking.IsPreferredService, null, null, (isSuccess, message) => Activity?.RunOnUiThread(() =>
+                {
+                    _progressBar.Visibility = ViewStates.Gone;
+                    _bookingDetailsListAdapter.NotifyDataSetChanged();
+                    new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.tip), message).Show(ParentFragmentManager, "Tip Update Dialog");
+                }));
+            }).Show(ParentFragmentManager, "Select Tip");
         }
 
         /// <summary>

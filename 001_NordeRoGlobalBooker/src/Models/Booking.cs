@@ -241,11 +241,11 @@ namespace NordeRo.GlobalBooker.Models
             }
         }
 
-        private bool bookingOwner;
+        private bool bookingOwner = true;
 
         /// <summary>
-        /// The DefaultValue(true) attribute only affects JSON: serialisation leaves out a true
-        /// value. The backing field itself starts as false.
+        /// A booking is its customer's own unless its JSON says false: serialisation leaves out a
+        /// true value, and reading JSON keeps the field's true when the value is true or missing.
         /// </summary>
         [DefaultValue(true), JsonProperty(DefaultValueHandling = DefaultValueHandling.Ignore), Preserve, WovenProperty()]
         public bool BookingOwner

@@ -604,12 +604,13 @@ namespace NordeRo.GlobalBooker.Models
         #region Bookings
 
         /// <summary>
-        /// For a completed split-payment booking, asks whether every share is paid and then raises
+        /// For a completed split-payment booking (split when booked or since, by its status), asks
+        /// whether every share is paid and then raises
         /// OnSplitPaymentBookingComplete with the server's title and text.
         /// </summary>
         private void CheckPaymentStatusForBooking(Booking booking)
         {
-            if (booking == null || !booking.IsSplitPayment || booking.Status != DispatchStatus.Completed)
+            if (booking == null || !(booking.IsSplitPayment || booking.BookingStatus?.IsSplitPayment == true) || booking.Status != DispatchStatus.Completed)
                 return;
 
             var requestData = new PaymentStatusRequestData { Identifier = booking.Identifier?.Clone() as BookingIdentifier };

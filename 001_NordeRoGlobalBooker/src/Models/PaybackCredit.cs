@@ -31,9 +31,7 @@ namespace NordeRo.GlobalBooker.Models
             if (paybackCredit.InSync == DataStampedResponse<string>.InSyncCode.No)
             {
                 DataStamp = paybackCredit.DataStamp?.Clone() as string;
-                // The string data is stored as JSON, so a plain value gains quotes and null
-                // becomes "null".
-                Description = JsonConvert.SerializeObject(paybackCredit?.Data);
+                Description = paybackCredit?.Data;
             }
         }
         /// <summary>
@@ -47,7 +45,7 @@ namespace NordeRo.GlobalBooker.Models
                 using (Transaction transaction = realm.BeginWrite())
                 {
                     DataStamp = paybackCredit.DataStamp?.Clone() as string;
-                    Description = JsonConvert.SerializeObject(paybackCredit?.Data);
+                    Description = paybackCredit?.Data;
 
                     transaction.Commit();
                 }

@@ -141,11 +141,13 @@ namespace NordeRo.GlobalBooker.Networking.GlobalBookerWebAPI {
         }
 
         /// <summary>
-        /// Byte-array variant, chosen by the type of onSuccessAction. Unlike the text variant it
-        /// always resets Timeout, to 20 seconds when none is given.
+        /// Byte-array variant, chosen by the type of onSuccessAction. Timeout becomes the one given,
+        /// 20 seconds when none is; it is set only when it differs, as a client that has sent once
+        /// refuses a new Timeout.
         /// </summary>
         public async Task SendRequest(string relativeURL, HttpMethod method, object parameters, Action<byte[]> onSuccessAction = null, Action<bool> onErrorAction = null, TimeSpan? timeOut = null) {
-            Timeout = timeOut ?? new TimeSpan(0, 0, 0, 20);
+            if (Timeout != (timeOut ?? new TimeSpan(0, 0, 0, 20)))
+                Timeout = timeOut ?? new TimeSpan(0, 0, 0, 20);
 
             string fullURL = $"{_baseURL}{relativeURL}";
 

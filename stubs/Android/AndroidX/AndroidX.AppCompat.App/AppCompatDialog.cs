@@ -9,9 +9,5 @@ namespace AndroidX.AppCompat.App
         public AppCompatDialog(Context context) : base(context)
         {
         }
-
-        public AppCompatDialog(Context context, int theme) : base(context, theme)
-        {
-        }
     }
 }

@@ -13,7 +13,6 @@ namespace AndroidX.Fragment.App
     {
         bool _cancelable = true;
         bool _dismissed = true;
-        bool _shownByMe;
         FragmentManager _showManager;
 
         public DialogFragment()
@@ -41,7 +40,6 @@ namespace AndroidX.Fragment.App
         public virtual void Show(FragmentManager manager, string tag)
         {
             _dismissed = false;
-            _shownByMe = true;
             _showManager = manager;
             manager.BeginTransaction().Add(this, tag).Commit();
         }
@@ -52,7 +50,6 @@ namespace AndroidX.Fragment.App
         {
             if (_dismissed) return;
             _dismissed = true;
-            _shownByMe = false;
             if (Dialog != null)
             {
                 Dialog.Dismissed = null;
@@ -68,19 +65,11 @@ namespace AndroidX.Fragment.App
             Dialog = OnCreateDialog(savedInstanceState);
             if (Dialog == null) return inflater;
             Dialog.OwnerActivity = Activity;
+            // As in AndroidX, the fragment's Cancelable replaces what OnCreateDialog set.
             Dialog.SetCancelable(_cancelable);
-            Dialog.Cancelled = d => OnCancel(d);
-            Dialog.Dismissed = d => OnDismiss(d);
+            // A dialog closed by itself (Back, a button) dismisses its fragment too.
+            Dialog.Dismissed = d => DismissInternal();
             return inflater;
-        }
-
-        internal virtual void OnCancel(Dialog dialog)
-        {
-        }
-
-        internal virtual void OnDismiss(Dialog dialog)
-        {
-            DismissInternal();
         }
 
         internal override void AfterActivityCreated()
@@ -91,11 +80,7 @@ namespace AndroidX.Fragment.App
 
         internal override void AfterStart()
         {
-            if (Dialog != null)
-            {
-                Dialog.Dismissed = d => OnDismiss(d);
-                Dialog.Show();
-            }
+            Dialog?.Show();
         }
 
         internal override void BeforeStop()
@@ -113,7 +98,7 @@ namespace AndroidX.Fragment.App
 
         internal override void AfterDetach()
         {
-            if (!_shownByMe) _dismissed = true;
+            _dismissed = true;
         }
     }
 }

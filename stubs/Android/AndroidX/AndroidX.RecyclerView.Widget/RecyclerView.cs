@@ -91,9 +91,15 @@ namespace AndroidX.RecyclerView.Widget
 
         internal int PositionOf(ViewHolder holder) => _holders.IndexOf(holder);
 
-        /// <summary>Removes the row views; the next layout pass puts the rows back.</summary>
-        public void RemoveAllViewsInLayout()
+        /// <summary>Removes the row views behind the list's back: their holders are lost (as on
+        /// Android, where no recycler sees them go), so the next layout pass creates new ones.</summary>
+        public override void RemoveAllViewsInLayout()
         {
+            lock (_holders)
+            {
+                foreach (var holder in _holders) if (holder != null) holder.Owner = null;
+                _holders.Clear();
+            }
             RemoveAllViews();
             PostLayout();
         }

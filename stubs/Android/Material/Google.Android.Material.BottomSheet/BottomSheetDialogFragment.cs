@@ -28,9 +28,5 @@ namespace Google.Android.Material.BottomSheet
         public BottomSheetDialog(Context context) : base(context)
         {
         }
-
-        public BottomSheetDialog(Context context, int theme) : base(context, theme)
-        {
-        }
     }
 }

@@ -42,9 +42,6 @@ namespace Android.App
 
         public bool IsDestroyed => State == LifecycleState.Destroyed;
 
-        /// <summary>True between OnResume and OnPause (host view).</summary>
-        public bool IsResumed => State == LifecycleState.Resumed;
-
         /// <summary>The dialogs (and bottom sheets) shown on top of this activity, oldest first.</summary>
         public IReadOnlyList<Dialog> ShownDialogs => ShowingDialogs.ToArray();
 

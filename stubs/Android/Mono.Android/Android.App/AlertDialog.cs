@@ -58,7 +58,6 @@ namespace Android.App
     /// collected, laid out as views when the dialog is first shown.</summary>
     internal sealed partial class AlertController
     {
-        const int IdMessage = 16908299, IdButton1 = 16908313, IdButton2 = 16908314;
         static readonly int[] Which = { (int)DialogButtonType.Positive, (int)DialogButtonType.Negative };
 
         readonly Dialog _dialog;
@@ -95,7 +94,7 @@ namespace Android.App
             var context = _dialog.Context;
             var root = new LinearLayout(context) { Orientation = Orientation.Vertical };
             if (!string.IsNullOrEmpty(_dialog.Title)) root.AddView(new TextView(context) { Text = _dialog.Title });
-            var message = new TextView(context) { Id = IdMessage, Text = Message };
+            var message = new TextView(context) { Id = Android.Resource.Id.Message, Text = Message };
             if (string.IsNullOrEmpty(Message)) message.Visibility = ViewStates.Gone;
             root.AddView(message);
             for (int i = 0; Items != null && i < Items.Length; i++)
@@ -109,7 +108,7 @@ namespace Android.App
                 };
                 root.AddView(item);
             }
-            int[] ids = { IdButton1, IdButton2 };
+            int[] ids = { Android.Resource.Id.Button1, Android.Resource.Id.Button2 };
             for (int slot = 0; slot < 2; slot++)
             {
                 if (_buttonText[slot] == null) continue;

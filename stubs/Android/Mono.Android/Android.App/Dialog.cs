@@ -11,14 +11,9 @@ namespace Android.App
     {
         bool _created;
         internal bool Cancelable = true;
-        internal bool CanceledOnTouchOutside = true;
         internal Activity OwnerActivity;
 
-        public Dialog(Context context) : this(context, 0)
-        {
-        }
-
-        public Dialog(Context context, int themeResId)
+        public Dialog(Context context)
         {
             Context = context;
             OwnerActivity = context as Activity;
@@ -34,19 +29,15 @@ namespace Android.App
         /// <summary>The title given with SetTitle (host view).</summary>
         public string Title { get; private set; }
 
-        /// <summary>The view shown in the dialog (host view): what SetContentView put in.</summary>
-        public View ContentView => ((ViewGroup)Window.DecorView).GetChildAt(0);
-
         // DialogFragment listens here.
-        internal Action<Dialog> Cancelled;
         internal Action<Dialog> Dismissed;
 
         public void SetCancelable(bool flag) => Cancelable = flag;
 
+        // There are no touches outside a dialog here; allowing them makes it cancelable, as on Android.
         public void SetCanceledOnTouchOutside(bool cancel)
         {
             if (cancel) Cancelable = true;
-            CanceledOnTouchOutside = cancel;
         }
 
         public virtual void SetTitle(string title) => Title = title;
@@ -97,22 +88,10 @@ namespace Android.App
             Dismissed?.Invoke(this);
         }
 
-        public virtual void Cancel()
-        {
-            Cancelled?.Invoke(this);
-            Dismiss();
-        }
-
-        /// <summary>Back on a shown dialog cancels it when it is cancelable.</summary>
+        /// <summary>Back on a shown dialog cancels (dismisses) it when it is cancelable.</summary>
         public virtual void OnBackPressed()
         {
-            if (Cancelable) Cancel();
-        }
-
-        /// <summary>A tap outside the dialog (host): cancels it when allowed.</summary>
-        public void TouchOutside()
-        {
-            if (Cancelable && CanceledOnTouchOutside) Cancel();
+            if (Cancelable) Dismiss();
         }
     }
 }

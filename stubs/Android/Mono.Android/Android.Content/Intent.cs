@@ -2,6 +2,7 @@
 // own activities, the activity class (ComponentType) the screen host starts.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Android.Content
 {
@@ -60,7 +61,9 @@ namespace Android.Content
         public Java.Lang.Object GetParcelableExtra(string name) =>
             _extras.TryGetValue(name, out var value) ? value as Java.Lang.Object : null;
 
-        public override string ToString() => "Intent { " + (Action ?? ComponentType?.FullName) + (Data != null ? " " + Data : "") + " }";
+        // With the extras, so that the host shows what the app handed to another app.
+        public override string ToString() => "Intent { " + (Action ?? ComponentType?.FullName) + (Data != null ? " " + Data : "")
+            + string.Concat(_extras.Select(e => " " + e.Key + "=\"" + e.Value + "\"")) + " }";
 
         private Intent Put(string name, object value)
         {

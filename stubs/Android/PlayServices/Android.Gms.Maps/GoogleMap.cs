@@ -2,7 +2,7 @@
 // (Google Play services maps): the map keeps its camera, markers, polylines, padding, settings and
 // listeners, and draws nothing. Moving the camera (MoveCamera/AnimateCamera) sets the new position
 // at once, then raises move-started, move and idle on the main looper, as a real map does after a
-// move made in code (reason ReasonDeveloperAnimation).
+// move made in code (reason ReasonDeveloperAnimation); Drag moves it as a finger does (ReasonGesture).
 using System.Collections.Generic;
 using Android.Gms.Maps.Model;
 using Android.OS;
@@ -93,6 +93,11 @@ namespace Android.Gms.Maps
         // What a tap on the my-location button does: the listener may consume it; otherwise the
         // map does nothing here (it has no location layer). Returns whether it was consumed.
         public bool ClickMyLocationButton() => _myLocationButtonClickListener?.OnMyLocationButtonClick() ?? false;
+
+        // A finger dragging the map until its centre is over the target: as a move in code, but
+        // the move starts for a gesture (ReasonGesture).
+        public void Drag(LatLng target) =>
+            Move(new CameraUpdate(current => new CameraPosition(target, current.Zoom, current.Tilt, current.Bearing)), ReasonGesture);
 
         // The position is set at once; the listeners hear of it on the main looper.
         private void Move(CameraUpdate update, int reason)
