@@ -249,11 +249,14 @@ namespace Device
         }
 
         /// <summary>Turns the shown number picker with that id to value n, as a finger scrolls its
-        /// wheel. Then pumps until idle.</summary>
+        /// wheel (a rating bar: gives it n stars). Then pumps until idle.</summary>
         public void Pick(string id, int n)
         {
-            var picker = Require(id) as NumberPicker ?? throw new CommandException(id + " is no number picker.");
-            picker.SetValueByUser(n);
+            var view = Require(id);
+            if (view is RatingBar stars)
+                stars.SetRatingByUser(n);
+            else
+                (view as NumberPicker ?? throw new CommandException(id + " is no number picker.")).SetValueByUser(n);
             PumpUntilIdle();
         }
 

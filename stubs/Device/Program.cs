@@ -16,10 +16,12 @@ namespace Device
   type <id> <text>     type the text into that field (what was there is cleared first)
   item <list-id> <n>   tap row n of that list, counting from 0 (as the screen numbers them)
   swipe <list-id> <n>  swipe row n of that list off to the left (as to delete it)
-  pick <id> <n>        turn that number picker's wheel to value n (the screen shows = value)
+  pick <id> <n>        turn that number picker's wheel to value n (the screen shows = value);
+                       a rating bar gets n stars
   drag <lat>,<lng>     drag the map until its centre is over that position (e.g. 39.9656,-75.1810)
   back                 press Back (closes the top dialog when it can be cancelled)
-  wait <seconds>       let that much time pass for the app and the server
+  wait <seconds>       let that much time pass for the app and the server (the server's
+                       pushes to this phone reach the app as they fall due)
   help                 show this text
   quit                 stop (also at the end of the input)
 <id> is a name in Resource.Id, as the screen shows it (home is the toolbar's menu/up button).

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Android.Widget;
 using NordeRo.GlobalBooker.Models;
 using Server;
 using Xunit;
@@ -10,48 +11,79 @@ namespace GlobalBooker.Tests
     /// <summary>A booking's life after it is made: tracking, cancel, history, trip summary and
     /// rating, split payment, push notifications and remote logging.</summary>
     [Collection("device")]
-    public class BookingLifeTests
+    public class BookingLifeTests : IDisposable
     {
         const string CityHall = "39.9526,-75.1652";
         readonly AppFixture _app;
+        readonly int _bookingsBefore;
 
-        public BookingLifeTests(AppFixture app) => _app = app;
+        public BookingLifeTests(AppFixture app)
+        {
+            _app = app;
+            lock (State) _bookingsBefore = State.Bookings.Count;
+        }
+
+        /// <summary>The server cancels the bookings the test left going, so that they hold no cars in
+        /// the tests that follow (the server is one for the whole run).</summary>
+        public void Dispose()
+        {
+            lock (State)
+                foreach (var booking in State.Bookings.Skip(_bookingsBefore).Where(b => b.CancelledUTC == null && !(b.CompletedUTC <= State.Clock.Now)))
+                    booking.CancelledUTC = State.Clock.Now;
+        }
 
         Device.Host Host => _app.Host;
 
         ServerState State => Host.Server.State;
 
-        string Text(string id) => Host.Find<Android.Widget.TextView>(id)?.Text ?? "";
+        string Text(string id) => Host.Find<TextView>(id)?.Text ?? "";
 
-        /// <summary>A new customer books a taxi now at City Hall through the home screen; returns the
-        /// server's booking, the app on the trip summary that the booking opens.</summary>
-        Booking BookNow()
+        /// <summary>A new customer on the home screen at City Hall.</summary>
+        void SignUpAtCityHall()
         {
             Environment.SetEnvironmentVariable("DEVICE_LOCATION", CityHall);
-            string email = _app.SignUp();
+            _app.SignUp();
             Assert.True(Host.RunUntil(() => Text("txtPickUpAddress").Length > 0 && Host.Find("btnBookNow") != null), Host.Screen());
             if (Host.Find("button1") != null)
                 Host.Tap("button1");
+        }
+
+        /// <summary>Books now from the home screen and returns the server's booking; the app is on the
+        /// trip summary that the booking opens.</summary>
+        Booking BookNow()
+        {
             Host.Tap("btnBookNow");
             Host.Tap("btnBook");
             Host.Tap("btnAction");
-            Booking booking;
             lock (State)
-                booking = State.Bookings.Last();
-            Assert.Equal(State.CustomerByEmail(email).CustomerID, booking.CustomerID);
-            return booking;
+                return State.Bookings.Last();
         }
 
-        /// <summary>Books now and opens the booking's status screen the way the app offers it:
-        /// closing the summary, then "Return to active booking" on the home screen.</summary>
-        Booking Track()
+        /// <summary>Closes the summary and opens the status screen the way the app offers it:
+        /// "Return to active booking" on the home screen.</summary>
+        void OpenStatus()
         {
-            var booking = BookNow();
             Host.Back();
             Assert.True(Host.RunUntil(() => Host.Find("btnTwo") != null), Host.Screen());
             Host.Tap("btnTwo");
             Assert.True(Host.RunUntil(() => _app.Content == "BookingDetailsFragment"), Host.Screen());
+        }
+
+        /// <summary>A new customer's booking, on its status screen.</summary>
+        Booking Track()
+        {
+            SignUpAtCityHall();
+            var booking = BookNow();
+            OpenStatus();
             return booking;
+        }
+
+        /// <summary>Lets time pass a minute at a time until done holds (at most half an hour).</summary>
+        void WaitUntil(Func<bool> done)
+        {
+            for (int minutes = 0; minutes < 30 && !done(); minutes++)
+                Host.Wait(TimeSpan.FromMinutes(1));
+            Assert.True(done(), Host.Screen());
         }
 
         /// <summary>Signs in from the start screen as a customer who already exists.</summary>
@@ -65,6 +97,53 @@ namespace GlobalBooker.Tests
             Assert.True(Host.RunUntil(() => _app.Foreground == "HomeActivity" && _app.SignedIn, TimeSpan.FromSeconds(15)), Host.Screen());
             Host.PumpUntilIdle();
         }
+
+        /// <summary>The position of the row of the shown list whose title (txtTitle) is the text given.</summary>
+        int Row(string listId, string title)
+        {
+            var list = Host.Find<AndroidX.RecyclerView.Widget.RecyclerView>(listId);
+            return Enumerable.Range(0, list.GetAdapter().ItemCount)
+                .First(i => (list.FindViewHolderForAdapterPosition(i).ItemView.FindViewById(Device.Host.IdOf("txtTitle")) as TextView)?.Text == title);
+        }
+
+        /// <summary>The owner, on the status screen, asks the customer of that e-mail to share the
+        /// fare, and that customer opens the link of the invitation the server sent, signed in; the
+        /// app is on the invitation's prompt. Returns the booking.</summary>
+        Booking InviteToSplit(string friend)
+        {
+            string friendPhone = State.CustomerByEmail(friend).ContactNumber;
+            var booking = Track();
+            Host.Tap("btnBookingOptions");
+            Host.Tap("btnSplitFare");
+            Host.Tap("btnAdd");
+            Host.Tap("btnAddManually");
+            Host.Type("txtManualSplitPaymentContact", friendPhone);
+            Host.Tap("btnInvite");
+            string sms = State.LastMessageTo(friendPhone)?.Text ?? "";
+            Assert.Contains(ServerData.SplitPaymentLink, sms);
+
+            LogIn(friend);
+            OpenLink(sms.Substring(sms.IndexOf(ServerData.SplitPaymentLink)));
+            Assert.True(Host.RunUntil(() => Host.Find("btnOne") != null && _app.Content == "BookingDetailsFragment", TimeSpan.FromSeconds(15)), Host.Screen());
+            return booking;
+        }
+
+        /// <summary>Opens a link of the app with the app closed (its screens left), as a tap on it
+        /// in a message does: the launcher activity starts with the link as its data.</summary>
+        void OpenLink(string link)
+        {
+            foreach (var activity in Android.App.ActivityStack.Activities.Reverse())
+                activity.Finish();
+            Host.PumpUntilIdle();
+            var intent = new Android.Content.Intent(Android.App.Application.Context, typeof(NordeRo.GlobalBooker.Activities.SplashScreenActivity))
+            {
+                Action = Android.Content.Intent.ActionView, Data = Android.Net.Uri.Parse(link)
+            };
+            Android.OS.Looper.MainLooper.Post(() => Android.App.ActivityStack.Start(intent), 0);
+            Host.PumpUntilIdle();
+        }
+
+        // ---- the jobs ----------------------------------------------------------------------------
 
         [Fact]
         public void TrackShowsDispatchThenDriverVehicleAndPhoto()
@@ -92,10 +171,11 @@ namespace GlobalBooker.Tests
         [Fact]
         public void BookingsListShowsTheHistoryFromTheServer()
         {
+            SignUpAtCityHall();
             var booking = BookNow();
             var customer = State.CustomerById(booking.CustomerID);
             _app.SignedOut();
-            Host.Wait(TimeSpan.FromMinutes(30));
+            WaitUntil(() => Host.Server.Now >= booking.CompletedUTC);
             // A phone that holds none of the customer's bookings (as a new one): sign in there.
             var realm = Realms.Realm.GetInstance(new Realms.RealmConfiguration().ConfigWithPath(
                 System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "customer" + customer.CustomerID)));
@@ -110,48 +190,160 @@ namespace GlobalBooker.Tests
 
             Host.Tap("m_bookings");
             Assert.True(Host.RunUntil(() => _app.Foreground == "BookingsActivity" && Host.Find<AndroidX.RecyclerView.Widget.RecyclerView>("rvBookings")?.GetAdapter()?.ItemCount == 2), Host.Screen());
+            Assert.Contains("#WR" + booking.Id, Host.Screen());
             Assert.Contains("Completed", Host.Screen());
             Host.Item("rvBookings", 1);
             Assert.True(Host.RunUntil(() => _app.Content == "TripSummaryFragment"), Host.Screen());
         }
 
         [Fact]
+        public void CompletedTripIsRatedAndTippedAfterTheTrip()
+        {
+            SignUpAtCityHall();
+            Host.Item("rvCourousal", 2);
+            Host.Pick("npPaymentTypes", 2);
+            Host.Tap("btnSelect");
+            Host.Tap("btnBookNow");
+            Host.Type("txtCardNumber", "4111111111111111");
+            Host.Type("txtCardExpiry", "12/29");
+            Host.Type("txtCVV", "123");
+            Host.Type("txtCardHolderName", "Ann Rider");
+            Host.Type("txtCardProfileName", "Visa");
+            Host.Tap("btnSave");
+            Host.Tap("btnSelect");
+            Assert.True(Host.RunUntil(() => Host.Find("btnBook") != null), Host.Screen());
+            Host.Tap("btnBook");
+            Host.Tap("btnAction");
+            Booking booking;
+            lock (State)
+                booking = State.Bookings.Last();
+            Assert.Equal(3, booking.PaymentMethod);
+            OpenStatus();
+            // The trip completes: the status screen hands over to the trip summary.
+            WaitUntil(() => Host.Find("ratingbar") != null);
+
+            Host.Item("rvBookingDetails", Row("rvBookingDetails", "Tip"));
+            Host.Pick("tipPicker", 1);
+            Host.Tap("btnSelect");
+            Assert.Equal(5m, (decimal)booking.Details["Tip"]["Amount"]);
+            Host.Tap("btnAction");
+
+            // Two stars ask why: the reason goes with the rating.
+            Host.Pick("ratingbar", 2);
+            Host.Tap("btnFeedbackOption6");
+            Assert.Equal(2, booking.Rating);
+            Assert.Equal("Rude driver", booking.RatingComments);
+            Host.Tap("btnAction");
+            Assert.True(Host.RunUntil(() => _app.Foreground == "HomeActivity"), Host.Screen());
+        }
+
+        [Fact]
         public void SplitFareInvitesAFriendWhoAcceptsThroughTheLink()
         {
             string friend = _app.SignUp();
-            string friendPhone = State.CustomerByEmail(friend).ContactNumber;
-            var booking = Track();
-            Host.Tap("btnBookingOptions");
-            Host.Tap("btnSplitFare");
-            Host.Tap("btnAdd");
-            Host.Tap("btnAddManually");
-            Host.Type("txtManualSplitPaymentContact", friendPhone);
-            Host.Tap("btnInvite");
-            string sms = State.LastMessageTo(friendPhone)?.Text ?? "";
-            Assert.Contains(ServerData.SplitPaymentLink, sms);
-
-            LogIn(friend);
-            OpenLink(sms.Substring(sms.IndexOf(ServerData.SplitPaymentLink)));
-            Assert.True(Host.RunUntil(() => Host.Find("btnOne") != null && _app.Content == "BookingDetailsFragment", TimeSpan.FromSeconds(15)), Host.Screen());
+            var booking = InviteToSplit(friend);
             Host.Tap("btnOne");
             var share = booking.Splits.Single();
             Assert.Equal(1, share.RequestStatus);
             Assert.Equal(State.CustomerByEmail(friend).CustomerID, share.UserID);
+
+            // Back with the owner, the completed trip tells that the shared fare is paid.
+            LogIn(State.CustomerById(booking.CustomerID).Email);
+            WaitUntil(() => Host.Screen().Contains("Fare paid"));
         }
 
-        /// <summary>Opens a link of the app with the app closed (its screens left), as a tap on it
-        /// in a message does: the launcher activity starts with the link as its data.</summary>
-        void OpenLink(string link)
+        [Fact]
+        public void PushTokenIsRegisteredAndAStatusPushUpdatesTheBooking()
         {
-            foreach (var activity in Android.App.ActivityStack.Activities.Reverse())
-                activity.Finish();
-            Host.PumpUntilIdle();
-            var intent = new Android.Content.Intent(Android.App.Application.Context, typeof(NordeRo.GlobalBooker.Activities.SplashScreenActivity))
+            var booking = Track();
+            string token = Host.Application.GetSharedPreferences("FirebaseInstanceId", Android.Content.FileCreationMode.Private).GetString("Token", null);
+            lock (State)
+                Assert.Contains(State.PushRegistrations, r => r.Context == token && r.CustomerID == booking.CustomerID);
+
+            // Time passes until just before the dispatch, then in steps until the server pushes it;
+            // the step that hands the push to the phone shows it (the app's own poll comes every 10 s).
+            Host.Wait(booking.StartUTC.AddSeconds(57) - Host.Server.Now);
+            int Pushes()
             {
-                Action = Android.Content.Intent.ActionView, Data = Android.Net.Uri.Parse(link)
-            };
-            Android.OS.Looper.MainLooper.Post(() => Android.App.ActivityStack.Start(intent), 0);
-            Host.PumpUntilIdle();
+                lock (State)
+                    return State.Pushes.Count(p => p.To == token && p.Data["rd"].Contains(booking.Id));
+            }
+            for (int steps = 0; steps < 400 && Pushes() == 0; steps++)
+                Host.Wait(TimeSpan.FromMilliseconds(250));
+            Assert.Contains("dispatched", Text("txtStatus"));
+        }
+
+        [Fact]
+        public void LogMessagesReachTheServersLog()
+        {
+            string email = _app.SignUp();
+            string customerId = State.CustomerByEmail(email).CustomerID;
+            lock (State)
+                Assert.Contains(State.Logs, log => log.CustomerID == customerId && log.Message == "Login Success" && log.LogType == (int)LogType.Information);
+        }
+
+        // ---- the rules they rest on --------------------------------------------------------------
+
+        [Fact]
+        public void PollingMergesTheStatusIntoMemoryAndTheStoredBooking()
+        {
+            var booking = Track();
+            Host.Wait(TimeSpan.FromSeconds(105));
+            var model = GlobalBookerModel.Instance;
+            var held = model.BookingHistory.ActiveBookings.Single(b => b.BkIdentifier == booking.Id);
+            Assert.Equal(DispatchStatus.Accepted, held.Status);
+            Assert.Equal(booking.Vehicle.Description, held.VehicleDescription);
+            var realm = Realms.Realm.GetInstance(new Realms.RealmConfiguration().ConfigWithPath(
+                System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "customer" + booking.CustomerID)));
+            var stored = realm.All<NordeRo.GlobalBooker.Models.Booking>().Single(b => b.BkIdentifier == booking.Id);
+            Assert.Equal(DispatchStatus.Accepted, stored.Status);
+            var frozen = Newtonsoft.Json.JsonConvert.DeserializeObject<FrozenBooking>(stored.FrozenBooking);
+            Assert.Equal(booking.Vehicle.DriverName, frozen.Driver?.DriverName);
+
+            // Completed, it leaves the active bookings.
+            WaitUntil(() => !model.BookingHistory.ActiveBookings.Any(b => b.BkIdentifier == booking.Id));
+            Assert.Equal(DispatchStatus.Completed, realm.All<NordeRo.GlobalBooker.Models.Booking>().Single(b => b.BkIdentifier == booking.Id).Status);
+        }
+
+        [Fact]
+        public void CancelRefusedOnBoardLeavesTheTripGoing()
+        {
+            var booking = Track();
+            WaitUntil(() => Text("txtStatus") == "On board");
+            Host.Tap("llCancel");
+            Host.Tap("btnCancelBooking");
+            Assert.Contains("The trip has started; it cannot be cancelled.", Host.Screen());
+            Assert.Null(booking.CancelledUTC);
+            Host.Tap("btnAction");
+            Assert.Equal(DispatchStatus.PickedUp, GlobalBookerModel.Instance.BookingHistory.ActiveBookings.Single(b => b.BkIdentifier == booking.Id).Status);
+        }
+
+        [Fact]
+        public void ASecondDriverPhotoLoadsAfterALateCancel()
+        {
+            var first = Track();
+            Host.Wait(TimeSpan.FromSeconds(105));
+            Assert.NotNull(Host.Find("imgDriverPhoto"));
+            // Cancelled once the taxi is on its way: the late fee applies.
+            Host.Tap("llCancel");
+            Host.Tap("btnCancelBooking");
+            Assert.Equal(ServerData.LateCancellationFee, first.CancellationFee);
+
+            BookNow();
+            OpenStatus();
+            Host.Wait(TimeSpan.FromSeconds(105));
+            Assert.NotNull(Host.Find("imgDriverPhoto"));
+        }
+
+        [Fact]
+        public void SplitInvitationDeclinedIsRecordedAndNotJoined()
+        {
+            string friend = _app.SignUp();
+            var booking = InviteToSplit(friend);
+            Host.Tap("btnTwo");
+            Assert.Equal(2, booking.Splits.Single().RequestStatus);
+            Assert.Empty(GlobalBookerModel.Instance.BookingHistory.ActiveBookings);
+            Assert.Contains("declined", State.LastMessageTo(State.CustomerById(booking.CustomerID).Mobile).Text);
         }
     }
 }

@@ -11,13 +11,27 @@ namespace GlobalBooker.Tests
     /// <summary>The home screen's jobs: the pickup, the booking options of the carousel, estimates
     /// and quotes, booking now and later, and the prompts around them.</summary>
     [Collection("device")]
-    public class BookingTests
+    public class BookingTests : IDisposable
     {
         const string CityHall = "39.9526,-75.1652", Pittsburgh = "40.4406,-79.9959";
         static string _email;
         readonly AppFixture _app;
+        readonly int _bookingsBefore;
 
-        public BookingTests(AppFixture app) => _app = app;
+        public BookingTests(AppFixture app)
+        {
+            _app = app;
+            lock (State) _bookingsBefore = State.Bookings.Count;
+        }
+
+        /// <summary>The server cancels the bookings the test made, so that they hold no cars in the
+        /// tests that follow (the server is one for the whole run).</summary>
+        public void Dispose()
+        {
+            lock (State)
+                foreach (var booking in State.Bookings.Skip(_bookingsBefore).Where(b => b.CancelledUTC == null))
+                    booking.CancelledUTC = State.Clock.Now;
+        }
 
         Device.Host Host => _app.Host;
 
@@ -45,16 +59,6 @@ namespace GlobalBooker.Tests
 
         /// <summary>The texts shown in a view and below it, joined by spaces.</summary>
         string Texts(string id) => string.Join(" ", Device.Host.Shown(Host.Find(id)).OfType<Android.Widget.TextView>().Select(t => t.Text));
-
-        /// <summary>Picks the first search result for the text as the destination.</summary>
-        void Destination(string search)
-        {
-            if (Host.Find("llShowDestination") != null)
-                Host.Tap("llShowDestination");
-            Host.Tap("rlDestinationDetails");
-            Search(search);
-            Assert.True(Host.RunUntil(() => _app.Content == "HomeFragment" && Host.Find("txtSearchAddress") == null), Host.Screen());
-        }
 
         [Fact]
         public void PickupFromTheMap()
@@ -96,7 +100,7 @@ namespace GlobalBooker.Tests
         {
             Home();
             Host.Item("rvCourousal", 1);
-            Host.Pick("npCarTypes", 1);
+            Choose("npCarTypes", "Maxi taxi (7 seats)");
             Host.Tap("btnSelect");
             Assert.Contains("MAXI TAXI", Card(1));
             var booking = BookNowAndConfirm();
@@ -107,7 +111,7 @@ namespace GlobalBooker.Tests
         public void PayByAccount()
         {
             Home();
-            Payment(1);
+            Payment("Account");
             Host.Tap("btnBookNow");
             foreach (var (row, value) in new[] { (0, "1001"), (1, "4321"), (4, "Legal") })
             {
@@ -123,7 +127,7 @@ namespace GlobalBooker.Tests
         public void PayByCard()
         {
             Home();
-            Payment(2);
+            Payment("Card");
             var booking = BookByCard();
             Assert.Equal(3, booking.PaymentMethod);
             Assert.Contains(State.CustomerByEmail(_email).Cards, c => (string)c["RCCI"] == (string)booking.Details["Card"]["RCCI"]);
@@ -133,9 +137,9 @@ namespace GlobalBooker.Tests
         public void PayCashAgainDropsTheTip()
         {
             Home();
-            Payment(2);
+            Payment("Card");
             Assert.Contains(Cards(), c => c.Contains("Tip"));
-            Payment(0);
+            Payment("Cash");
             Assert.DoesNotContain(Cards(), c => c.Contains("Tip"));
             Assert.Equal(1, BookNowAndConfirm().PaymentMethod);
         }
@@ -144,10 +148,10 @@ namespace GlobalBooker.Tests
         public void Tip()
         {
             Home();
-            Payment(2);
+            Payment("Card");
             Host.Item("rvCourousal", Cards().FindIndex(c => c.Contains("Tip")));
-            Host.Pick("tipTypePicker", 1);
-            Host.Pick("tipPicker", 1);
+            Choose("tipTypePicker", "Percentage");
+            Choose("tipPicker", "15%");
             Host.Tap("btnSelect");
             Assert.Contains(Cards(), c => c.Contains("15%"));
             Assert.Equal("15%", (string)BookByCard().Details["Tip"]["Name"]);
@@ -158,7 +162,7 @@ namespace GlobalBooker.Tests
         {
             Home();
             Host.Item("rvCourousal", Cards().FindIndex(c => c.Contains("Help the driver")));
-            Host.Item("rvNotes", 6);
+            Host.Item("rvNotes", Rows("rvNotes").IndexOf("Please call on arrival"));
             Assert.Contains(Cards(), c => c.Contains("Please call on arrival"));
             Assert.Equal("Please call on arrival", (string)BookNowAndConfirm().Details["Pickup"]["Remark"]["Name"]);
         }
@@ -179,7 +183,7 @@ namespace GlobalBooker.Tests
         public void PreferredService()
         {
             Home();
-            Payment(2);
+            Payment("Card");
             Host.Item("rvCourousal", Cards().FindIndex(c => c.Contains("Preferred service")));
             Host.Tap("btnTwo");
             Assert.Contains(Cards(), c => c.Contains("Using"));
@@ -190,8 +194,11 @@ namespace GlobalBooker.Tests
         public void EstimateAndQuote()
         {
             Home();
-            Destination("Philadelphia Museum of Art");
+            Host.Item("rvCourousal", 0);
+            Host.Tap("btnSelectDestination");
+            Search("Philadelphia Museum of Art");
             Assert.True(Host.RunUntil(() => Card(0).StartsWith("$ 9")), Host.Screen());
+            Assert.StartsWith("Philadelphia Museum of Art", Text("txtDestinationAddress"));
             Host.Item("rvCourousal", 0);
             Assert.Contains("The quote for this trip is $9", Text("lblTitle"));
             Host.Tap("btnAcceptAndBook");
@@ -265,11 +272,18 @@ namespace GlobalBooker.Tests
         [Fact]
         public void NonServicedArea()
         {
-            Home(Pittsburgh);
-            Assert.True(Host.RunUntil(() => Host.Find("btnNonServiced") != null), Host.Screen());
-            Assert.Null(Host.Find("btnBookNow"));
-            Host.Tap("btnNonServiced");
-            Assert.Equal("Sorry, we do not provide service in this area.", Text("lblDescription"));
+            try
+            {
+                Home(Pittsburgh);
+                Assert.True(Host.RunUntil(() => Host.Find("btnNonServiced") != null), Host.Screen());
+                Assert.Null(Host.Find("btnBookNow"));
+                Host.Tap("btnNonServiced");
+                Assert.Equal("Sorry, we do not provide service in this area.", Text("lblDescription"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("DEVICE_LOCATION", CityHall);
+            }
         }
 
         [Fact]
@@ -280,6 +294,7 @@ namespace GlobalBooker.Tests
             Assert.True(Host.RunUntil(() => _app.Foreground == "BookingStatusActivity"), Host.Screen());
             Host.Back();
             Assert.True(Host.RunUntil(() => _app.Foreground == "HomeActivity" && Host.Find("btnOne") != null), Host.Screen());
+            Assert.EndsWith("Philadelphia City Hall, 1400 John F Kennedy Blvd, Philadelphia PA 19107", Text("lblDescription"));
             Host.Tap("btnTwo");
             Assert.True(Host.RunUntil(() => _app.Foreground == "BookingStatusActivity"), Host.Screen());
         }
@@ -295,8 +310,11 @@ namespace GlobalBooker.Tests
             Host.PumpUntilIdle();
             Assert.Contains("SEDAN", Card(1));
             Assert.DoesNotContain(Cards(), c => c.Contains("Promo code"));
+            Destination("Grand Central");
+            Assert.Contains("E 42nd St", Text("txtDestinationAddress"));
             var booking = BookNowAndConfirm();
             Assert.Equal((true, "NYC"), (booking.IsRoaming, booking.FleetID));
+            Assert.Equal(40.7527, (double)booking.Details["Destination"]["Address"]["GEOLocation"]["Latitude"]);
         }
 
         [Fact]
@@ -319,7 +337,7 @@ namespace GlobalBooker.Tests
         {
             Home();
             Host.Item("rvCourousal", 1);
-            Host.Pick("npCarTypes", 0);
+            Choose("npCarTypes", "Luxury sedan");
             Host.Tap("btnSelect");
             Assert.Contains("LUXURY", Card(1));
             Assert.Contains("Cash", Text("lblDescription"));
@@ -339,11 +357,24 @@ namespace GlobalBooker.Tests
 
         string Card(int n) => Cards()[n];
 
-        void Payment(int method)
+        void Payment(string method)
         {
-            Host.Item("rvCourousal", Cards().FindIndex(c => c.Contains("Payment") || c.Contains("Cash") || c.Contains("Card") || c.Contains("Account")));
-            Host.Pick("npPaymentTypes", method);
+            Host.Item("rvCourousal", Cards().FindIndex(c => c.StartsWith("Payment")));
+            Choose("npPaymentTypes", method);
             Host.Tap("btnSelect");
+        }
+
+        /// <summary>Turns the shown number picker to the value it displays as the text.</summary>
+        void Choose(string pickerId, string value) => Host.Pick(pickerId, Array.IndexOf(Host.Find<Android.Widget.NumberPicker>(pickerId).DisplayedValues, value));
+
+        /// <summary>Picks the first search result for the text as the destination.</summary>
+        void Destination(string search)
+        {
+            if (Host.Find("llShowDestination") != null)
+                Host.Tap("llShowDestination");
+            Host.Tap("rlDestinationDetails");
+            Search(search);
+            Assert.True(Host.RunUntil(() => _app.Content == "HomeFragment" && Host.Find("txtSearchAddress") == null), Host.Screen());
         }
 
         /// <summary>Types into the shown search and picks the first result.</summary>
@@ -380,12 +411,11 @@ namespace GlobalBooker.Tests
         }
 
         /// <summary>Books from the confirm screen and closes the "Booking created" message; returns the booking the server stored.</summary>
-        Booking Confirm(bool book = true)
+        Booking Confirm()
         {
             int count;
             lock (State) count = State.Bookings.Count;
-            if (book)
-                Host.Tap("btnBook");
+            Host.Tap("btnBook");
             Assert.True(Host.RunUntil(() => Text("lblDescription").Contains("confirmed")), Host.Screen());
             Host.Tap("btnAction");
             lock (State)

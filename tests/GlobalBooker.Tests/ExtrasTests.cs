@@ -35,6 +35,15 @@ namespace GlobalBooker.Tests
             return customer;
         }
 
+        // The app opened again from the launcher: the drawer is built with the host configuration
+        // that the first sign-in fetched (Promo codes shows only once the host enables it).
+        void RelaunchHome()
+        {
+            _app.Restart();
+            Assert.True(Host.RunUntil(() => _app.Foreground == "HomeActivity" && _app.SignedIn), Host.Screen());
+            Host.PumpUntilIdle();
+        }
+
         // The texts of each row of a shown list.
         List<string> Rows(string list)
         {
@@ -106,9 +115,7 @@ namespace GlobalBooker.Tests
             var customer = SignUpAt();
             lock (State)
                 customer.PromoCodes.Add(new PromoCode { Identifier = "PC-T1", Code = "SPRING2", Detail = "$2 off this spring", Amount = 2, ExpiryUTC = Host.Server.Now.AddDays(10) });
-            _app.Restart();
-            Assert.True(Host.RunUntil(() => _app.Foreground == "HomeActivity" && _app.SignedIn), Host.Screen());
-            Host.PumpUntilIdle();
+            RelaunchHome();
 
             Host.Tap("m_promo_codes");
             Assert.Contains(Rows("rvPromotionCodes"), r => r.StartsWith("$2 off this spring | Expires on"));
@@ -130,9 +137,7 @@ namespace GlobalBooker.Tests
         public void PromoCodeTheServerRefusesIsShownAndNotListed()
         {
             var customer = SignUpAt();
-            _app.Restart();
-            Assert.True(Host.RunUntil(() => _app.Foreground == "HomeActivity" && _app.SignedIn), Host.Screen());
-            Host.PumpUntilIdle();
+            RelaunchHome();
             Host.Tap("m_promo_codes");
             Host.Type("txtFreeFormPromocode", "NOSUCH");
             Host.Tap("btnDone");

@@ -269,8 +269,10 @@ namespace NordeRo.GlobalBooker.Fragments
                 {
                     EstimateBottomSheetDialogFragment dialog = new EstimateBottomSheetDialogFragment(() =>
                     {
-                        // The destination is searched as from the destination row: the picked
-                        // address becomes the destination and the estimate is requested.
+                        // The destination is searched as from the destination row, which is shown
+                        // first: the picked address becomes the destination and the estimate is
+                        // requested.
+                        _llShowDestination.PerformClick();
                         _rlDestinationDetails.PerformClick();
                     });
                     dialog.Show(ParentFragmentManager, "Select Destination Dialog");
