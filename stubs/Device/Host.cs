@@ -33,8 +33,9 @@ namespace Device
 
     public sealed partial class Host : IDisposable
     {
-        // How long the app must stay quiet (nothing run, no HTTP in flight) to count as idle.
-        static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(300);
+        // How long the app must stay quiet (nothing run, no HTTP in flight) to count as idle: after
+        // a command, and (shorter) between the steps of a wait.
+        static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(300), StepQuiet = TimeSpan.FromMilliseconds(50);
         static readonly TimeSpan Step = TimeSpan.FromMilliseconds(250);
 
         readonly Action<Exception> _onError;
@@ -98,14 +99,14 @@ namespace Device
 
         /// <summary>Pumps the main looper until nothing ran and no HTTP request was in flight for a
         /// short quiet period; false when the app is still busy after the timeout (default 10 s).</summary>
-        public bool PumpUntilIdle(TimeSpan? timeout = null)
+        public bool PumpUntilIdle(TimeSpan? timeout = null, TimeSpan? quiet = null)
         {
             var total = Stopwatch.StartNew();
-            var quiet = Stopwatch.StartNew();
+            var quietFor = Stopwatch.StartNew();
             while (true)
             {
-                if (RunPending() > 0 || HttpWatch.InFlight > 0) quiet.Restart();
-                else if (quiet.Elapsed >= Quiet) return true;
+                if (RunPending() > 0 || HttpWatch.InFlight > 0) quietFor.Restart();
+                else if (quietFor.Elapsed >= (quiet ?? Quiet)) return true;
                 if (total.Elapsed >= (timeout ?? TimeSpan.FromSeconds(10))) return false;
                 Pump(() => false, TimeSpan.FromMilliseconds(10));
             }
@@ -125,7 +126,7 @@ namespace Device
                 Server.AdvanceTime(step);
                 DeliverPushes();
                 Looper.MainLooper.AdvanceTime(step);
-                if (RunPending() > 0) PumpUntilIdle();
+                if (RunPending() > 0) PumpUntilIdle(quiet: StepQuiet);
             }
             PumpUntilIdle();
         }
@@ -194,7 +195,16 @@ namespace Device
 
         public T Find<T>(string id) where T : View => Find(id) as T;
 
-        View Require(string id) => Find(id) ?? throw new CommandException("No view " + id + " is shown.");
+        // The view with that id once it is shown: like a user, a command waits (pumping, up to a few
+        // seconds) for the screen it needs to come up.
+        View Require(string id) => Shown(() => Find(id)) ?? throw new CommandException("No view " + id + " is shown.");
+
+        T Shown<T>(Func<T> find) where T : class
+        {
+            T found = null;
+            RunUntil(() => (found = find()) != null, TimeSpan.FromSeconds(5));
+            return found;
+        }
 
         /// <summary>Taps the shown view with that id (a checkable toggles); the id of a shown item of a
         /// drawer's menu selects that item even while the drawer is closed; snackbar_action presses
@@ -207,15 +217,10 @@ namespace Device
                 PumpUntilIdle();
                 return;
             }
-            var view = Find(id);
-            if (view == null)
-            {
-                int n = IdOf(id);
-                var navigation = Windows().SelectMany(w => w.Descendants()).OfType<NavigationView>().FirstOrDefault(v => v.Menu.FindItem(n) != null);
-                view = navigation?.FindViewById(n);
-                if (view?.Visibility != ViewStates.Visible) throw new CommandException("No view " + id + " is shown.");
-            }
-            Touch(view);
+            int n = IdOf(id);
+            var view = Shown(() => Find(id) ?? Windows().SelectMany(w => w.Descendants()).OfType<NavigationView>()
+                .Select(v => v.Menu.FindItem(n) != null ? v.FindViewById(n) : null).FirstOrDefault(v => v?.Visibility == ViewStates.Visible));
+            Touch(view ?? throw new CommandException("No view " + id + " is shown."));
             PumpUntilIdle();
         }
 
@@ -233,9 +238,8 @@ namespace Device
         /// <summary>Taps row n (0-based) of the shown RecyclerView or list with that id. Then pumps until idle.</summary>
         public void Item(string listId, int n)
         {
-            var list = Require(listId);
-            var row = list is RecyclerView recycler ? recycler.FindViewHolderForAdapterPosition(n)?.ItemView : (list as ViewGroup)?.GetChildAt(n);
-            Touch(row ?? throw new CommandException(listId + " has no row " + n + "."));
+            var row = Shown(() => Find(listId) is RecyclerView recycler ? recycler.FindViewHolderForAdapterPosition(n)?.ItemView : (Find(listId) as ViewGroup)?.GetChildAt(n));
+            Touch(row ?? throw new CommandException(listId + " has no row " + n + " shown."));
             PumpUntilIdle();
         }
 
@@ -288,6 +292,24 @@ namespace Device
         public void Back()
         {
             if (!ActivityStack.PressBack()) throw new CommandException("No activity is shown.");
+            PumpUntilIdle();
+        }
+
+        /// <summary>Opens a link with the app closed (its screens left), as a tap on it in a message
+        /// does: the activity whose view filter takes the link's path starts with the link as its
+        /// data. Then pumps until idle.</summary>
+        public void Open(string link)
+        {
+            string path = Uri.TryCreate(link, UriKind.Absolute, out var parsed) ? parsed.AbsolutePath.TrimStart('/') : throw new CommandException("Not a link: " + link);
+            var type = new[] { Application.GetType().Assembly }.Concat(Application.GetType().Assembly.GetReferencedAssemblies().Select(Assembly.Load))
+                .SelectMany(Types).FirstOrDefault(t => t.GetCustomAttributes<IntentFilterAttribute>()
+                    .Any(f => f.Actions.Contains(Android.Content.Intent.ActionView) && f.DataPathPrefix != null && path.StartsWith(f.DataPathPrefix.TrimStart('/'))))
+                ?? throw new CommandException("No activity opens " + link);
+            foreach (var activity in ActivityStack.Activities.Reverse())
+                activity.Finish();
+            PumpUntilIdle();
+            var intent = new Android.Content.Intent(Application, type) { Action = Android.Content.Intent.ActionView, Data = Android.Net.Uri.Parse(link) };
+            Looper.MainLooper.Post(() => ActivityStack.Start(intent), 0);
             PumpUntilIdle();
         }
 

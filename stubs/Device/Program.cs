@@ -20,6 +20,7 @@ namespace Device
                        a rating bar gets n stars
   drag <lat>,<lng>     drag the map until its centre is over that position (e.g. 39.9656,-75.1810)
   back                 press Back (closes the top dialog when it can be cancelled)
+  open <link>          open a link from a message with the app closed (e.g. a split-fare invitation)
   wait <seconds>       let that much time pass for the app and the server (the server's
                        pushes to this phone reach the app as they fall due)
   help                 show this text
@@ -90,6 +91,9 @@ Settings (environment variables):
                                 break;
                             case "back":
                                 host.Back();
+                                break;
+                            case "open":
+                                host.Open(Arg(words, 1));
                                 break;
                             case "wait":
                                 host.Wait(TimeSpan.FromSeconds(double.Parse(Arg(words, 1), System.Globalization.CultureInfo.InvariantCulture)));

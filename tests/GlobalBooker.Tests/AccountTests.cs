@@ -23,16 +23,6 @@ namespace GlobalBooker.Tests
 
         ServerState State => _app.Host.Server.State;
 
-        // A new customer on the home screen, the phone at that position, the disclaimer accepted.
-        Customer SignUpAt(string location)
-        {
-            Environment.SetEnvironmentVariable("DEVICE_LOCATION", location);
-            var customer = State.CustomerByEmail(_app.SignUp());
-            if (Host.Find("button1") != null)
-                Host.Tap("button1");
-            return customer;
-        }
-
         // The row of a shown list that holds a text with that title.
         int Row(string list, string title)
         {
@@ -46,15 +36,6 @@ namespace GlobalBooker.Tests
         void Pick(string picker, string label) =>
             Host.Pick(picker, Array.IndexOf(Host.Find<NumberPicker>(picker).DisplayedValues, label) + Host.Find<NumberPicker>(picker).MinValue);
 
-        void TypeCard(string number, string profileName)
-        {
-            Host.Type("txtCardNumber", number);
-            Host.Type("txtCardExpiry", "12/29");
-            Host.Type("txtCVV", "123");
-            Host.Type("txtCardHolderName", "Ann Rider");
-            Host.Type("txtCardProfileName", profileName);
-        }
-
         // Settings, home or roaming list, its card row: the first card, typed in and saved; the
         // default-tip question that follows is answered with that tip, or cancelled.
         void AddFirstCard(bool roaming, string number, string profileName, string tipType = null, string tip = null)
@@ -64,7 +45,7 @@ namespace GlobalBooker.Tests
             if (roaming)
                 Host.Tap("roaming_settings");
             Host.Item(list, Row(list, "Add credit card"));
-            TypeCard(number, profileName);
+            _app.TypeCard(number, profileName);
             Host.Tap("btnSave");
             Assert.True(Host.Find("tipPicker") != null, Host.Screen());
             if (tip == null)
@@ -88,7 +69,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void ProfileEditIsStoredOnTheServer()
         {
-            var customer = SignUpAt(Philadelphia);
+            var customer = _app.SignUpAt(Philadelphia);
             Host.Tap("m_profile");
             Host.Type("txtFirstName", "Bea");
             Host.Type("txtLastName", "Smith");
@@ -102,7 +83,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void PasswordChangeLetsTheCustomerLogInWithTheNewPassword()
         {
-            var customer = SignUpAt(Philadelphia);
+            var customer = _app.SignUpAt(Philadelphia);
             Host.Tap("m_profile");
             Host.Type("txtCurrentPassword", "secret1");
             Host.Type("txtPasswordNew", "newpass9");
@@ -121,7 +102,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void BookingDefaultsAreStoredForHomeAndForRoamingChosenOnTheScopeBar()
         {
-            var customer = SignUpAt(Philadelphia);
+            var customer = _app.SignUpAt(Philadelphia);
             Host.Tap("m_settings");
             Host.Item("rvHomeSettings", Row("rvHomeSettings", "Car type"));
             Pick("npCarTypes", "Station wagon");
@@ -148,7 +129,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void NotificationSettingsAreStored()
         {
-            var customer = SignUpAt(Philadelphia);
+            var customer = _app.SignUpAt(Philadelphia);
             Host.Tap("m_settings");
             Host.Tap("btnNotificationSettings");
             Host.Item("rvNotificationSettings", 1);  // e-mail on approach, off → on
@@ -162,7 +143,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void DefaultTipIsAskedWhenTheFirstCardBecomesThePaymentMethod()
         {
-            var customer = SignUpAt(Philadelphia);
+            var customer = _app.SignUpAt(Philadelphia);
             AddFirstCard(false, "4111111111111111", "Visa", "Percentage", "15%");
 
             var defaults = customer.BookingDefaults[Area.Home.Prefix];
@@ -180,7 +161,7 @@ namespace GlobalBooker.Tests
             try
             {
                 State.HomePaymentGateway = roaming ? "LORRIRIA" : gateway;
-                var customer = SignUpAt(roaming ? NewYork : Philadelphia);
+                var customer = _app.SignUpAt(roaming ? NewYork : Philadelphia);
                 AddFirstCard(roaming, "4111111111111111", "Travel");
 
                 var card = customer.Cards.Single();
@@ -200,7 +181,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void SwipingACardDeletesIt()
         {
-            var customer = SignUpAt(Philadelphia);
+            var customer = _app.SignUpAt(Philadelphia);
             AddFirstCard(false, "4111111111111111", "Visa");
             Host.Item("rvHomeSettings", Row("rvHomeSettings", "Registered credit card"));
             Host.Swipe("rvCards", 0);
@@ -213,11 +194,11 @@ namespace GlobalBooker.Tests
         [Fact]
         public void CardIsMadeTheDefaultFromItsOptions()
         {
-            var customer = SignUpAt(Philadelphia);
+            var customer = _app.SignUpAt(Philadelphia);
             AddFirstCard(false, "4111111111111111", "Visa");
             Host.Item("rvHomeSettings", Row("rvHomeSettings", "Registered credit card"));
             Host.Tap("btnAdd");
-            TypeCard("5555555555554444", "Master");
+            _app.TypeCard("5555555555554444", "Master");
             Host.Tap("btnSave");
             Host.Tap("btnCancel");  // no default tip
             Host.Item("rvCards", Row("rvCards", "Master"));
@@ -230,7 +211,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void BusinessAccountIsCheckedStoredAndBooksWithItsOrderNumber()
         {
-            var customer = SignUpAt(Philadelphia);
+            var customer = _app.SignUpAt(Philadelphia);
             Host.Tap("m_settings");
             Host.Item("rvHomeSettings", Row("rvHomeSettings", "Account"));
             EnterAccountRow(0, "2002");
@@ -265,7 +246,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void FavouriteIsAddedFromTheAddressSearchRenamedAndDeleted()
         {
-            var customer = SignUpAt(Philadelphia);
+            var customer = _app.SignUpAt(Philadelphia);
             Host.Tap("m_favorites");
             Host.Tap("btnAdd");
             Host.Item("rvFavourite", 0);
@@ -302,7 +283,7 @@ namespace GlobalBooker.Tests
             try
             {
                 Environment.SetEnvironmentVariable("DEVICE_CONTACTS", "Bob Brown:+1 215 555 7001;Alice Adams:2155557002");
-                var customer = SignUpAt(Philadelphia);
+                var customer = _app.SignUpAt(Philadelphia);
                 Host.Tap("m_parent_tracker");
                 Host.Tap("btnAdd");
                 Host.Tap("btnAddFromContacts");
@@ -326,11 +307,11 @@ namespace GlobalBooker.Tests
         [Fact]
         public void CardNumberFailingLuhnNeverReachesAGateway()
         {
-            var customer = SignUpAt(Philadelphia);
+            var customer = _app.SignUpAt(Philadelphia);
             int tokens = State.GatewayTokens.Count;
             Host.Tap("m_settings");
             Host.Item("rvHomeSettings", Row("rvHomeSettings", "Add credit card"));
-            TypeCard("4111111111111112", "Visa");
+            _app.TypeCard("4111111111111112", "Visa");
             Assert.Equal("4111 1111 1111 111", Host.Find<EditText>("txtCardNumber").Text);
             Assert.False(Host.Find("btnSave").Enabled);
             Host.Tap("btnSave");
@@ -344,7 +325,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void AccountIsRefusedWithAWrongPinOrWithoutTheCostCentreItRequires()
         {
-            var customer = SignUpAt(Philadelphia);
+            var customer = _app.SignUpAt(Philadelphia);
             var resources = Android.App.Application.Context.Resources;
             Host.Tap("m_settings");
             Host.Item("rvHomeSettings", Row("rvHomeSettings", "Account"));

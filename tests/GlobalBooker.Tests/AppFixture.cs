@@ -33,6 +33,37 @@ namespace GlobalBooker.Tests
 
         public bool SignedIn => GlobalBookerModel.Instance.LoginState == LoginState.LoggedIn;
 
+        /// <summary>A new customer on the home screen, the phone at that position, the disclaimer accepted.</summary>
+        public Server.Customer SignUpAt(string location)
+        {
+            Environment.SetEnvironmentVariable("DEVICE_LOCATION", location);
+            var customer = Host.Server.State.CustomerByEmail(SignUp());
+            if (Host.Find("button1") != null)
+                Host.Tap("button1");
+            return customer;
+        }
+
+        /// <summary>Types a card into the shown card form (not saved).</summary>
+        public void TypeCard(string number = "4111111111111111", string profileName = "Visa")
+        {
+            Host.Type("txtCardNumber", number);
+            Host.Type("txtCardExpiry", "12/29");
+            Host.Type("txtCVV", "123");
+            Host.Type("txtCardHolderName", "Ann Rider");
+            Host.Type("txtCardProfileName", profileName);
+        }
+
+        /// <summary>The server cancels the bookings after the first <paramref name="before"/> that are
+        /// still going, so that they hold no cars in the tests that follow (the server is one for the
+        /// whole run).</summary>
+        public void CancelBookingsAfter(int before)
+        {
+            var state = Host.Server.State;
+            lock (state)
+                foreach (var booking in state.Bookings.Skip(before).Where(b => b.CancelledUTC == null && !(b.CompletedUTC <= state.Clock.Now)))
+                    booking.CancelledUTC = state.Clock.Now;
+        }
+
         /// <summary>Opens the app again in its live process, as from the launcher: every activity
         /// finishes and the launcher activity starts.</summary>
         public void Restart()

@@ -23,14 +23,7 @@ namespace GlobalBooker.Tests
             lock (State) _bookingsBefore = State.Bookings.Count;
         }
 
-        /// <summary>The server cancels the bookings the test left going, so that they hold no cars in
-        /// the tests that follow (the server is one for the whole run).</summary>
-        public void Dispose()
-        {
-            lock (State)
-                foreach (var booking in State.Bookings.Skip(_bookingsBefore).Where(b => b.CancelledUTC == null && !(b.CompletedUTC <= State.Clock.Now)))
-                    booking.CancelledUTC = State.Clock.Now;
-        }
+        public void Dispose() => _app.CancelBookingsAfter(_bookingsBefore);
 
         Device.Host Host => _app.Host;
 
@@ -41,8 +34,7 @@ namespace GlobalBooker.Tests
         /// <summary>A new customer on the home screen at City Hall.</summary>
         void SignUpAtCityHall()
         {
-            Environment.SetEnvironmentVariable("DEVICE_LOCATION", CityHall);
-            _app.SignUp();
+            _app.SignUpAt(CityHall);
             Assert.True(Host.RunUntil(() => Text("txtPickUpAddress").Length > 0 && Host.Find("btnBookNow") != null), Host.Screen());
             if (Host.Find("button1") != null)
                 Host.Tap("button1");
@@ -123,24 +115,9 @@ namespace GlobalBooker.Tests
             Assert.Contains(ServerData.SplitPaymentLink, sms);
 
             LogIn(friend);
-            OpenLink(sms.Substring(sms.IndexOf(ServerData.SplitPaymentLink)));
+            Host.Open(sms.Substring(sms.IndexOf(ServerData.SplitPaymentLink)));
             Assert.True(Host.RunUntil(() => Host.Find("btnOne") != null && _app.Content == "BookingDetailsFragment", TimeSpan.FromSeconds(15)), Host.Screen());
             return booking;
-        }
-
-        /// <summary>Opens a link of the app with the app closed (its screens left), as a tap on it
-        /// in a message does: the launcher activity starts with the link as its data.</summary>
-        void OpenLink(string link)
-        {
-            foreach (var activity in Android.App.ActivityStack.Activities.Reverse())
-                activity.Finish();
-            Host.PumpUntilIdle();
-            var intent = new Android.Content.Intent(Android.App.Application.Context, typeof(NordeRo.GlobalBooker.Activities.SplashScreenActivity))
-            {
-                Action = Android.Content.Intent.ActionView, Data = Android.Net.Uri.Parse(link)
-            };
-            Android.OS.Looper.MainLooper.Post(() => Android.App.ActivityStack.Start(intent), 0);
-            Host.PumpUntilIdle();
         }
 
         // ---- the jobs ----------------------------------------------------------------------------
@@ -204,11 +181,7 @@ namespace GlobalBooker.Tests
             Host.Pick("npPaymentTypes", 2);
             Host.Tap("btnSelect");
             Host.Tap("btnBookNow");
-            Host.Type("txtCardNumber", "4111111111111111");
-            Host.Type("txtCardExpiry", "12/29");
-            Host.Type("txtCVV", "123");
-            Host.Type("txtCardHolderName", "Ann Rider");
-            Host.Type("txtCardProfileName", "Visa");
+            _app.TypeCard();
             Host.Tap("btnSave");
             Host.Tap("btnSelect");
             Assert.True(Host.RunUntil(() => Host.Find("btnBook") != null), Host.Screen());
@@ -261,7 +234,7 @@ namespace GlobalBooker.Tests
                 Assert.Contains(State.PushRegistrations, r => r.Context == token && r.CustomerID == booking.CustomerID);
 
             // Time passes until just before the dispatch, then in steps until the server pushes it;
-            // the step that hands the push to the phone shows it (the app's own poll comes every 10 s).
+            // the push handed to the phone shows it at once (the app's own poll comes every 10 s).
             Host.Wait(booking.StartUTC.AddSeconds(57) - Host.Server.Now);
             int Pushes()
             {
@@ -270,7 +243,7 @@ namespace GlobalBooker.Tests
             }
             for (int steps = 0; steps < 400 && Pushes() == 0; steps++)
                 Host.Wait(TimeSpan.FromMilliseconds(250));
-            Assert.Contains("dispatched", Text("txtStatus"));
+            Assert.True(Host.RunUntil(() => Text("txtStatus").Contains("dispatched"), TimeSpan.FromSeconds(3)), Host.Screen());
         }
 
         [Fact]

@@ -24,14 +24,7 @@ namespace GlobalBooker.Tests
             lock (State) _bookingsBefore = State.Bookings.Count;
         }
 
-        /// <summary>The server cancels the bookings the test made, so that they hold no cars in the
-        /// tests that follow (the server is one for the whole run).</summary>
-        public void Dispose()
-        {
-            lock (State)
-                foreach (var booking in State.Bookings.Skip(_bookingsBefore).Where(b => b.CancelledUTC == null))
-                    booking.CancelledUTC = State.Clock.Now;
-        }
+        public void Dispose() => _app.CancelBookingsAfter(_bookingsBefore);
 
         Device.Host Host => _app.Host;
 
@@ -393,11 +386,7 @@ namespace GlobalBooker.Tests
             Host.Tap("btnBookNow");
             if (Host.Find("txtCardNumber") != null)
             {
-                Host.Type("txtCardNumber", "4111111111111111");
-                Host.Type("txtCardExpiry", "12/29");
-                Host.Type("txtCVV", "123");
-                Host.Type("txtCardHolderName", "Ann Rider");
-                Host.Type("txtCardProfileName", "Visa");
+                _app.TypeCard();
                 Host.Tap("btnSave");
                 Host.Tap("btnCancel");
             }

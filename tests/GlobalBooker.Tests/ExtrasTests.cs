@@ -25,16 +25,6 @@ namespace GlobalBooker.Tests
 
         ServerState State => _app.Host.Server.State;
 
-        // A new customer on the home screen, the phone at that position, the disclaimer accepted.
-        Customer SignUpAt(string location = Philadelphia)
-        {
-            Environment.SetEnvironmentVariable("DEVICE_LOCATION", location);
-            var customer = State.CustomerByEmail(_app.SignUp());
-            if (Host.Find("button1") != null)
-                Host.Tap("button1");
-            return customer;
-        }
-
         // The app opened again from the launcher: the drawer is built with the host configuration
         // that the first sign-in fetched (Promo codes shows only once the host enables it).
         void RelaunchHome()
@@ -92,11 +82,7 @@ namespace GlobalBooker.Tests
             if (promoCode != null)
                 Host.Type("txtPromoCode", promoCode);
             Host.Tap("btnRetrieveMyCode");
-            Host.Type("txtCardNumber", "4111111111111111");
-            Host.Type("txtCardExpiry", "12/29");
-            Host.Type("txtCVV", "123");
-            Host.Type("txtCardHolderName", "Ann Rider");
-            Host.Type("txtCardProfileName", "Visa");
+            _app.TypeCard();
             Host.Tap("btnSave");
             Host.Tap("btnCancel");  // no default tip for the first card
         }
@@ -112,7 +98,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void PromoCodesListTheServersCodesAddAVerifiedCodeAndShowThePaybackCredit()
         {
-            var customer = SignUpAt();
+            var customer = _app.SignUpAt(Philadelphia);
             lock (State)
                 customer.PromoCodes.Add(new PromoCode { Identifier = "PC-T1", Code = "SPRING2", Detail = "$2 off this spring", Amount = 2, ExpiryUTC = Host.Server.Now.AddDays(10) });
             RelaunchHome();
@@ -136,7 +122,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void PromoCodeTheServerRefusesIsShownAndNotListed()
         {
-            var customer = SignUpAt();
+            var customer = _app.SignUpAt(Philadelphia);
             RelaunchHome();
             Host.Tap("m_promo_codes");
             Host.Type("txtFreeFormPromocode", "NOSUCH");
@@ -152,7 +138,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void ParentTrackerAddsAContactWithAPinAndRemovesItWithThatPin()
         {
-            var customer = SignUpAt();
+            var customer = _app.SignUpAt(Philadelphia);
             Host.Tap("m_parent_tracker");
             AddTrackingContact("2155550181", "2468");
 
@@ -168,7 +154,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void WrongPinKeepsTheContactAndThePinTheServerTextsRemovesIt()
         {
-            var customer = SignUpAt();
+            var customer = _app.SignUpAt(Philadelphia);
             Host.Tap("m_parent_tracker");
             AddTrackingContact("2155550182", "1357");
 
@@ -188,7 +174,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void NumberAlreadyTrackingIsNotAddedTwice()
         {
-            var customer = SignUpAt();
+            var customer = _app.SignUpAt(Philadelphia);
             Host.Tap("m_parent_tracker");
             AddTrackingContact("2155550183", "1111");
             var added = new[] { "Added mobile numbers", "+12155550183", "New mobile numbers" };
@@ -212,7 +198,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void RidePayBooksTheTaxiOnTheServerAndOpensItsStatus()
         {
-            var customer = SignUpAt();
+            var customer = _app.SignUpAt(Philadelphia);
             lock (State)
                 customer.PromoCodes.Add(new PromoCode { Identifier = "PC-T2", Code = "RIDE3", Detail = "$3 off", Amount = 3, ExpiryUTC = Host.Server.Now.AddDays(10) });
             string taxi = FreeTaxi();
@@ -231,7 +217,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void RidePayInATaxiTheServerRefusesShowsWhyAndOpensNothing()
         {
-            var customer = SignUpAt();
+            var customer = _app.SignUpAt(Philadelphia);
             RidePay("999");
 
             Assert.Equal("We could not find taxi 999.", Message);
@@ -244,7 +230,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void ShareSendsTheServersTextByEachChannel()
         {
-            var customer = SignUpAt();
+            var customer = _app.SignUpAt(Philadelphia);
             Host.Tap("m_share");
             Assert.Equal($"Friends who register with your code {customer.ShareCode} get $5.00 off, and so do you.", Host.Find<TextView>("tvShareDetails").Text);
             string links = Host.Server.BaseUrl + "app";
@@ -269,7 +255,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void AboutOpensTermsAndPrivacyShowsTheDisclaimerAndTheVersion()
         {
-            SignUpAt();
+            _app.SignUpAt(Philadelphia);
             Host.Tap("m_about");
             Assert.Equal("Version 1.0", Host.Find<TextView>("tvVersion").Text);
 
@@ -291,7 +277,7 @@ namespace GlobalBooker.Tests
         {
             try
             {
-                SignUpAt(NewYork);
+                _app.SignUpAt(NewYork);
                 var dialled = Sent(() => Host.Tap("m_call_operator")).Single();
                 Assert.Equal((Intent.ActionDial, "tel:+12125550200"), (dialled.Action, dialled.DataString));
             }
@@ -304,7 +290,7 @@ namespace GlobalBooker.Tests
         [Fact]
         public void CallOperatorDialsNobodyWhileTheAreaHasSeveralOperators()
         {
-            SignUpAt(Philadelphia);
+            _app.SignUpAt(Philadelphia);
             Assert.Empty(Sent(() => Host.Tap("m_call_operator")));
             Assert.Equal("HomeActivity", _app.Foreground);
         }
