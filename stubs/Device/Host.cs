@@ -39,6 +39,8 @@ namespace Device
         static readonly TimeSpan Step = TimeSpan.FromMilliseconds(250);
 
         readonly Action<Exception> _onError;
+        // The app's assembly and those it references: where its activities are.
+        Type[] _appTypes;
         int _intentsSeen, _messagesSeen;
         Snackbar _snackbarSeen;
 
@@ -81,11 +83,8 @@ namespace Device
                 ?? throw new InvalidOperationException("No [Application] class in " + appAssembly.GetName().Name);
             host.Application = (Application)Activator.CreateInstance(appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
             host.Application.OnCreate();
-            var launcherAssembly = new[] { appAssembly }.Concat(appAssembly.GetReferencedAssemblies().Select(Assembly.Load))
-                .FirstOrDefault(a => Types(a).Any(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true))
-                ?? throw new InvalidOperationException("No activity with MainLauncher = true");
-            Looper.MainLooper.Post(() => ActivityStack.StartMainLauncher(launcherAssembly), 0);
-            host.PumpUntilIdle();
+            host._appTypes = new[] { appAssembly }.Concat(appAssembly.GetReferencedAssemblies().Select(Assembly.Load)).SelectMany(Types).ToArray();
+            host.Launch(null);
             return host;
         }
 
@@ -238,7 +237,12 @@ namespace Device
         /// <summary>Taps row n (0-based) of the shown RecyclerView or list with that id. Then pumps until idle.</summary>
         public void Item(string listId, int n)
         {
-            var row = Shown(() => Find(listId) is RecyclerView recycler ? recycler.FindViewHolderForAdapterPosition(n)?.ItemView : (Find(listId) as ViewGroup)?.GetChildAt(n));
+            var row = Shown(() => Find(listId) switch
+            {
+                RecyclerView recycler => recycler.FindViewHolderForAdapterPosition(n)?.ItemView,
+                ViewGroup list => list.GetChildAt(n),
+                _ => null
+            });
             Touch(row ?? throw new CommandException(listId + " has no row " + n + " shown."));
             PumpUntilIdle();
         }
@@ -301,14 +305,29 @@ namespace Device
         public void Open(string link)
         {
             string path = Uri.TryCreate(link, UriKind.Absolute, out var parsed) ? parsed.AbsolutePath.TrimStart('/') : throw new CommandException("Not a link: " + link);
-            var type = new[] { Application.GetType().Assembly }.Concat(Application.GetType().Assembly.GetReferencedAssemblies().Select(Assembly.Load))
-                .SelectMany(Types).FirstOrDefault(t => t.GetCustomAttributes<IntentFilterAttribute>()
+            var type = _appTypes.FirstOrDefault(t => t.GetCustomAttributes<IntentFilterAttribute>()
                     .Any(f => f.Actions.Contains(Android.Content.Intent.ActionView) && f.DataPathPrefix != null && path.StartsWith(f.DataPathPrefix.TrimStart('/'))))
                 ?? throw new CommandException("No activity opens " + link);
+            Relaunch(new Android.Content.Intent(Application, type) { Action = Android.Content.Intent.ActionView, Data = Android.Net.Uri.Parse(link) });
+        }
+
+        /// <summary>Opens the app again in its live process, as from the launcher or a link: every
+        /// activity finishes and the activity of the intent starts (null: the MainLauncher activity).
+        /// Then pumps until idle.</summary>
+        public void Relaunch(Android.Content.Intent intent = null)
+        {
             foreach (var activity in ActivityStack.Activities.Reverse())
                 activity.Finish();
             PumpUntilIdle();
-            var intent = new Android.Content.Intent(Application, type) { Action = Android.Content.Intent.ActionView, Data = Android.Net.Uri.Parse(link) };
+            Launch(intent);
+        }
+
+        // Starts the activity of the intent (null: the MainLauncher activity), as Android does from
+        // the main looper, and pumps until idle.
+        void Launch(Android.Content.Intent intent)
+        {
+            intent ??= new Android.Content.Intent(Application, _appTypes.FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+                ?? throw new InvalidOperationException("No activity with MainLauncher = true"));
             Looper.MainLooper.Post(() => ActivityStack.Start(intent), 0);
             PumpUntilIdle();
         }

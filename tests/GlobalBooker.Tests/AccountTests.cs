@@ -92,10 +92,7 @@ namespace GlobalBooker.Tests
             Assert.Equal("newpass9", customer.Password);
 
             _app.SignedOut();
-            Host.Tap("loginButton");
-            Host.Type("txtEmail", customer.Email);
-            Host.Type("txtPassword", "newpass9");
-            Host.Tap("btnLogin");
+            _app.LogIn(customer.Email, "newpass9");
             Assert.True(Host.RunUntil(() => _app.Foreground == "HomeActivity" && _app.SignedIn, TimeSpan.FromSeconds(15)), Host.Screen());
         }
 

@@ -3,8 +3,6 @@
 // and each test brings the app to the screen it starts from through the app's own screens.
 using System;
 using System.Linq;
-using System.Reflection;
-using Android.App;
 using AndroidX.Fragment.App;
 using Device;
 using NordeRo.GlobalBooker.Models;
@@ -32,6 +30,15 @@ namespace GlobalBooker.Tests
             .FindFragmentById(Host.IdOf("frameContainer"))?.GetType().Name;
 
         public bool SignedIn => GlobalBookerModel.Instance.LoginState == LoginState.LoggedIn;
+
+        /// <summary>Fills the login form from the signed-out start screen and taps Log in.</summary>
+        public void LogIn(string email, string password)
+        {
+            Host.Tap("loginButton");
+            Host.Type("txtEmail", email);
+            Host.Type("txtPassword", password);
+            Host.Tap("btnLogin");
+        }
 
         /// <summary>A new customer on the home screen, the phone at that position, the disclaimer accepted.</summary>
         public Server.Customer SignUpAt(string location)
@@ -64,22 +71,10 @@ namespace GlobalBooker.Tests
                     booking.CancelledUTC = state.Clock.Now;
         }
 
-        /// <summary>Opens the app again in its live process, as from the launcher: every activity
-        /// finishes and the launcher activity starts.</summary>
-        public void Restart()
-        {
-            foreach (var activity in ActivityStack.Activities.Reverse())
-                activity.Finish();
-            Host.PumpUntilIdle();
-            var launcher = typeof(GlobalBookerModel).Assembly;
-            Android.OS.Looper.MainLooper.Post(() => ActivityStack.StartMainLauncher(launcher), 0);
-            Host.PumpUntilIdle();
-        }
-
         /// <summary>The signed-out start screen, signing out through the drawer when signed in.</summary>
         public void SignedOut()
         {
-            Restart();
+            Host.Relaunch();
             if (SignedIn)
             {
                 // An open booking brings its status screen over the home screen; Back closes it.

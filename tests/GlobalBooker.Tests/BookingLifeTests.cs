@@ -82,10 +82,7 @@ namespace GlobalBooker.Tests
         void LogIn(string email)
         {
             _app.SignedOut();
-            Host.Tap("loginButton");
-            Host.Type("txtEmail", email);
-            Host.Type("txtPassword", "secret1");
-            Host.Tap("btnLogin");
+            _app.LogIn(email, "secret1");
             Assert.True(Host.RunUntil(() => _app.Foreground == "HomeActivity" && _app.SignedIn, TimeSpan.FromSeconds(15)), Host.Screen());
             Host.PumpUntilIdle();
         }

@@ -38,7 +38,7 @@ namespace GlobalBooker.Tests
             var model = GlobalBookerModel.Instance;
             bool reuse = _app.SignedIn && model.Customer?.Email == _email && !(model.BookingHistory?.CurrentBookings?.Count > 0);
             if (reuse)
-                _app.Restart();
+                Host.Relaunch();
             else
                 _email = _app.SignUp();
             Assert.True(Host.RunUntil(() => _app.Foreground == "HomeActivity" && _app.Content == "HomeFragment"), Host.Screen());

@@ -29,7 +29,7 @@ namespace GlobalBooker.Tests
         // that the first sign-in fetched (Promo codes shows only once the host enables it).
         void RelaunchHome()
         {
-            _app.Restart();
+            Host.Relaunch();
             Assert.True(Host.RunUntil(() => _app.Foreground == "HomeActivity" && _app.SignedIn), Host.Screen());
             Host.PumpUntilIdle();
         }

@@ -40,14 +40,6 @@ namespace GlobalBooker.Tests
                        id == Host.Server.State.CustomerByEmail(email)?.CustomerID;
         }
 
-        void LogIn(string email, string password)
-        {
-            Host.Tap("loginButton");
-            Host.Type("txtEmail", email);
-            Host.Type("txtPassword", password);
-            Host.Tap("btnLogin");
-        }
-
         string FillSignUpForm(string phone)
         {
             string email = $"new.{Guid.NewGuid().ToString("N").Substring(0, 8)}@example.com";
@@ -69,7 +61,7 @@ namespace GlobalBooker.Tests
             string email = _app.SignUp();
             _app.SignedOut();
 
-            LogIn(email, "secret1");
+            _app.LogIn(email, "secret1");
 
             Assert.True(Host.RunUntil(() => OnHome), Host.Screen());
             Assert.True(InSession(email));
@@ -183,7 +175,7 @@ namespace GlobalBooker.Tests
             string email = _app.SignUp();
             int sessions = Sessions(email);
 
-            _app.Restart();
+            Host.Relaunch();
 
             Assert.True(Host.RunUntil(() => OnHome), Host.Screen());
             Assert.Equal(new[] { "HomeActivity" }, Android.App.ActivityStack.Activities.Select(a => a.GetType().Name));
@@ -261,7 +253,7 @@ namespace GlobalBooker.Tests
             _app.SignedOut();
             int sessions = Sessions(email);
 
-            LogIn(email, "wrong-one");
+            _app.LogIn(email, "wrong-one");
 
             Assert.True(Host.RunUntil(() => Shown("message") != null), Host.Screen());
             Assert.Equal("The email address or password is incorrect.", Shown("message"));
@@ -280,7 +272,7 @@ namespace GlobalBooker.Tests
                 customer.Password = "changed1";  // changed on another phone
             try
             {
-                _app.Restart();
+                Host.Relaunch();
 
                 Assert.True(Host.RunUntil(() => Shown("lblDescription") == "The email address or password is incorrect."), Host.Screen());
                 Assert.Equal("SplashScreenActivity", _app.Foreground);
@@ -303,7 +295,7 @@ namespace GlobalBooker.Tests
             _app.SignedOut();
             var state = Model.LoginState;
 
-            LogIn(email, "secret1");
+            _app.LogIn(email, "secret1");
 
             Assert.Equal("Please enter a valid email address.", Shown("message"));
             Assert.Equal(state, Model.LoginState);

@@ -3,7 +3,6 @@
 //
 // Host API:
 //   ActivityStack.Start(intent)          starts an activity now (the launcher activity, a deep link)
-//   ActivityStack.StartMainLauncher(asm) starts the [Activity(MainLauncher = true)] class of asm
 //   ActivityStack.Foreground             the top activity (resumed once the looper is pumped)
 //   ActivityStack.Activities             every live activity, bottom first
 //   ActivityStack.PressBack()            Back: cancels the top dialog if cancelable, else OnBackPressed
@@ -14,7 +13,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Android.Content;
 using Android.OS;
 
@@ -51,13 +49,6 @@ namespace Android.App
         }
 
         public static Activity Start(Intent intent) => Launch(intent, null, null, -1);
-
-        public static Activity StartMainLauncher(Assembly assembly)
-        {
-            var type = assembly.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-            if (type == null) throw new InvalidOperationException("No activity with MainLauncher = true in " + assembly.GetName().Name);
-            return Start(new Intent(Application.Context, type));
-        }
 
         /// <summary>Presses Back on the foreground screen; false when no activity is left.</summary>
         public static bool PressBack()
