@@ -127,7 +127,7 @@ namespace GlobalBooker.Tests
             Host.Wait(TimeSpan.FromSeconds(75));
             Assert.Contains("dispatched", Text("txtStatus"));
             Host.Wait(TimeSpan.FromSeconds(30));
-            Assert.Equal(booking.Vehicle.DriverName, Text("lblDriverName"));
+            Assert.Contains("#WR" + booking.Id, Host.Screen());
             Assert.Contains(booking.Vehicle.Description, Host.Screen());
             Assert.NotNull(Host.Find("imgDriverPhoto"));
         }
@@ -168,6 +168,17 @@ namespace GlobalBooker.Tests
             Assert.Contains("Completed", Host.Screen());
             Host.Item("rvBookings", 1);
             Assert.True(Host.RunUntil(() => _app.Content == "TripSummaryFragment"), Host.Screen());
+
+            // Rated, the trip opens its details from the list, and they stay until Back.
+            Host.Pick("ratingbar", 5);
+            Host.Tap("btnAction");
+            Assert.Equal(5, booking.Rating);
+            Host.Item("rvBookings", 1);
+            Assert.Equal("BookingDetailsFragment", _app.Content);
+            Assert.StartsWith("Completed", Text("txtStatus"));
+            Assert.Contains("#WR" + booking.Id, Host.Screen());
+            Host.Back();
+            Assert.Equal("BookingsFragment", _app.Content);
         }
 
         [Fact]

@@ -50,11 +50,12 @@ namespace NordeRo.GlobalBooker.Fragments
         public Booking Booking { get; }
 
         /// <param name="isNew">True when the status screen shows the booking, false when it is
-        /// opened from the home screen or the bookings list.</param>
+        /// opened from the home screen or the bookings list (a trip completed before then stays shown until Back).</param>
         public BookingDetailsFragment(Booking booking, bool isNew, Action<BookingDetailsFragment, bool> onDone)
         {
             Booking = booking;
             _onDone = onDone;
+            _done = !isNew && booking.Status == DispatchStatus.Completed;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -146,7 +147,7 @@ namespace NordeRo.GlobalBooker.Fragments
 
             _bookingDetailsListAdapter?.NotifyDataSetChanged();
 
-            // A completed trip closes the details once, asking for a rating while none was given.
+            // A trip that completes closes the details once, asking for a rating while none was given.
             if (Booking.Status == DispatchStatus.Completed && !_done)
             {
                 _done = true;
