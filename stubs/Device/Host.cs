@@ -60,8 +60,8 @@ namespace Device
         public Activity Foreground => ActivityStack.Foreground;
 
         /// <summary>
-        /// Starts the server, points the app at it, sets HOME to dataFolder (default: a fresh temp
-        /// folder), creates the [Application] class through its (IntPtr, JniHandleOwnership)
+        /// Starts the server (its state kept in dataFolder when one is given), points the app at it,
+        /// sets HOME to dataFolder (default: a fresh temp folder), creates the [Application] class through its (IntPtr, JniHandleOwnership)
         /// constructor, calls OnCreate, starts the MainLauncher activity and pumps until idle.
         /// Exceptions the app throws on the main thread go to onError, or are thrown when it is null.
         /// </summary>
@@ -72,8 +72,9 @@ namespace Device
             Directory.CreateDirectory(Path.Combine(host.DataFolder, "Documents"));
             Environment.SetEnvironmentVariable("HOME", host.DataFolder);
             HttpWatch.Start();
-            host.Server = OffLooper(() => StubServer.Start());
+            host.Server = OffLooper(() => StubServer.Start(dataFolder: dataFolder != null ? host.DataFolder : null));
             host.Server.SetEnvironment();
+            host._messagesSeen = host.Server.State.Messages.Count;  // those of an earlier run were shown then
             Looper.PrepareMainLooper();
             ActivityStack.Clear();
             host._snackbarSeen = Snackbar.Last;
@@ -268,6 +269,32 @@ namespace Device
             PumpUntilIdle();
         }
 
+        /// <summary>Turns the shown picker with that id to the value, as a finger does: a date picker
+        /// to a date ("yyyy-MM-dd"), a time picker to a time ("H:mm", the hour first, then the
+        /// minute), a number picker or a rating bar as Pick(id, n). Each change raises the picker's
+        /// events. Then pumps until idle.</summary>
+        public void Pick(string id, string value)
+        {
+            var view = Require(id);
+            if (view is DatePicker datePicker)
+            {
+                var date = DateTime.ParseExact(value, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
+                datePicker.UpdateDate(date.Year, date.Month - 1, date.Day);
+            }
+            else if (view is TimePicker timePicker)
+            {
+                var time = DateTime.ParseExact(value, "H:mm", System.Globalization.CultureInfo.InvariantCulture);
+                timePicker.Hour = time.Hour;
+                timePicker.Minute = time.Minute;
+            }
+            else
+            {
+                Pick(id, int.Parse(value));
+                return;
+            }
+            PumpUntilIdle();
+        }
+
         /// <summary>Drags the shown map (the top-most one) until its centre is over the position
         /// ("lat,lng"), as a finger does. Then pumps until idle.</summary>
         public void Drag(string position)
@@ -403,6 +430,8 @@ namespace Device
             }
             if (view is CompoundButton c) parts.Add(c.Checked ? "[checked]" : "[unchecked]");
             if (view is NumberPicker picker) parts.Add("= " + picker.Value + " \"" + picker.DisplayedValue + "\" (" + picker.MinValue + "-" + picker.MaxValue + ")");
+            if (view is DatePicker date) parts.Add("= " + date.DateTime.ToString("yyyy-MM-dd"));
+            if (view is TimePicker time) parts.Add("= " + time.Hour + ":" + time.Minute.ToString("00"));
             if (view is RecyclerView r) parts.Add("(" + (r.GetAdapter()?.ItemCount ?? 0) + " rows)");
             if (!view.Enabled) parts.Add("[disabled]");
             return string.Join(" ", parts);

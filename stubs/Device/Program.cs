@@ -16,8 +16,9 @@ namespace Device
   type <id> <text>     type the text into that field (what was there is cleared first)
   item <list-id> <n>   tap row n of that list, counting from 0 (as the screen numbers them)
   swipe <list-id> <n>  swipe row n of that list off to the left (as to delete it)
-  pick <id> <n>        turn that number picker's wheel to value n (the screen shows = value);
-                       a rating bar gets n stars
+  pick <id> <value>    turn that picker to the value (the screen shows = value): a number
+                       picker's wheel to n, a date picker to yyyy-MM-dd (e.g. 2026-12-15),
+                       a time picker to H:mm (e.g. 21:30); a rating bar gets n stars
   drag <lat>,<lng>     drag the map until its centre is over that position (e.g. 39.9656,-75.1810)
   back                 press Back (closes the top dialog when it can be cancelled)
   open <link>          open a link from a message with the app closed (e.g. a split-fare invitation)
@@ -27,8 +28,9 @@ namespace Device
   quit                 stop (also at the end of the input)
 <id> is a name in Resource.Id, as the screen shows it (home is the toolbar's menu/up button).
 Settings (environment variables):
-  DEVICE_DATA=<folder>                the app's data folder (HOME); reuse it to keep the sign-in
-                                      (default: a fresh temporary folder)
+  DEVICE_DATA=<folder>                the app's data folder (HOME) and the server's state; reuse it
+                                      to keep the sign-in and the bookings (default: a fresh temporary
+                                      folder, and the server starts empty)
   DEVICE_LOCATION=<lat>,<lng>         the phone's position, e.g. 39.9526,-75.1652 (none when unset)
   FACEBOOK_PROFILE=<id>;<first>;<last>;<email>   the Facebook account to sign in with (cancel when unset)
   DEVICE_CONTACTS=<name>:<number>;...  the phone's contacts (none when unset)
@@ -84,7 +86,7 @@ Settings (environment variables):
                                 host.Swipe(Arg(words, 1), int.Parse(Arg(words, 2)));
                                 break;
                             case "pick":
-                                host.Pick(Arg(words, 1), int.Parse(Arg(words, 2)));
+                                host.Pick(Arg(words, 1), Arg(words, 2));
                                 break;
                             case "drag":
                                 host.Drag(Arg(words, 1));

@@ -141,7 +141,10 @@ namespace Server
             TakePromoCode(c, booking, ApiCall.Text(details["PromoCode"]));
 
             booking.StartUTC = dateType != 0 && booking.RequestedUTC > Now.AddMinutes(10) ? booking.RequestedUTC.Value.AddMinutes(-10) : Now;
-            booking.Fare = ServerData.Fare(booking.CarTypeID, km) + (km > ServerData.TollOverKm ? ServerData.Toll : 0);
+            // An accepted quote (Price Type 1) is the trip's fare; else the meter's, with the toll of a long trip.
+            var price = details["Price"] as JObject;
+            booking.Fare = (int?)price?["Type"] == 1 && (decimal?)price["Amount"] > 0 ? (decimal)price["Amount"]
+                : ServerData.Fare(booking.CarTypeID, km) + (km > ServerData.TollOverKm ? ServerData.Toll : 0);
             St.Bookings.Add(booking);
             string from = ApiCall.Text(details["Pickup"]?["Address"]?["FullTextAddress"]) ?? ApiCall.Text(details["Pickup"]?["Address"]?["Place"]) ?? "your pickup";
             foreach (var contact in c.Customer.TrackContacts)

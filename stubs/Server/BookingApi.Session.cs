@@ -219,6 +219,7 @@ namespace Server
         private object Logout(ApiCall c)
         {
             St.Sessions.Remove(ApiCall.Text(c.Header["LoginSessionToken"]) ?? "");
+            St.SessionsUsed.Remove(ApiCall.Text(c.Header["LoginSessionToken"]) ?? "");
             return new JObject();
         }
 
@@ -226,6 +227,7 @@ namespace Server
         {
             string token = St.NewToken();
             St.Sessions[token] = customer.CustomerID;
+            St.SessionsUsed[token] = Now;
             return new JObject { ["Customer"] = CustomerJson(customer), ["SessionToken"] = token, ["RemoteSettings"] = RemoteSettings() };
         }
 

@@ -92,8 +92,17 @@ namespace Server
                 DeviceId = ApiCall.Text(header["DeviceID"])
             };
             string token = ApiCall.Text(header["LoginSessionToken"]);
+            // A session unused for SessionTimeout has ended: the call is answered as one of an unknown session.
+            if (token != null && St.SessionsUsed.TryGetValue(token, out DateTime used) && Now - used > ServerState.SessionTimeout)
+            {
+                St.Sessions.Remove(token);
+                St.SessionsUsed.Remove(token);
+            }
             if (token != null && St.Sessions.TryGetValue(token, out string customerId))
+            {
                 call.Customer = St.CustomerById(customerId);
+                St.SessionsUsed[token] = Now;
+            }
 
             try
             {

@@ -110,8 +110,9 @@ namespace Server
             return pairs;
         }
 
+        // One operator an area: the one the drawer's Call operator dials.
         public static JArray ServiceProviders(Area area) => area == Area.Home
-            ? new JArray(Provider("+12155550100", "WelraRen Taxis"), Provider("+12155550109", "WelraRen Limousines"))
+            ? new JArray(Provider("+12155550100", "WelraRen Taxis"))
             : new JArray(Provider("+12125550200", "Big Apple Cabs"));
 
         private static JObject Provider(string phone, string name) => new JObject { ["ContactNo"] = phone, ["ServiceProvider"] = name };

@@ -1,8 +1,10 @@
-// The server stand-in's state, all in memory and readable by tests: customers and their sessions,
+// The server stand-in's state, in memory and readable by tests: customers and their sessions,
 // bookings, sent SMS and e-mails, logs, push registrations and pushes, and the payment gateways' tokens.
+// With a data folder (the Device's DEVICE_DATA) it is kept in a file there between runs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace Server
@@ -10,6 +12,7 @@ namespace Server
     /// <summary>The server's clock: real time plus whatever a test has advanced it by.</summary>
     public sealed class ServerClock
     {
+        [JsonProperty]
         private TimeSpan _offset;
 
         public DateTime Now => DateTime.UtcNow + _offset;
@@ -127,9 +130,21 @@ namespace Server
 
     public sealed class ServerState
     {
+        /// <summary>How long a session may go unused on the server's clock before it ends.</summary>
+        public static readonly TimeSpan SessionTimeout = TimeSpan.FromMinutes(30);
+
+        // The state file: the app's dates stay text as the app wrote them; a car is kept as its identifier.
+        private static readonly JsonSerializerSettings FileJson = new JsonSerializerSettings
+        {
+            DateParseHandling = DateParseHandling.None,
+            DateTimeZoneHandling = DateTimeZoneHandling.Utc,
+            Converters = { new VehicleById() }
+        };
+
         public readonly ServerClock Clock = new ServerClock();
         public readonly List<Customer> Customers = new List<Customer>();
         public readonly Dictionary<string, string> Sessions = new Dictionary<string, string>();  // token -> CustomerID
+        public readonly Dictionary<string, DateTime> SessionsUsed = new Dictionary<string, DateTime>();  // token -> last use on the clock
         public readonly List<Booking> Bookings = new List<Booking>();
         public readonly List<SentMessage> Messages = new List<SentMessage>();
         public readonly List<LogEntry> Logs = new List<LogEntry>();
@@ -137,11 +152,13 @@ namespace Server
         public readonly List<PushNotification> Pushes = new List<PushNotification>();
         public readonly List<GatewayToken> GatewayTokens = new List<GatewayToken>();
         public readonly Dictionary<string, string> RealexPayers = new Dictionary<string, string>();  // payer ref -> name
+        [JsonIgnore]
         public readonly Random Random = new Random();
         public int NextId = 1000, NextBookingId = 100000;
 
         /// <summary>The operator's setting of the home service's default card gateway, "LORRIRIA" or "REALEX"
         /// (HOME_PAYMENT_GATEWAY when set); roaming cards go through BPoint.</summary>
+        [JsonIgnore]
         public string HomePaymentGateway = Environment.GetEnvironmentVariable("HOME_PAYMENT_GATEWAY") ?? "LORRIRIA";
 
         // The server handles each request under lock (State); lock it too when reading the lists while the app runs.
@@ -162,6 +179,7 @@ namespace Server
             {
                 Customers.Clear();
                 Sessions.Clear();
+                SessionsUsed.Clear();
                 Bookings.Clear();
                 Messages.Clear();
                 Logs.Clear();
@@ -202,5 +220,34 @@ namespace Server
         public string NewCode(int digits) => Random.Next((int)Math.Pow(10, digits - 1), (int)Math.Pow(10, digits)).ToString();
 
         public string NewToken() => Guid.NewGuid().ToString("N");
+
+        /// <summary>The file the state is kept in between runs; null keeps it in memory only.</summary>
+        [JsonIgnore]
+        public string File { get; private set; }
+
+        /// <summary>The state kept in the file, or a new one that Save will write there.</summary>
+        public static ServerState Load(string file)
+        {
+            var state = new ServerState { File = file };
+            if (System.IO.File.Exists(file))
+                JsonConvert.PopulateObject(System.IO.File.ReadAllText(file), state, FileJson);
+            return state;
+        }
+
+        /// <summary>Writes the state to its file, when it has one (call it under lock).</summary>
+        public void Save()
+        {
+            if (File != null)
+                System.IO.File.WriteAllText(File, JsonConvert.SerializeObject(this, FileJson));
+        }
+
+        /// <summary>A booking's car is one of the operator's (ServerData.Vehicles): the file names it.</summary>
+        private sealed class VehicleById : JsonConverter<Vehicle>
+        {
+            public override void WriteJson(JsonWriter writer, Vehicle value, JsonSerializer serializer) => writer.WriteValue(value.Identifier);
+
+            public override Vehicle ReadJson(JsonReader reader, Type objectType, Vehicle existingValue, bool hasExistingValue, JsonSerializer serializer) =>
+                ServerData.Vehicles.FirstOrDefault(v => v.Identifier == (string)reader.Value);
+        }
     }
 }

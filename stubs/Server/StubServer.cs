@@ -35,7 +35,7 @@ namespace Server
         private GoogleApi _googleApi;
         private PaymentGateways _payments;
 
-        public ServerState State { get; } = new ServerState();
+        public ServerState State { get; private set; } = new ServerState();
 
         /// <summary>e.g. "http://127.0.0.1:43121/"</summary>
         public string BaseUrl { get; private set; }
@@ -53,9 +53,12 @@ namespace Server
 
         public string GooglePrivateKey { get; } = Convert.ToBase64String(System.Security.Cryptography.RandomNumberGenerator.GetBytes(20)).Replace('+', '-').Replace('/', '_');
 
-        public static StubServer Start(string url = "http://127.0.0.1:0")
+        /// <summary>Starts the server; with a data folder, its state is kept in a file there and loaded at the next start.</summary>
+        public static StubServer Start(string url = "http://127.0.0.1:0", string dataFolder = null)
         {
             var server = new StubServer();
+            if (dataFolder != null)
+                server.State = ServerState.Load(Path.Combine(dataFolder, "server-state.json"));
             server._bookingApi = new BookingApi(server);
             server._googleApi = new GoogleApi(server);
             server._payments = new PaymentGateways(server);
@@ -95,6 +98,8 @@ namespace Server
             if (_app == null)
                 return;
             _app.StopAsync().GetAwaiter().GetResult();
+            lock (State)
+                State.Save();
             ((IDisposable)_app).Dispose();
             _app = null;
         }
@@ -127,6 +132,7 @@ namespace Server
                         reply = _payments.Handle(path.Substring("/payments/".Length), context.Request.Query, body);
                     else
                         reply = _bookingApi.Handle(path, body);
+                    State.Save();
                 }
             }
             catch (Exception exc)

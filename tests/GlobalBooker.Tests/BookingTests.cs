@@ -198,6 +198,12 @@ namespace GlobalBooker.Tests
             Assert.Contains("Accepted quote $9", Texts("rvBookingDetails"));
             var booking = Confirm();
             Assert.Equal("9", (string)booking.Details["Price"]["Amount"]);
+
+            // The trip is charged the accepted quote, not the meter.
+            for (int minutes = 0; minutes < 30 && !(booking.CompletedUTC <= Host.Server.Now); minutes++)
+                Host.Wait(TimeSpan.FromMinutes(1));
+            Assert.Equal("Fare $9.00, driver " + booking.Vehicle.DriverName + ", taxi " + booking.Vehicle.Name + ". Thank you for riding with WelraRen.",
+                State.LastMessageTo(_email)?.Text);
         }
 
         [Fact]
@@ -218,11 +224,9 @@ namespace GlobalBooker.Tests
             var zone = TimeZoneInfo.FindSystemTimeZoneById("America/New_York");
             var tomorrow = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, zone).Date.AddDays(1);
             Host.Tap("btnDateSelection");
-            Host.Find<Android.Widget.DatePicker>("datePicker").UpdateDate(tomorrow.Year, tomorrow.Month - 1, tomorrow.Day);
+            Host.Pick("datePicker", tomorrow.ToString("yyyy-MM-dd"));
             Host.Tap("btnOk");
-            var picker = Host.Find<Android.Widget.TimePicker>("timePicker");
-            picker.Hour = 9;
-            picker.Minute = 30;
+            Host.Pick("timePicker", "9:30");
             Host.Tap("btnOk");
             Assert.Equal("9:30 AM", Text("btnTimeSelection"));
             Host.Tap("btnDone");

@@ -288,11 +288,11 @@ namespace GlobalBooker.Tests
         }
 
         [Fact]
-        public void CallOperatorDialsNobodyWhileTheAreaHasSeveralOperators()
+        public void CallOperatorDialsTheHomeOperator()
         {
             _app.SignUpAt(Philadelphia);
-            Assert.Empty(Sent(() => Host.Tap("m_call_operator")));
-            Assert.Equal("HomeActivity", _app.Foreground);
+            var dialled = Sent(() => Host.Tap("m_call_operator")).Single();
+            Assert.Equal((Intent.ActionDial, "tel:+12155550100"), (dialled.Action, dialled.DataString));
         }
     }
 }

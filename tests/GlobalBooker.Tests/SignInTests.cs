@@ -184,6 +184,77 @@ namespace GlobalBooker.Tests
         }
 
         [Fact]
+        public void NextRunOnTheSameDataFolderStartsSignedInWithTheBookings()
+        {
+            string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "globalbooker-run-" + Guid.NewGuid().ToString("N"));
+            using (var first = new DeviceProcess(data))
+            {
+                first.Do("tap signupButton");
+                foreach (var (id, text) in new[] { ("txtFirstName", "Ann"), ("txtLastName", "Rider"), ("txtEmail", "ann@example.com"),
+                             ("txtContactNumber", "2155551234"), ("txtPassword", "secret1"), ("txtPasswordConfirm", "secret1") })
+                    first.Do("type " + id + " " + text);
+                string code = first.Do("tap btnSignup").Split('\n').Single(l => l.StartsWith("server sent SMS")).Split(' ').Last();
+                first.Do("tap btnAction");
+                first.Do("type txtVerificationCode " + code);
+                first.Do("tap button1");
+                first.Do("tap btnBookNow");
+                Assert.Contains("your booking 100001 is confirmed", first.Do("tap btnBook"));
+                first.Do("tap btnAction");
+            }
+
+            using var second = new DeviceProcess(data);
+            Assert.Contains("activity BookingStatusActivity   (below: HomeActivity)", second.Screen);
+            Assert.Contains("txtValue TextView \"#WR100001\"", second.Screen);
+            Assert.Contains("\nactivity HomeActivity\n", second.Do("back"));
+            Assert.Contains("txtBookingTitle TextView \"#WR100001", second.Do("tap m_bookings"));
+        }
+
+        /// <summary>The Device in a process of its own, as a phone starts the app again: the data
+        /// folder given, the phone at City Hall; each command returns the screen it printed.</summary>
+        sealed class DeviceProcess : IDisposable
+        {
+            readonly System.Diagnostics.Process _process;
+            readonly System.Collections.Concurrent.BlockingCollection<string> _lines = new System.Collections.Concurrent.BlockingCollection<string>();
+
+            public DeviceProcess(string dataFolder)
+            {
+                var start = new System.Diagnostics.ProcessStartInfo("dotnet", System.IO.Path.Combine(AppContext.BaseDirectory, "Device.dll"))
+                {
+                    RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false
+                };
+                start.Environment["DEVICE_DATA"] = dataFolder;
+                start.Environment["DEVICE_LOCATION"] = "39.9526,-75.1652";
+                _process = System.Diagnostics.Process.Start(start);
+                _process.OutputDataReceived += (sender, e) => { if (e.Data != null) _lines.Add(e.Data); };
+                _process.BeginOutputReadLine();
+                Screen = Read();
+            }
+
+            public string Screen { get; private set; }
+
+            public string Do(string command)
+            {
+                _process.StandardInput.WriteLine(command);
+                return Screen = Read();
+            }
+
+            // What the Device printed up to the empty line that ends each screen.
+            string Read()
+            {
+                var text = new System.Text.StringBuilder();
+                while (_lines.TryTake(out string line, TimeSpan.FromSeconds(60)) && line.Length > 0)
+                    text.AppendLine(line);
+                return text.ToString();
+            }
+
+            public void Dispose()
+            {
+                _process.StandardInput.Close();
+                _process.WaitForExit(30000);
+            }
+        }
+
+        [Fact]
         public void LogOutFromTheDrawerEndsTheSession()
         {
             _app.SignUp();
@@ -231,8 +302,10 @@ namespace GlobalBooker.Tests
         public void ExpiredSessionLogsInAgainSilentlyAndResendsTheRequest()
         {
             string email = _app.SignUp();
-            lock (Host.Server.State)
-                Host.Server.State.Sessions.Clear();
+            string token = Model.LoginSessionToken;
+            // The session goes unused past the server's timeout.
+            Host.Wait(Server.ServerState.SessionTimeout + TimeSpan.FromMinutes(2));
+            Assert.Equal(token, Model.LoginSessionToken);
 
             Host.Tap("m_profile");
             Host.Type("txtLastName", "Renewed");
@@ -240,6 +313,7 @@ namespace GlobalBooker.Tests
 
             Assert.True(Host.RunUntil(() => Host.Server.State.CustomerByEmail(email).LastName == "Renewed"), Host.Screen());
             Assert.True(InSession(email));
+            Assert.NotEqual(token, Model.LoginSessionToken);
             Assert.True(_app.SignedIn);
             Assert.Equal("ProfileActivity", _app.Foreground);
         }
