@@ -61,8 +61,8 @@ namespace Device
 
         /// <summary>
         /// Starts the server (its state kept in dataFolder when one is given), points the app at it,
-        /// sets HOME to dataFolder (default: a fresh temp folder), creates the [Application] class through its (IntPtr, JniHandleOwnership)
-        /// constructor, calls OnCreate, starts the MainLauncher activity and pumps until idle.
+        /// sets HOME to dataFolder (default: a fresh temp folder), creates the [Application] class
+        /// through its (IntPtr, JniHandleOwnership) constructor, calls OnCreate, starts the MainLauncher activity and pumps until idle.
         /// Exceptions the app throws on the main thread go to onError, or are thrown when it is null.
         /// </summary>
         public static Host Start(string dataFolder = null, Action<Exception> onError = null)

@@ -218,8 +218,9 @@ namespace Server
 
         private object Logout(ApiCall c)
         {
-            St.Sessions.Remove(ApiCall.Text(c.Header["LoginSessionToken"]) ?? "");
-            St.SessionsUsed.Remove(ApiCall.Text(c.Header["LoginSessionToken"]) ?? "");
+            string token = ApiCall.Text(c.Header["LoginSessionToken"]) ?? "";
+            St.Sessions.Remove(token);
+            St.SessionsUsed.Remove(token);
             return new JObject();
         }
 

@@ -127,7 +127,7 @@ namespace GlobalBooker.Tests
             Host.Wait(TimeSpan.FromSeconds(75));
             Assert.Contains("dispatched", Text("txtStatus"));
             Host.Wait(TimeSpan.FromSeconds(30));
-            Assert.Contains("#WR" + booking.Id, Host.Screen());
+            Assert.Equal(booking.Vehicle.DriverName, Text("lblDriverName"));
             Assert.Contains(booking.Vehicle.Description, Host.Screen());
             Assert.NotNull(Host.Find("imgDriverPhoto"));
         }
