@@ -21,16 +21,19 @@ namespace NordeRo.GlobalBooker.Activities
             FragmentsManager.Instance.LoadFragment(this, Resource.Id.frameContainer, new AboutFragment());
             // FragmentsManager raises this for every open activity, so each one finishes only when
             // it is the target.
-            FragmentsManager.Instance.OnCallFinish += (sender, activity) =>
-            {
-                if(activity == this) Finish();
-            };
+            FragmentsManager.Instance.OnCallFinish += InstanceOnOnCallFinish;
+        }
+
+        private void InstanceOnOnCallFinish(object sender, AppCompatActivity activity)
+        {
+            if(activity == this) Finish();
         }
         protected override void OnResume()
         {
             base.OnResume();
-            // Subscribed on every resume but removed only in OnDestroy, so repeated resumes add
-            // the handler more than once.
+            // Subscribed on every resume and removed in OnDestroy; any earlier copy is removed first
+            // so repeated resumes keep a single handler.
+            GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete += InstanceOnOnSplitPaymentBookingComplete;
         }
 
@@ -48,6 +51,7 @@ namespace NordeRo.GlobalBooker.Activities
         protected override void OnDestroy()
         {
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
+            FragmentsManager.Instance.OnCallFinish -= InstanceOnOnCallFinish;
             FragmentsManager.Instance.ClearBackStack(this);
             base.OnDestroy();
         }
