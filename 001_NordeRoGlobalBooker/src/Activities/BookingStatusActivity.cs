@@ -53,6 +53,7 @@ namespace NordeRo.GlobalBooker.Activities
         protected override void OnResume()
         {
             base.OnResume();
+            GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete += InstanceOnOnSplitPaymentBookingComplete;
             //This is to get onto the right booking
             if (GlobalBookerModel.Instance.SplitBooking != null)
@@ -128,6 +129,7 @@ namespace NordeRo.GlobalBooker.Activities
         protected override void OnDestroy()
         {
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
+            FragmentsManager.Instance.OnCallFinish -= InstanceOnOnCallFinish;
             FragmentsManager.Instance.ClearBackStack(this);
             base.OnDestroy();
         }
