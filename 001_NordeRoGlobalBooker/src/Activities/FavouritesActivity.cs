@@ -22,16 +22,19 @@ namespace NordeRo.GlobalBooker.Activities
             FragmentsManager.Instance.LoadFragment(this, Resource.Id.frameContainer, new FavoritesFragment());
             // The manager raises this for every open activity, so each one finishes only when it
             // is the target.
-            FragmentsManager.Instance.OnCallFinish += (sender, activity) =>
-            {
-                if (activity == this) Finish();
-            };
+            FragmentsManager.Instance.OnCallFinish += InstanceOnOnCallFinish;
+        }
+
+        private void InstanceOnOnCallFinish(object sender, AppCompatActivity activity)
+        {
+            if (activity == this) Finish();
         }
         protected override void OnResume()
         {
             base.OnResume();
-            // Added on each resume and removed only in OnDestroy, so the handler can be attached
-            // more than once.
+            // Re-attached on each resume and removed in OnDestroy; the handler is attached at most
+            // once.
+            GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete += InstanceOnOnSplitPaymentBookingComplete;
         }
 
@@ -50,6 +53,7 @@ namespace NordeRo.GlobalBooker.Activities
         protected override void OnDestroy()
         {
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
+            FragmentsManager.Instance.OnCallFinish -= InstanceOnOnCallFinish;
             FragmentsManager.Instance.ClearBackStack(this);
             base.OnDestroy();
         }
