@@ -42,17 +42,20 @@ namespace NordeRo.GlobalBooker.Activities
                 (savedContacts, true, _permissionGranted, null);
 
             FragmentsManager.Instance.LoadFragment(this, Resource.Id.frameContainer, _parentTrackerFragment);
-            FragmentsManager.Instance.OnCallFinish += (sender, activity) =>
-            {
-                if (activity == this)
-                    Finish();
-            };
+            FragmentsManager.Instance.OnCallFinish += InstanceOnOnCallFinish;
+        }
+
+        private void InstanceOnOnCallFinish(object sender, AppCompatActivity activity)
+        {
+            if (activity == this)
+                Finish();
         }
 
         protected override void OnResume()
         {
             base.OnResume();
 
+            GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete += InstanceOnOnSplitPaymentBookingComplete;
             //try to get contacts, since we will check permissions on background
             if (!_permissionGranted && _checkPermissionGrantedOnResume)
@@ -113,6 +116,7 @@ namespace NordeRo.GlobalBooker.Activities
         protected override void OnDestroy()
         {
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
+            FragmentsManager.Instance.OnCallFinish -= InstanceOnOnCallFinish;
             FragmentsManager.Instance.ClearBackStack(this);
             base.OnDestroy();
         }
