@@ -44,6 +44,7 @@ namespace NordeRo.GlobalBooker.Activities
         protected override void OnResume()
         {
             base.OnResume();
+            GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete += InstanceOnOnSplitPaymentBookingComplete;
         }
         protected override void OnDestroy()
