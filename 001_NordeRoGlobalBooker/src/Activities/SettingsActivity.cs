@@ -25,15 +25,19 @@ namespace NordeRo.GlobalBooker.Activities
             SetContentView(Resource.Layout.SettingsActivity);
 
             FragmentsManager.Instance.LoadFragment(this, Resource.Id.frameContainer, new SettingsFragment());
-            FragmentsManager.Instance.OnCallFinish += (sender, activity) => {
-                if (activity == this)
-                    Finish();
-            };
+            FragmentsManager.Instance.OnCallFinish += InstanceOnOnCallFinish;
+        }
+
+        private void InstanceOnOnCallFinish(object sender, AppCompatActivity activity)
+        {
+            if (activity == this)
+                Finish();
         }
 
         protected override void OnResume()
         {
             base.OnResume();
+            GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete += InstanceOnOnSplitPaymentBookingComplete;
         }
 
@@ -54,6 +58,7 @@ namespace NordeRo.GlobalBooker.Activities
         protected override void OnDestroy()
         {
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
+            FragmentsManager.Instance.OnCallFinish -= InstanceOnOnCallFinish;
             FragmentsManager.Instance.ClearBackStack(this);
             base.OnDestroy();
         }
