@@ -26,13 +26,15 @@ namespace NordeRo.GlobalBooker.Activities
             SetContentView(Resource.Layout.ShareActivity);
 
             FragmentsManager.Instance.LoadFragment(this, Resource.Id.frameContainer, new ShareFragment());
-            FragmentsManager.Instance.OnCallFinish += (sender, activity) =>
-            {
-                // The finish event is shared by all activities, so only the request aimed at this
-                // instance is acted on.
-                if (activity == this)
-                    Finish();
-            };
+            FragmentsManager.Instance.OnCallFinish += InstanceOnOnCallFinish;
+        }
+
+        private void InstanceOnOnCallFinish(object sender, AppCompatActivity activity)
+        {
+            // The finish event is shared by all activities, so only the request aimed at this
+            // instance is acted on.
+            if (activity == this)
+                Finish();
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)
@@ -53,14 +55,16 @@ namespace NordeRo.GlobalBooker.Activities
         {
             base.OnResume();
 
-            // Subscribed on every resume but removed only in OnDestroy, so each resume adds one
-            // more handler.
+            // Subscribed on every resume and removed in OnDestroy; any earlier subscription is
+            // dropped first so only one handler is ever attached.
+            GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete += InstanceOnOnSplitPaymentBookingComplete;
         }
 
         protected override void OnDestroy()
         {
             GlobalBookerModel.Instance.OnSplitPaymentBookingComplete -= InstanceOnOnSplitPaymentBookingComplete;
+            FragmentsManager.Instance.OnCallFinish -= InstanceOnOnCallFinish;
 
             // Drops this activity's entries from the fragments manager so they do not outlive it.
             FragmentsManager.Instance.ClearBackStack(this);
