@@ -177,6 +177,7 @@ namespace NordeRo.GlobalBooker.Activities
                 // Updates start before the last location is read; when permission is missing, it
                 // is asked for only once per instance, and the result handler carries on.
                 await StartRequestingLocationUpdates();
+                _isRequestingLocationUpdates = true;
                 await GetLastLocationFromDevice();
                 
             }
@@ -357,8 +358,8 @@ namespace NordeRo.GlobalBooker.Activities
             await _fusedLocationProviderClient.RequestLocationUpdatesAsync(_locationRequest, _locationCallback, null);
         }
 
-        // Does nothing unless updates were marked as running. Only the permission-result path sets
-        // that flag, not OnResume.
+        // Does nothing unless updates were marked as running. Both the permission-result path and
+        // OnResume set that flag.
         private async void StopRequestingLocationUpdates()
         {
             if (!_isRequestingLocationUpdates)
