@@ -83,6 +83,9 @@ namespace NordeRo.GlobalBooker.Adapters
         /// </summary>
         private void OnClick(int position)
         {
+            if (position < 0)
+                return;
+
             object item = _addresses[position];
 
             switch (item)
