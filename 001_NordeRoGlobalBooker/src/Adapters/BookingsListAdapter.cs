@@ -112,12 +112,12 @@ namespace NordeRo.GlobalBooker.Adapters
         }
 
         /// <summary>
-        /// Announces removal of the rows counted now, so it is meant for after the counts have been
+        /// Tells the view to rebind everything, so it is meant for after the counts have been
         /// reset with UpdateData(true).
         /// </summary>
         public void Clear()
         {
-            NotifyItemRangeRemoved(0, ItemCount);
+            NotifyDataSetChanged();
         }
 
 
@@ -220,14 +220,14 @@ namespace NordeRo.GlobalBooker.Adapters
         }
 
         /// <summary>
-        /// viewType equals the position, so comparing it with the header indices picks the header
+        /// viewType is twice the position, plus one for a header, so its lowest bit picks the header
         /// or booking layout.
         /// </summary>
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             View itemView;
 
-            if (viewType == _currentBookingsHeaderIndex || viewType == _futureBookingsHeaderIndex || viewType == _pastBookingsHeaderIndex)
+            if (viewType % 2 == 1)
             {
                 itemView = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.HeaderItemLayout, parent, false);
             }
@@ -238,7 +238,7 @@ namespace NordeRo.GlobalBooker.Adapters
 
             // The header indices are passed so the holder finds the same views that the chosen
             // layout contains.
-            BookingViewHolder bkViewHolder = new BookingViewHolder(itemView, viewType, OnClick, _currentBookingsHeaderIndex, _futureBookingsHeaderIndex, _pastBookingsHeaderIndex);
+            BookingViewHolder bkViewHolder = new BookingViewHolder(itemView, viewType / 2, OnClick, _currentBookingsHeaderIndex, _futureBookingsHeaderIndex, _pastBookingsHeaderIndex);
 
             return bkViewHolder;
         }
@@ -254,7 +254,8 @@ namespace NordeRo.GlobalBooker.Adapters
 
         public override int GetItemViewType(int position)
         {
-            return position;
+            bool isHeader = position == _currentBookingsHeaderIndex || position == _futureBookingsHeaderIndex || position == _pastBookingsHeaderIndex;
+            return position * 2 + (isHeader ? 1 : 0);
         }
 
         /// <summary>
