@@ -82,8 +82,12 @@ namespace NordeRo.GlobalBooker.Adapters
                     {
                         // Non-blank text selects the free-form entry and writes the typed text
                         // into its Name; blank text leaves the selection unchanged.
-                        SelectedCostCentre = _costCentres?.FirstOrDefault();
-                        SelectedCostCentre.Name = args.Text.ToString();
+                        var freeFormCostCentre = _costCentres?.FirstOrDefault();
+                        if (freeFormCostCentre != null)
+                        {
+                            SelectedCostCentre = freeFormCostCentre;
+                            SelectedCostCentre.Name = args.Text.ToString();
+                        }
                     }
                 };
                 viewHolder.ChkCostCentre.Visibility = viewHolder.ChkCostCentre.Checked ? ViewStates.Visible : ViewStates.Gone;
