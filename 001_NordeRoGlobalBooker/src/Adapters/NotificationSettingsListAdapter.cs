@@ -118,6 +118,11 @@ namespace NordeRo.GlobalBooker.Adapters
         /// </summary>
         private void OnClick(int position)
         {
+            if (position < 0)
+            {
+                return;
+            }
+
             NotificationSettingsType notificationSettingsType = _settings[position];
 
             _callbackAction?.Invoke(notificationSettingsType);
