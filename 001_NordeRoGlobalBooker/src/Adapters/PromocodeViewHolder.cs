@@ -39,7 +39,9 @@ namespace NordeRo.GlobalBooker.Adapters
                 // code also selects it.
                 LblFreeFormPromocode.Touch += (sender, args) =>
                 {
-                    itemView.PerformClick();
+                    args.Handled = false;
+                    if (args.Event.Action == MotionEventActions.Up)
+                        itemView.PerformClick();
                 };
                 itemView.Click += (s, e) => listener(AdapterPosition);
             }
