@@ -83,11 +83,11 @@ namespace NordeRo.GlobalBooker.Adapters
 
         /// <summary>
         /// Returns null when the position is past the end instead of throwing. With 3 cards,
-        /// position 3 fails the check 3 &gt;= 4. A negative position is not caught here.
+        /// position 3 fails the check 3 &gt;= 4. A negative position also returns null.
         /// </summary>
         public object GetItem(int position)
         {
-            return _cards?.Count >= position + 1 ? _cards?.ElementAt(position) : null;
+            return position >= 0 && _cards?.Count >= position + 1 ? _cards?.ElementAt(position) : null;
         }
 
         private void OnClick(int position)
