@@ -62,6 +62,7 @@ namespace NordeRo.GlobalBooker.Adapters
             {
                 // The most recently bound free-form holder is kept here; rebinding replaces it.
                 FreeFomRemarksViewHolder = viewHolder;
+                viewHolder.LblFreeFormRemark.TextChanged -= OnFreeFormTextChanged;
                 if (!string.IsNullOrWhiteSpace(_remarks?.FirstOrDefault()?.Name))
                 {
                     viewHolder.LblFreeFormRemark.Text = _remarks?.FirstOrDefault()?.Name;
@@ -73,18 +74,9 @@ namespace NordeRo.GlobalBooker.Adapters
                     viewHolder.ChkRemark.Checked = false;
                 }
 
-                // A handler is added on every bind and never removed, so a rebound holder carries
-                // several handlers that all write into the first remark.
-                viewHolder.LblFreeFormRemark.TextChanged += (sender, args) =>
-                {
-                    if (!string.IsNullOrWhiteSpace(args?.Text?.ToString()))
-                    {
-                        // Typing non-blank text selects the free-form remark and writes the text
-                        // into its Name; blank text leaves the selection unchanged.
-                        SelectedRemark = _remarks.FirstOrDefault();
-                        SelectedRemark.Name = args.Text.ToString();
-                    }
-                };
+                // The handler is detached while the text is set and attached once afterwards, so a
+                // rebound holder carries a single handler that writes into the first remark.
+                viewHolder.LblFreeFormRemark.TextChanged += OnFreeFormTextChanged;
                 viewHolder.ChkRemark.Visibility = viewHolder.ChkRemark.Checked ? ViewStates.Visible : ViewStates.Gone;
             }
             else if (position == _standardRemarksHeaderIndex)
@@ -172,6 +164,17 @@ namespace NordeRo.GlobalBooker.Adapters
                 CurrentRemarkChanged?.Invoke(this, SelectedRemark);
             }
         }
+        private void OnFreeFormTextChanged(object sender, TextChangedEventArgs args)
+        {
+            if (!string.IsNullOrWhiteSpace(args?.Text?.ToString()))
+            {
+                // Typing non-blank text selects the free-form remark and writes the text
+                // into its Name; blank text leaves the selection unchanged.
+                SelectedRemark = _remarks.FirstOrDefault();
+                SelectedRemark.Name = args.Text.ToString();
+            }
+        }
+
         public void OnItemDismiss(int position) => NotifyItemChanged(position);
 
         public void OnItemUndo(int position) => NotifyItemChanged(position);
