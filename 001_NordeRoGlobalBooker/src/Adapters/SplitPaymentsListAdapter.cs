@@ -59,6 +59,11 @@ namespace NordeRo.GlobalBooker.Adapters
                     _sentInvitationsHeaderIndex = 0;
                     _sentInvitationsCount = _sentInvitations?.Count > 0 ? _sentInvitations.Count : 0;
                 }
+                else
+                {
+                    _sentInvitationsHeaderIndex = -1;
+                    _sentInvitationsCount = 0;
+                }
 
                 // With no sent items the new header moves to position 0; otherwise it sits after
                 // the sent header and its rows.
