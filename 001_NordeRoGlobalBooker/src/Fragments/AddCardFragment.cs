@@ -126,12 +126,12 @@ namespace NordeRo.GlobalBooker.Fragments
                         foreach (var inputFilter in filters)
                         {
                             if (inputFilter.GetType() != typeof(InputFilterLengthFilter))
-                                newFilters.Append(inputFilter);
+                                newFilters = newFilters.Append(inputFilter).ToArray();
 
                         }
                     }
 
-                    if(newFilters.Length > 0) _txtCardNumber.SetFilters(newFilters);
+                    _txtCardNumber.SetFilters(newFilters);
                 }
 
                 var cardNumber = args.Text.ToString();
@@ -360,10 +360,9 @@ namespace NordeRo.GlobalBooker.Fragments
             }
             _btnSave.Click += (sender, args) =>
             {
-                // Validation is skipped here because the button can only be enabled when
-                // EnableButton's checks pass. The card number is rejected earlier, in the number
-                // field's handler.
-                SaveCard(true, false);
+                // The full validation runs here, because editing the card number does not always
+                // run EnableButton again, so the button can stay enabled for a changed number.
+                SaveCard(true);
             };
 
             _progressBar = view.FindViewById<ProgressBar>(Resource.Id.progressBar);
@@ -563,9 +562,9 @@ namespace NordeRo.GlobalBooker.Fragments
                 {
                     if (string.IsNullOrWhiteSpace(token))
                     {
-                        _btnSave.Enabled = true;
                         Activity?.RunOnUiThread(() =>
                         {
+                            _btnSave.Enabled = true;
                             _progressBar.Visibility = ViewStates.Gone;
                             MessageDisplayManager.Instance.DisplayAlertBox(Resources.GetString(Resource.String.card_registration_failed), string.Empty, Activity, false);
                         });
@@ -702,7 +701,8 @@ namespace NordeRo.GlobalBooker.Fragments
                                     // defaults update. Cancelling the dialog just finishes.
                                     new DefaultTipSelectionDialogFragment((info) =>
                                     {
-                                        if (info != null)
+                                        if (info != null && (customerDefaults != null
+                                            || GlobalBookerModel.Instance.LoginState == LoginState.InRegistration))
                                         {
                                             if (GlobalBookerModel.Instance.LoginState == LoginState.InRegistration)
                                             {
