@@ -122,7 +122,7 @@ namespace NordeRo.GlobalBooker.Fragments
                         foreach (var filter in filters)
                         {
                             if (filter.GetType() != typeof(InputFilterLengthFilter))
-                                newFilters.Append(filter);
+                                newFilters = newFilters.Append(filter).ToArray();
                         }
                     }
                     if (newFilters.Any())
@@ -254,9 +254,9 @@ namespace NordeRo.GlobalBooker.Fragments
             }
             _btnSave.Click += (sender, args) =>
             {
-                // Validation is skipped here. Pressing the button relies on EnableButton having
-                // enabled it only for a valid expiry, holder name and non-blank profile name.
-                SaveCard(true, false);
+                // The fields are validated again here, because EnableButton does not check the
+                // card number.
+                SaveCard(true);
             };
             _progressBar = v.FindViewById<ProgressBar>(Resource.Id.progressBar);
 
@@ -388,10 +388,9 @@ namespace NordeRo.GlobalBooker.Fragments
                 {
                     if (String.IsNullOrWhiteSpace(token))
                     {
-                        _btnSave.Enabled = true;
-
                         (Activity as Activity)?.RunOnUiThread(() =>
                         {
+                            _btnSave.Enabled = true;
                             _progressBar.Visibility = ViewStates.Gone;
                             MessageDisplayManager.Instance.DisplayAlertBox(Resources.GetString(Resource.String.card_registration_failed),
                                 string.Empty
@@ -580,7 +579,8 @@ namespace NordeRo.GlobalBooker.Fragments
                                         // Ask user to select the default tip option for booking
                                         var defaultTipOption = new DefaultTipSelectionDialogFragment(info =>
                                         {
-                                            if (info != null)
+                                            if (info != null && (customerDefaults != null
+                                                || GlobalBookerModel.Instance.LoginState == LoginState.InRegistration))
                                             {
                                                 if (GlobalBookerModel.Instance.LoginState == LoginState.InRegistration)
                                                 {
