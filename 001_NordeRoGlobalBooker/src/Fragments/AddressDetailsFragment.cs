@@ -247,10 +247,13 @@ namespace NordeRo.GlobalBooker.Fragments
                     var length = _location?.Address?.Number?.Length;
                     var colorBackground = Color.ParseColor(Resources.GetString(Resource.String.addressDetailsSelectedBackgroundTextColor));
                     var colorFore = Color.ParseColor(Resources.GetString(Resource.String.addressDetailsSelectedForeTextColor));
-                    spannable.SetSpan(new ForegroundColorSpan(colorFore), idx, idx + length ?? 0,
-                        SpanTypes.ExclusiveExclusive);
-                    spannable.SetSpan(new BackgroundColorSpan(colorBackground), idx, idx + length ?? 0,
-                        SpanTypes.ExclusiveExclusive);
+                    if (idx >= 0)
+                    {
+                        spannable.SetSpan(new ForegroundColorSpan(colorFore), idx, idx + length ?? 0,
+                            SpanTypes.ExclusiveExclusive);
+                        spannable.SetSpan(new BackgroundColorSpan(colorBackground), idx, idx + length ?? 0,
+                            SpanTypes.ExclusiveExclusive);
+                    }
                 }
             }
 
