@@ -105,9 +105,12 @@ namespace NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments
 
             if (!string.IsNullOrWhiteSpace(_selectedCountry))
             {
-                // A case-insensitive substring match, so the first entry containing the text wins;
-                // with no match the wheel stays at 0.
-                var index = _countries.FindIndex(c => c.ToLower().Contains(_selectedCountry.ToLower()));
+                // A case-insensitive match on the name part first, then a substring match; with no
+                // match the wheel stays at 0.
+                var selected = _selectedCountry.Trim();
+                var index = _countries.FindIndex(c => string.Equals(c.Substring(c.IndexOf(' ') + 1), selected, StringComparison.OrdinalIgnoreCase));
+                if (index < 0)
+                    index = _countries.FindIndex(c => c.ToLower().Contains(_selectedCountry.ToLower()));
                 _countryPicker.Value = index >= 0 ? index : 0;
             }
         }
