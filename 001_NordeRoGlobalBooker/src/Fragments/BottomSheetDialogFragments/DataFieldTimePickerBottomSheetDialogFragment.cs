@@ -93,11 +93,10 @@ namespace NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments
 
                             var localUtcDate = Utils.Utils.Instance.GetUtcTime(_timeZone, localDate);
 
-                            // Only the day is taken from the converted value; the hour and minute
-                            // stay as the earlier UTC ones. Near midnight the converted UTC day
-                            // can differ from the local day picked, for example one day earlier in
-                            // a zone ahead of UTC.
-                            _selectedDateTime = new DateTime(localUtcDate.Year, localUtcDate.Month, localUtcDate.Day, _selectedDateTime.Value.Hour, _selectedDateTime.Value.Minute, 0, DateTimeKind.Utc);
+                            // The day, hour and minute are all taken from the converted value. Near
+                            // midnight the converted UTC day can differ from the local day picked,
+                            // for example one day earlier in a zone ahead of UTC.
+                            _selectedDateTime = new DateTime(localUtcDate.Year, localUtcDate.Month, localUtcDate.Day, localUtcDate.Hour, localUtcDate.Minute, 0, DateTimeKind.Utc);
                             Activity?.RunOnUiThread(() =>
                             {
                                 _btnDateSelection.Text = Utils.Utils.Instance.HomeScreenDate(_timeZone, _selectedDateTime.Value);
