@@ -127,12 +127,12 @@ namespace NordeRo.GlobalBooker.Fragments
                                         (double) _booking?.Destination?.Address?.GEOLocation?.Latitude,
                                         (double) _booking?.Destination?.Address?.GEOLocation?.Longitude));
                                     _bookingRoute.Geodesic(true);
-                                    _bookingRoute.InvokeColor(ContextCompat.GetColor(Activity, Resource.Color.routeColor));
+                                    _bookingRoute.InvokeColor(ContextCompat.GetColor((Context) Activity ?? Application.Context, Resource.Color.routeColor));
                                     // This callback can arrive before OnCreateView has set
                                     // _llBookingDetails; the route is drawn right away only while
                                     // the details panel is hidden, otherwise ShowHideDetails(true)
                                     // draws it later.
-                                    if (_llBookingDetails.Visibility == ViewStates.Gone)
+                                    if (_llBookingDetails?.Visibility == ViewStates.Gone)
                                         ShowRoute();
                                 }
                             }
@@ -755,9 +755,9 @@ namespace NordeRo.GlobalBooker.Fragments
                     if (externalVerificationFailed)
                     {
                         // An external verification failure with a co-payment method offers to
-                        // retry with that method; with no co-payment method no dialog is shown at
-                        // all.
-                        if (_booking?.CoPaymentMethod != BookingPaymentMethod.None)
+                        // retry with that method; with no co-payment method a plain failure dialog
+                        // is shown.
+                        if ((_booking?.CoPaymentMethod ?? BookingPaymentMethod.None) != BookingPaymentMethod.None)
                         {
                             var paymentMethod = _fleetServiceSettings?.PaymentMethodDescription((BookingPaymentMethod)_booking?.CoPaymentMethod);
                             if (string.IsNullOrWhiteSpace(paymentMethod))
@@ -805,6 +805,13 @@ namespace NordeRo.GlobalBooker.Fragments
                                     message);
                                 dialog.Show(ParentFragmentManager, "Create Booking Failed Dialog");
                             }
+                        }
+                        else
+                        {
+                            var dialog = new LORRIRIAAlertDialogFragment(
+                                Resources.GetString(Resource.String.booking_failed),
+                                message);
+                            dialog.Show(ParentFragmentManager, "Create Booking Failed Dialog");
                         }
                     }
                     else
