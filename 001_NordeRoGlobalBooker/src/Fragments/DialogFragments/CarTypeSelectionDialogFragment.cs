@@ -126,11 +126,19 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
             BindNumberPicker(_npCarTypes, _carTypes.Select(ct => ct.Name).ToArray());
 
             // Both identifier and name (case-insensitive) must match; with no match the wheel
-            // falls back to the first item, though _bookingCarType keeps its value until the wheel
-            // moves.
+            // falls back to the first item, and _bookingCarType and _bookingFleet follow it.
             var index = _carTypes.FindIndex(c =>
                 c.Identifier == _bookingCarType?.Identifier &&
                 c.Name.Equals(_bookingCarType?.Name, StringComparison.OrdinalIgnoreCase));
+
+            if (index < 0 && _carTypes.Count > 0)
+            {
+                index = 0;
+                _bookingCarType = _carTypes[0];
+                _bookingFleet = _fleets.FirstOrDefault(f => f.CarTypes?.Any(ct =>
+                    string.CompareOrdinal(ct.Identifier, _bookingCarType.Identifier) == 0) == true) ?? _bookingFleet;
+                UpdateCarTypeDescription(_bookingCarType);
+            }
 
             _npCarTypes.Value = index >= 0 ? index : 0;
         }
