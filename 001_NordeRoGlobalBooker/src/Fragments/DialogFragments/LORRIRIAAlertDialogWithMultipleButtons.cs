@@ -52,8 +52,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
                 // again by that label.
                 var option = new Button(Context) {Text = callbackAction.Key};
 
-                // A null action leaves the button with no click handler, so pressing it does not
-                // even close the dialog.
+                // A null action gets a click handler that only closes the dialog.
                 if (_callbackActions[option.Text] != null)
                 {
                     option.Click += (sender, args) =>
@@ -61,6 +60,10 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
                         _callbackActions[option.Text]?.Invoke();
                         Dismiss();
                     };
+                }
+                else
+                {
+                    option.Click += (sender, args) => Dismiss();
                 }
 
                 llMultiButton.AddView(option);
@@ -75,8 +78,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
         public override Android.App.Dialog OnCreateDialog(Bundle savedInstanceState)
         {
             var dialog = base.OnCreateDialog(savedInstanceState);
-            // Not cancelable, so with an empty dictionary, or only null actions, nothing can close
-            // the dialog.
+            // Not cancelable, so with an empty dictionary nothing can close the dialog.
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
 
