@@ -83,8 +83,10 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
         {
             BindNumberPicker(_npPaymentTypes, _paymentTypes.Select(pt => pt.Label).ToArray());
             // Matches by equality of PaymentFacility; when the default is absent, the wheel shows
-            // the first entry but the selection still holds the default until the wheel moves.
+            // the first entry and the selection follows it.
             var index = _paymentTypes.ToList().FindIndex(pt => pt.PaymentFacility == _selectedPaymentMethod);
+            if (index < 0 && _paymentTypes.Any())
+                _selectedPaymentMethod = _paymentTypes[0].PaymentFacility;
             _npPaymentTypes.Value = index >= 0 ? index : 0;
         }
 
