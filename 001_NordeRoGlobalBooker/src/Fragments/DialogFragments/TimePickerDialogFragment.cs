@@ -41,7 +41,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
                 if (_localTime.Year == _minTime.Year && _localTime.DayOfYear <= _minTime.DayOfYear)
                 {
                     // An hour earlier than the minimum restores the previous hour and minute; in
-                    // the minimum hour, an earlier minute restores only the minute.
+                    // the minimum hour, an earlier minute moves up to the minimum minute.
                     if (args.HourOfDay < _minTime.Hour)
                     {
                         _timePicker.Hour = _localTime.Hour;
@@ -49,7 +49,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
                     }
                     else if (args.HourOfDay == _minTime.Hour && args.Minute < _minTime.Minute)
                     {
-                        _timePicker.Minute = _localTime.Minute;
+                        _timePicker.Minute = _minTime.Minute;
                     }
                 }
 
