@@ -569,7 +569,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                 OperatingHours operatingHours;
                                 // A later-pickup schedule other than "SpecificDate" picks the
                                 // operating hours by its key; otherwise they are chosen by the
-                                // weekday of the requested pickup in local time.
+                                // weekday of the requested pickup, or of now if none, in local time.
                                 if (GlobalBookerModel.Instance.BookingPickupLaterSchedule != null &&
                                     string.Compare(GlobalBookerModel.Instance.BookingPickupLaterSchedule.Key,
                                         "SpecificDate") != 0)
@@ -581,7 +581,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                 }
                                 else
                                 {
-                                    operatingHours = GlobalBookerModel.Instance.AppConfiguration.OperatingHours.Where(oh => oh.DayType == CurBooking?.RequestedDateUTC.Value.ToLocalTime().DayOfWeek.ToString()).FirstOrDefault();
+                                    operatingHours = GlobalBookerModel.Instance.AppConfiguration.OperatingHours.Where(oh => oh.DayType == (CurBooking?.RequestedDateUTC ?? DateTime.UtcNow).ToLocalTime().DayOfWeek.ToString()).FirstOrDefault();
                                 }
                                 
                                 bool pickupLaterEnabled = false;
@@ -590,7 +590,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                 // window at 08:00 lasting 120 minutes covers 08:00 to 10:00.
                                 if (operatingHours != null && operatingHours.OperatingNonOperatingHours.FirstOrDefault(ONOH => ONOH.Type == OperatingNonOperatingCategory.Operating) != null)
                                 {
-                                    TimeSpan pickupTimeSpan = CurBooking.RequestedDateUTC.Value.ToLocalTime().TimeOfDay;
+                                    TimeSpan pickupTimeSpan = (CurBooking?.RequestedDateUTC ?? DateTime.UtcNow).ToLocalTime().TimeOfDay;
                                     pickupLaterEnabled = operatingHours.OperatingNonOperatingHours
                                         .Where(ONOH => ONOH.Type == OperatingNonOperatingCategory.Operating)
                                         .OrderBy(ONOH => ONOH.Time).Any(ONOH => pickupTimeSpan >= ONOH.Time && pickupTimeSpan <= (ONOH.Time + TimeSpan.FromMinutes((int)ONOH.Period)));
@@ -676,9 +676,9 @@ namespace NordeRo.GlobalBooker.Fragments
 
                                             // Offers are grouped by consecutive area name, keeping
                                             // the lowest ETA in each run; a run is added only when
-                                            // the next area differs, so the last run is never
-                                            // added to the list. For areas A(5), A(3), B(7) only
-                                            // (A, 3) is added.
+                                            // the next area differs, and the last run is added
+                                            // after the loop. For areas A(5), A(3), B(7), (A, 3)
+                                            // and (B, 7) are added.
                                             if (data.HoldingLocation.OffersList?.Count () > 0)
                                             {
                                                 _offersList.Clear();
@@ -705,6 +705,8 @@ namespace NordeRo.GlobalBooker.Fragments
                                                         }
                                                     }
                                                 }
+                                                if (previousLocationAdded != null)
+                                                    _offersList.Add(new Tuple<string, int>(previousLocationAdded.Area?.Name, previousLocationAdded.ETA));
                                             }
 
                                             // The adapter wraps the shared _offersList, so once it
@@ -955,7 +957,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                 ?.PaymentMethods
                                 ?.Any(pm => pm == CurBooking.PaymentMethod) == true;
 
-                    if (!isValidPaymentForSelectedFleet)
+                    if (!isValidPaymentForSelectedFleet && fleetSetting != null)
                     {
                         Activity?.RunOnUiThread(() =>
                         {
