@@ -196,8 +196,8 @@ namespace NordeRo.GlobalBooker.Fragments
                 Activity?.RunOnUiThread(() =>
                 {
                     // Only the reply to the most recent request is applied. A reply that arrives
-                    // after a newer request has started clears the estimate and passes null to the
-                    // callback, so an older booking's fare never shows.
+                    // after a newer request has started leaves the estimate as it is and passes null
+                    // to the callback, so an older booking's fare never shows.
                     if (request == _estimateRequest)
                     {
                         Estimate = data;
@@ -208,10 +208,6 @@ namespace NordeRo.GlobalBooker.Fragments
                     }
                     else
                     {
-                        Estimate = null;
-
-                        _carousalCardAdapter?.UpdateEstimate(null, false);
-
                         callbackAction?.Invoke(null);
                     }
                 });
@@ -282,12 +278,13 @@ namespace NordeRo.GlobalBooker.Fragments
             {
                 if (Estimate == null)
                 {
-                    // With no estimate yet, this fetches one and then re-enters with buttonPressed
-                    // set to true. The quote or disclaimer dialog then shows even when the first
-                    // call came from code.
+                    // With no estimate yet, this fetches one and, when one comes back, re-enters
+                    // with buttonPressed set to true. The quote or disclaimer dialog then shows
+                    // even when the first call came from code.
                     UpdateEstimate((data) =>
                     {
-                        EstimatePressed(true);
+                        if (data != null)
+                            EstimatePressed(true);
                     });
                     return;
                 }
