@@ -44,8 +44,8 @@ namespace NordeRo.GlobalBooker.Fragments
 			FleetServiceSettings fleetSettings = _serviceDetails?.FleetSettings?.FirstOrDefault(fs => string.CompareOrdinal(fs.Identifier, BookingFleet()?.Identifier) == 0);
             List<BookingFeature> bookingFeatures = new List<BookingFeature>();
             // Features are cloned so that removing items from this list never changes the shared
-            // app configuration. A null BookingFeatures list throws in the foreach.
-            foreach (BookingFeature bookingFeature in GlobalBookerModel.Instance.AppConfiguration?.BookingFeatures)
+            // app configuration. A null BookingFeatures list gives no features.
+            foreach (BookingFeature bookingFeature in GlobalBookerModel.Instance.AppConfiguration?.BookingFeatures ?? Enumerable.Empty<BookingFeature>())
 				bookingFeatures.Add(bookingFeature.Clone() as BookingFeature);
             if (_serviceDetails?.ServiceSettings?.EstimateFareEnabled != true)
             {
