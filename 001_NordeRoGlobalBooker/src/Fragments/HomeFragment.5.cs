@@ -56,9 +56,9 @@ namespace NordeRo.GlobalBooker.Fragments
                 // A card counts as still active only if the booking's current card provider
                 // matches an active payment gateway by exact ordinal identifier. If service
                 // details are missing, this is false and the gateway matching below runs.
-                bool isCardStillActive = _serviceDetails != null && (_serviceDetails?.PaymentGateways).Any(
+                bool isCardStillActive = _serviceDetails != null && _serviceDetails?.PaymentGateways?.Any(
                     paymentGateway => paymentGateway.IsActive
-                                      && string.CompareOrdinal(CurBooking?.Card?.ProviderIdentifier, paymentGateway.Identifier) == 0);
+                                      && string.CompareOrdinal(CurBooking?.Card?.ProviderIdentifier, paymentGateway.Identifier) == 0) == true;
 
                 if (isCardStillActive)
                 {
@@ -168,7 +168,7 @@ namespace NordeRo.GlobalBooker.Fragments
         /// </summary>
         private void AddCard(bool bookLaterPressed)
         {
-            PaymentGatewaySettings paymentGateway = _serviceDetails.DefaultPaymentGateway;
+            PaymentGatewaySettings paymentGateway = _serviceDetails?.DefaultPaymentGateway;
             FleetServiceSettings service = _serviceDetails?.FleetSettings?.FirstOrDefault(fs => string.CompareOrdinal(fs.Identifier, CurBooking.Fleet.Identifier) == 0);
             bool isCashPaymentAvailable = service?.PaymentMethods != null && service.PaymentMethods.Contains(BookingPaymentMethod.Cash);
 
@@ -444,6 +444,10 @@ namespace NordeRo.GlobalBooker.Fragments
                                 new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.booking_failed), message, null).Show(ParentFragmentManager, "Create Booking Failed Dialog");
                             }
                         }
+                        else
+                        {
+                            new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.booking_failed), message, null).Show(ParentFragmentManager, "Create Booking Failed Dialog");
+                        }
                     }
                     else
                     {
@@ -640,7 +644,13 @@ namespace NordeRo.GlobalBooker.Fragments
                     Resources.GetString(Resource.String.parent_tracker_privacy), priPolMessage,
                     Resources.GetString(Resource.String.yes), Resources.GetString(Resource.String.no),
                     () => {ContinueBookingCreate();},
-                    () => { }
+                    () =>
+                    {
+                        Activity?.RunOnUiThread(() =>
+                        {
+                            _progressBar.Visibility = ViewStates.Gone;
+                        });
+                    }
                     ).Show(ParentFragmentManager, "ParentPolicyMessage");
             }
             else
