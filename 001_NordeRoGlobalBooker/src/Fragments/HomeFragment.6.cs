@@ -271,7 +271,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                     defaultFleet = fleetDetails[0];
                                     defaultCarType = defaultFleet?.DefaultCarType;
                                     var fleetDefault = ccq._hostConfiguration.GetFleet(customerDefault?.FleetID);
-                                    var carTypeDefault = fleetDefault.FindCarType(customerDefault?.CarTypeID);
+                                    var carTypeDefault = fleetDefault?.FindCarType(customerDefault?.CarTypeID);
                                     // The dialog appears only when the customer's saved car type
                                     // has a name. Its first button keeps the saved defaults
                                     // unchanged.
@@ -311,7 +311,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                 {
                                     ccq.CurBooking.PaymentMethod = (BookingPaymentMethod)customerDefault?.PaymentMethod;
                                 }
-                                else
+                                else if (fleetSetting != null)
                                 {
                                     ccq.CurBooking.PaymentMethod =
                                         (BookingPaymentMethod)fleetSetting?.DefaultPaymentMethod;
