@@ -714,10 +714,16 @@ namespace NordeRo.GlobalBooker.Fragments
                     {
                         // A late cancellation fee booking looks for the late cancellation fee
                         // rate. Every other booking takes the first rate that is not one. If no
-                        // rate matches, rate is null and the next line throws.
+                        // rate matches, the no-estimates message is shown.
                         Rate rate = (CurBooking.ServiceType.ToServiceLevel() == ServiceLevel.LateCancellationFee) ?
                                         Estimate.Rates.FirstOrDefault(r => r.ServiceType.ToServiceLevel() == ServiceLevel.LateCancellationFee) :
                                         Estimate.Rates.FirstOrDefault(r => r.ServiceType.ToServiceLevel() != ServiceLevel.LateCancellationFee);
+
+                        if (rate == null)
+                        {
+                            DisplayInformationMessage(Resources.GetString(Resource.String.message_no_service_estimates), "Negative");
+                            return;
+                        }
 
                         if (rate.ServiceType.ToServiceLevel() == ServiceLevel.Prearrange)
                         {
@@ -856,11 +862,11 @@ namespace NordeRo.GlobalBooker.Fragments
                                            {
                                                ServiceType serviceType = SelectedVehicle.ServiceType ?? CurBooking.ServiceType;
 
-                                               // A fare title is built when hiding far-out fares is
-                                               // off or the destination has no location. In any
-                                               // other case the no-quote title is used, with the
+                                               // A fare title is built unless hiding far-out fares is
+                                               // on and the destination has no location. In that
+                                               // case the no-quote title is used, with the
                                                // pickup-time prompt added after two line breaks.
-                                               if (GlobalStorage.FleetDetails?.HideEstimatedFareForFarOutTrips != true || ConfirmDestination())
+                                               if (GlobalStorage.FleetDetails?.HideEstimatedFareForFarOutTrips != true || !ConfirmDestination())
                                                {
                                                    var displayEstimate = Estimate != null
                                                                            && serviceType.ToServiceLevel()
@@ -939,7 +945,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                            {
                                                ServiceType serviceType = SelectedVehicle.ServiceType ?? CurBooking.ServiceType;
 
-                                               if (GlobalStorage.FleetDetails?.HideEstimatedFareForFarOutTrips != true || ConfirmDestination())
+                                               if (GlobalStorage.FleetDetails?.HideEstimatedFareForFarOutTrips != true || !ConfirmDestination())
                                                {
                                                    var displayEstimate = Estimate != null
                                                                            && serviceType.ToServiceLevel()
@@ -1172,7 +1178,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                                   CurBooking.Account?.Email,
                                                   false,
                                                   false,
-                                                  (email) => CurBooking.Account.Email = email,
+                                                  (email) => { if (CurBooking.Account != null) CurBooking.Account.Email = email; },
                                                   (finalEmail) =>
                                                   {
 
