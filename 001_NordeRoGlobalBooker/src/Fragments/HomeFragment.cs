@@ -337,8 +337,8 @@ namespace NordeRo.GlobalBooker.Fragments
                 // view is tapped.
                 CurBooking.Destination = null;
                 ResetEstimate();
-                _llShowDestination.Visibility = ViewStates.Gone;
-                _rlDestinationDetails.Visibility = ViewStates.Visible;
+                _llShowDestination.Visibility = ViewStates.Visible;
+                _rlDestinationDetails.Visibility = ViewStates.Gone;
             };
 
             _progressBar = retVal.FindViewById<ProgressBar>(Resource.Id.progressBar);
@@ -406,7 +406,7 @@ namespace NordeRo.GlobalBooker.Fragments
             var bookingFeatures = new List<BookingFeature>();
             // Features are cloned so that the carousel can change them without altering the shared
             // app configuration. They are then sorted by their Order value.
-            foreach (BookingFeature bf in GlobalBookerModel.Instance.AppConfiguration?.BookingFeatures)
+            foreach (BookingFeature bf in GlobalBookerModel.Instance.AppConfiguration?.BookingFeatures ?? Enumerable.Empty<BookingFeature>())
                 bookingFeatures.Add(bf.Clone() as BookingFeature);
 	            _bookingFeatures = bookingFeatures?.OrderBy(bf => bf.Order)?.ToList();
 
