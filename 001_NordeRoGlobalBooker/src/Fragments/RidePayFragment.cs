@@ -202,14 +202,15 @@ namespace NordeRo.GlobalBooker.Fragments
             var isSupported = false;
             // The passed card may be null. The ordinal comparison then fails against any non-null
             // identifier, so the code falls through to the gateway search.
-            foreach (PaymentGatewaySettings paymentGateway in model.HomeServiceDetails?.PaymentGateways)
-            {
-                if (paymentGateway.IsActive && string.CompareOrdinal(ridePaycard?.ProviderIdentifier, paymentGateway.Identifier) == 0)
+            if (model.HomeServiceDetails?.PaymentGateways != null)
+                foreach (PaymentGatewaySettings paymentGateway in model.HomeServiceDetails.PaymentGateways)
                 {
-                    isSupported = true;
-                    break;
+                    if (paymentGateway.IsActive && string.CompareOrdinal(ridePaycard?.ProviderIdentifier, paymentGateway.Identifier) == 0)
+                    {
+                        isSupported = true;
+                        break;
+                    }
                 }
-            }
 
             if (isSupported)
             {
