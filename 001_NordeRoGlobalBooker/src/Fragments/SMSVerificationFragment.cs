@@ -83,23 +83,26 @@ namespace NordeRo.GlobalBooker.Fragments
                             _progressBar.Visibility = ViewStates.Gone;
                         });
                         await Task.Delay(200);
-                        if (customer != null)
+                        Activity?.RunOnUiThread(() =>
                         {
-                            // A null customer counts as failure. If the message is also blank,
-                            // nothing is shown and the code stays in the field.
-                            _callbackAction?.Invoke(false, this);
-                        }
-                        else if (!string.IsNullOrWhiteSpace(message))
-                        {
-                            LORRIRIAAlertDialogFragment messageDialog = new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.verification_failed), message, () =>
+                            if (customer != null)
                             {
-                                // Closing the failure dialog puts focus back on the code field and
-                                // reopens the keyboard so another code can be typed.
-                                _txtVerificationCode.RequestFocus();
-                                imm?.ToggleSoftInput(ShowFlags.Forced, HideSoftInputFlags.None);
-                            });
-                            messageDialog.Show(ParentFragmentManager, "Verification Failed Dialog");
-                        }
+                                // A null customer counts as failure. If the message is also blank,
+                                // nothing is shown and the code stays in the field.
+                                _callbackAction?.Invoke(false, this);
+                            }
+                            else if (!string.IsNullOrWhiteSpace(message))
+                            {
+                                LORRIRIAAlertDialogFragment messageDialog = new LORRIRIAAlertDialogFragment(Resources.GetString(Resource.String.verification_failed), message, () =>
+                                {
+                                    // Closing the failure dialog puts focus back on the code field and
+                                    // reopens the keyboard so another code can be typed.
+                                    _txtVerificationCode.RequestFocus();
+                                    imm?.ToggleSoftInput(ShowFlags.Forced, HideSoftInputFlags.None);
+                                });
+                                messageDialog.Show(ParentFragmentManager, "Verification Failed Dialog");
+                            }
+                        });
                     });
                 }
             };
