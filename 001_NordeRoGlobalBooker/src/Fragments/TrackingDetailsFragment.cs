@@ -270,10 +270,14 @@ namespace NordeRo.GlobalBooker.Fragments
                 _newContacts?.Clear();
                 _manualAddedContacts?.Clear();
 
-                // With no saved contacts after the reload there is nothing to name, so the method
-                // ends here, before the adapter index update and refresh below.
+                // With no saved contacts after the reload there is nothing to name, so the adapter
+                // is refreshed and the method ends here.
                 if (!(_addedContacts?.Count > 0))
+                {
+                    _parentTrackerListAdapter.UpdateAllIndex();
+                    _parentTrackerListAdapter.NotifyDataSetChanged();
                     return;
+                }
 
                 foreach (TrackLorlaZaData addedContact in _addedContacts)
                 {
