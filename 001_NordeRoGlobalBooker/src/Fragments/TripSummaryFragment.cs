@@ -371,10 +371,9 @@ namespace NordeRo.GlobalBooker.Fragments
 			stringBuilder.Append("\n");
 			int? pickupAddressStart = stringBuilder.ToString()?.Length - 1;
 
-			string pickupAddress = !string.IsNullOrWhiteSpace(_booking?.Pickup?.Address?.AddressLine1) ? (!string.IsNullOrWhiteSpace(_booking?.Pickup?.Address?.AddressLine2) ? (_booking?.Pickup?.Address?.AddressLine1 + ", " + _booking?.Pickup?.Address?.AddressLine2) : (_booking?.Pickup?.Address?.AddressLine1 + _booking?.Pickup?.Address?.AddressLine2)) : (_booking?.Pickup?.Address?.AddressLine2);
+			string pickupAddress = !string.IsNullOrWhiteSpace(_booking?.Pickup?.Address?.AddressLine1) ? (!string.IsNullOrWhiteSpace(_booking?.Pickup?.Address?.AddressLine2) ? (_booking?.Pickup?.Address?.AddressLine1 + ", " + _booking?.Pickup?.Address?.AddressLine2) : (_booking?.Pickup?.Address?.AddressLine1 + _booking?.Pickup?.Address?.AddressLine2)) : (_booking?.Pickup?.Address?.AddressLine2 ?? string.Empty);
 			int? pickupAddressLength = pickupAddress?.Length;
-			// pickupAddress is null when both address lines are blank, and ToUpper then throws;
-			// pickupAddressLength.Value below would fail the same way.
+			// pickupAddress is empty when both address lines are missing.
 			stringBuilder.Append(pickupAddress.ToUpper());
 
 			Color destinationBackgroundForegroundColor = Color.White;
@@ -393,7 +392,7 @@ namespace NordeRo.GlobalBooker.Fragments
 				stringBuilder.Append("\n");
 				int? destinationAddressStart = stringBuilder.ToString()?.Length - 1;
 
-				string destinationAddress = !string.IsNullOrWhiteSpace(_booking?.Destination?.Address?.AddressLine1) ? (!string.IsNullOrWhiteSpace(_booking?.Destination?.Address?.AddressLine2) ? (_booking?.Destination?.Address?.AddressLine1 + ", " + _booking?.Destination?.Address?.AddressLine2) : (_booking?.Destination?.Address?.AddressLine1 + _booking?.Destination?.Address?.AddressLine2)) : (_booking?.Destination?.Address?.AddressLine2);
+				string destinationAddress = !string.IsNullOrWhiteSpace(_booking?.Destination?.Address?.AddressLine1) ? (!string.IsNullOrWhiteSpace(_booking?.Destination?.Address?.AddressLine2) ? (_booking?.Destination?.Address?.AddressLine1 + ", " + _booking?.Destination?.Address?.AddressLine2) : (_booking?.Destination?.Address?.AddressLine1 + _booking?.Destination?.Address?.AddressLine2)) : (_booking?.Destination?.Address?.AddressLine2 ?? string.Empty);
 				int? destinationAddressLength = destinationAddress?.Length;
 				stringBuilder.Append(destinationAddress.ToUpper());
 
