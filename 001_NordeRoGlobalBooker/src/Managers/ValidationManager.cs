@@ -30,14 +30,14 @@ namespace NordeRo.GlobalBooker.Managers
 
         public bool IsValidFullName(string name)
         {
-            return !string.IsNullOrWhiteSpace(name) && Regex.IsMatch(name, "^[a-z0-9\"'-+_ ']{1,100}$", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(250));
+            return !string.IsNullOrWhiteSpace(name) && Regex.IsMatch(name, "^[a-z0-9\"'+_ '-]{1,100}$", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(250));
         }
 
         public bool IsValidFirstName(string firstName)
         {
             // Trim runs before the null check, so a null first name throws here instead of
             // returning false.
-            return !string.IsNullOrWhiteSpace(firstName.Trim()) && Regex.IsMatch(firstName.Trim(), "^[a-z0-9\"''\\\\s-]{1,30}$", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(250));
+            return !string.IsNullOrWhiteSpace(firstName.Trim()) && Regex.IsMatch(firstName.Trim(), "^[a-z0-9\"''\\s-]{1,30}$", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(250));
         }
 
         public bool IsValidFirstNameLength(string firstName)
@@ -53,7 +53,7 @@ namespace NordeRo.GlobalBooker.Managers
 
         public bool IsValidLastName(string lastName)
         {
-            return !string.IsNullOrWhiteSpace(lastName) && Regex.IsMatch(lastName, "^[a-z0-9\"''\\\\s-]{1,30}$", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(250));
+            return !string.IsNullOrWhiteSpace(lastName) && Regex.IsMatch(lastName, "^[a-z0-9\"''\\s-]{1,30}$", RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(250));
         }
 
         public bool IsValidContactNumber(string lastName)
