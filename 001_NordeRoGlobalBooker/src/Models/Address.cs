@@ -66,10 +66,9 @@ namespace NordeRo.GlobalBooker.Models
 			{
 				string text;
 				// When Place is set, line 2 is the full text with the place name removed, so line
-				// 1 and line 2 do not repeat it; FullTextAddress must then be non-null or this
-				// throws.
+				// 1 and line 2 do not repeat it; a null FullTextAddress leaves line 2 null.
 				if (!string.IsNullOrWhiteSpace(Place))
-					text = !FullTextAddress.Contains(Place) ? FullTextAddress : FullTextAddress.Replace(Place, "");
+					text = !(FullTextAddress?.Contains(Place) ?? false) ? FullTextAddress : FullTextAddress.Replace(Place, "");
 				else
 				{
 					var streetAddress = StreetAddress;
