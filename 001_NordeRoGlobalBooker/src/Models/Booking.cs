@@ -99,7 +99,7 @@ namespace NordeRo.GlobalBooker.Models
                 // blank.
                 _identifier = value;
                 if (string.IsNullOrWhiteSpace(BkIdentifier))
-                    BkIdentifier = _identifier.Identifier?.Clone() as string;
+                    BkIdentifier = _identifier?.Identifier?.Clone() as string;
             }
         }
 
@@ -208,7 +208,7 @@ namespace NordeRo.GlobalBooker.Models
         [Ignored]
         public List<SplitPayment> SplitPaymentsList =>
             !string.IsNullOrWhiteSpace(SplitPaymentsJson)
-                ? JsonConvert.DeserializeObject<SplitPayment[]>(SplitPaymentsJson).ToList()
+                ? JsonConvert.DeserializeObject<SplitPayment[]>(SplitPaymentsJson)?.ToList() ?? new List<SplitPayment>()
                 : new List<SplitPayment>();
 
         [Ignored]
