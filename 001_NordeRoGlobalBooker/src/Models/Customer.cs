@@ -71,9 +71,8 @@ namespace NordeRo.GlobalBooker.Models
 				IsDebugModeActive = customerDetails.IsDebugModeActive;
 				TermsAndConditionsAccepted = customerDetails.TNCAccepted;
 				RevalidateAccount = customerDetails.RevalidateAccount;
-				// Assigns the property to itself, so the value from customerDetails is not taken
-				// over.
-				CashOnlyEnabled = CashOnlyEnabled;
+				// Takes over the cash-only flag from customerDetails.
+				CashOnlyEnabled = customerDetails.CashOnlyEnabled;
 			}
 		}
 
@@ -109,8 +108,8 @@ namespace NordeRo.GlobalBooker.Models
 				IsDebugModeActive = customerDetails.IsDebugModeActive;
 				TermsAndConditionsAccepted = customerDetails.TNCAccepted;
 				RevalidateAccount = customerDetails.RevalidateAccount;
-				// Self-assignment, so CashOnlyEnabled keeps its stored value.
-				CashOnlyEnabled = CashOnlyEnabled;
+				// CashOnlyEnabled follows the value from customerDetails.
+				CashOnlyEnabled = customerDetails.CashOnlyEnabled;
 
 				t.Commit();
 			}
