@@ -215,10 +215,11 @@ namespace NordeRo.GlobalBooker.Models
                             if (RemoteSettings == null)
                             {
                                 RemoteSettings = loginResponseData.RemoteSettings?.Clone() as DefaultAppSettings;
-                                _appDataRealm.Write(() =>
-                                {
-                                    _appDataRealm.Add(RemoteSettings);
-                                });
+                                if (RemoteSettings != null)
+                                    _appDataRealm.Write(() =>
+                                    {
+                                        _appDataRealm.Add(RemoteSettings);
+                                    });
                             }
                             else
                             {
@@ -414,10 +415,11 @@ namespace NordeRo.GlobalBooker.Models
                             if (RemoteSettings == null)
                             {
                                 RemoteSettings = loginResponseData.RemoteSettings?.Clone() as DefaultAppSettings;
-                                _appDataRealm.Write(() =>
-                                {
-                                    _appDataRealm.Add(RemoteSettings);
-                                });
+                                if (RemoteSettings != null)
+                                    _appDataRealm.Write(() =>
+                                    {
+                                        _appDataRealm.Add(RemoteSettings);
+                                    });
                             }
                             else
                             {
@@ -658,6 +660,8 @@ namespace NordeRo.GlobalBooker.Models
 
             request.OnFailed += ((WebAPIRequest apiRequest) =>
             {
+                booking.Status = oldDispatchStatus;
+
                 callbackAction?.Invoke(false, null);
             });
 
