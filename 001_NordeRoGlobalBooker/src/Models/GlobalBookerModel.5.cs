@@ -396,11 +396,11 @@ namespace NordeRo.GlobalBooker.Models
                                             var booking =
                                                 currentList?.FirstOrDefault(b => b.Identifier.Equals(identifier));
 
-                                            // Unlike the home branch, booking is dereferenced here
-                                            // without a null check; a status for a booking not in
-                                            // the current list throws into the empty catch below,
-                                            // so nothing is written to the store for it.
-                                            if (!doUpdate && !(status == booking.Status))
+                                            // As in the home branch, a booking missing from the
+                                            // current list counts as changed, so listeners are
+                                            // notified; FrozenBooking below throws on it, so the
+                                            // stored copy is not updated.
+                                            if (!doUpdate && !(status == booking?.Status))
                                                 doUpdate = true;
 
                                             if (booking != null && bookingStatus != null)
@@ -634,9 +634,9 @@ namespace NordeRo.GlobalBooker.Models
 	                            {
 	                                var tempBooking = new FrozenBooking(booking);
 
-	                                // This update path also sets DriverRatingSubmitted on the
-	                                // stored record.
-	                                bookingSource.DriverRatingSubmitted = true;
+	                                // This update path keeps DriverRatingSubmitted on the
+	                                // stored record in step with the booking.
+	                                bookingSource.DriverRatingSubmitted = booking.DriverRatingSubmitted;
 	                                bookingSource.FrozenBooking = JsonConvert.SerializeObject(tempBooking);
 	                                trans.Commit();
 	                            }
