@@ -503,10 +503,11 @@ namespace NordeRo.GlobalBooker.Models
                         if (RemoteSettings == null)
                         {
                             RemoteSettings = registerCustomerResponseData.RemoteSettings?.Clone() as DefaultAppSettings;
-                            _appDataRealm.Write(() =>
-                            {
-                                _appDataRealm.Add(RemoteSettings, false);
-                            });
+                            if (RemoteSettings != null)
+                                _appDataRealm.Write(() =>
+                                {
+                                    _appDataRealm.Add(RemoteSettings, false);
+                                });
                         }
                         else
                         {
