@@ -84,7 +84,7 @@ namespace NordeRo.GlobalBooker.Models
         /// </summary>
         [Preserve]
         [DefaultValue(true)]
-        [JsonProperty(DefaultValueHandling = DefaultValueHandling.Ignore)]
+        [JsonProperty(DefaultValueHandling = DefaultValueHandling.IgnoreAndPopulate)]
         public bool GatewayCardEnabled { get; set; }
         [Preserve]
         public string GatewayCardName { get; set; }
