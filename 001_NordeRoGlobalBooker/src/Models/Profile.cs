@@ -48,12 +48,12 @@ namespace NordeRo.GlobalBooker.Models
 
         /// <summary>
         /// Union removes duplicates by FavoriteLocation.Equals, so a roaming entry with the same
-        /// Identifier and Name as a home one is dropped; throws if HomeFavorites is null while
+        /// Identifier and Name as a home one is dropped; a null HomeFavorites counts as empty while
         /// RoamingFavorites is set.
         /// </summary>
         [Newtonsoft.Json.JsonIgnore]
         public List<FavoriteLocation> Favorites =>
-            RoamingFavorites != null ? HomeFavorites.Union(RoamingFavorites).ToList() : HomeFavorites;
+            RoamingFavorites != null ? (HomeFavorites ?? new List<FavoriteLocation>()).Union(RoamingFavorites).ToList() : HomeFavorites;
 
         public FavoriteLocations()
         {
