@@ -105,10 +105,10 @@ namespace NordeRo.GlobalBooker.Models
             this.Model = vehicleDetails.Model?.Clone() as string;
             this.Registration = vehicleDetails.Registration?.Clone() as string;
             this.GEOLocation = vehicleDetails.GEOLocation?.Clone() as GEOLocation;
-            // Assigned through the DateTime setters, so a timestamp whose Kind does not match is
-            // replaced by the current time.
+            // The UTC value is assigned through its DateTime setter, so a timestamp whose Kind is
+            // not Utc is replaced by the current time; the local value is copied as stored.
             this.LastContactDateUTC = vehicleDetails.LastContactDateUTC;
-            this.LastContactDateLocal = vehicleDetails.LastContactDateLocal;
+            this.LastContactDateLocalOffset = vehicleDetails.LastContactDateLocalOffset;
             this.VehicleETAInMinutes = vehicleDetails.VehicleETAInMinutes;
             this.Heading = vehicleDetails.Heading;
             this.MapIconIndex = vehicleDetails.MapIconIndex;
@@ -135,7 +135,7 @@ namespace NordeRo.GlobalBooker.Models
             clone.Registration = this.Registration?.Clone() as string;
             clone.GEOLocation = this.GEOLocation?.Clone() as GEOLocation;
             clone.LastContactDateUTC = this.LastContactDateUTC;
-            clone.LastContactDateLocal = this.LastContactDateLocal;
+            clone.LastContactDateLocalOffset = this.LastContactDateLocalOffset;
             clone.VehicleETAInMinutes = this.VehicleETAInMinutes;
 
             clone.Heading = this.Heading;
