@@ -19,7 +19,7 @@ namespace NordeRo.GlobalBooker.Networking.RoutingService.Google
                 // The origin and destination are formatted as "lat,lng". The client ID is appended
                 // before signing because the signature covers the whole query string.
                 string apiUrl = GeocodeService.Google.API.GoogleWebService.BaseUrl + "/maps/api/directions/json?origin={0},{1}&destination={2},{3}&client={4}&sensor=true";
-                apiUrl = string.Format(apiUrl, pickup.Latitude, pickup.Longitude, destination.Latitude, destination.Longitude, GlobalBookerModel.Instance.AppConfiguration?.GoogleClientID);
+                apiUrl = string.Format(System.Globalization.CultureInfo.InvariantCulture, apiUrl, pickup.Latitude, pickup.Longitude, destination.Latitude, destination.Longitude, GlobalBookerModel.Instance.AppConfiguration?.GoogleClientID);
 
                 // Signing happens before the request, so any change to the URL after this line
                 // would invalidate the signature.
