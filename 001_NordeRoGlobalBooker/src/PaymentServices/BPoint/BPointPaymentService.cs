@@ -89,7 +89,7 @@ namespace NordeRo.GlobalBooker.PaymentServices.BPoint
 
         private void OnDeleteTokenCompleted(object sender, DeleteTokenCompletedEventArgs args)
         {
-            _deleteCardCallbackAction?.Invoke(args.Result.ResponseCode == ResponseCode.SUCCESS);
+            _deleteCardCallbackAction?.Invoke(args?.Result?.ResponseCode == ResponseCode.SUCCESS);
         }
     }
 }
