@@ -32,9 +32,9 @@ namespace NordeRo.GlobalBooker.PaymentServices.LORRIRIA {
             ReqType = GetType () == typeof(CreateRCCIRequest) ? RequestType.CreateRCCI : RequestType.ValidateRCCI;
 
             var op = RequestDoc.CreateElement ((ReqType == RequestType.CreateRCCI) ? "CreateRCCI" : "ValidateRCCI");
-            // A plain "xmlns" attribute set after creation does not move the element into that
-            // namespace, so the operation and request elements keep the empty namespace when
-            // serialised.
+            // A plain "xmlns" attribute leaves the elements in no namespace in the document, but it
+            // is written out as the default namespace, so in the sent text the operation, the
+            // request and the elements appended to it all belong to the service namespace.
             var attr = RequestDoc.CreateAttribute ("xmlns");
             attr.Value = "http://schemas.melbemex.com.au/external/2.26.0/PaymentGatewayCreditCardService";
             op.Attributes.Append (attr);
@@ -75,7 +75,7 @@ namespace NordeRo.GlobalBooker.PaymentServices.LORRIRIA {
             request.SendChunked = true;
             try {
                 using (var requestStream = request.GetRequestStream ()) {
-                    using (var streamWriter = new System.IO.StreamWriter (request.GetRequestStream ())) {
+                    using (var streamWriter = new System.IO.StreamWriter (requestStream)) {
                         streamWriter.Write (sbut);
                         streamWriter.Flush ();
                         streamWriter.Close ();
