@@ -80,7 +80,7 @@ namespace NordeRo.GlobalBooker.PaymentServices.RealEx
 			// 45000 ms is a 45 second timeout.
 			request.Timeout = 45000;
 			request.AllowAutoRedirect = false;
-			request.ContentLength = requestXML.Length;
+			request.ContentLength = System.Text.Encoding.UTF8.GetByteCount(requestXML);
 			request.Method = "POST";
 			
 			try
