@@ -124,11 +124,13 @@ namespace NordeRo.GlobalBooker.Activities
 
             // FragmentsManager is shared across activities, so the handler compares the sender
             // with this instance before finishing.
-            FragmentsManager.Instance.OnCallFinish += (sender, activity) =>
-            {
-                if (activity == this)
-                    Finish();
-            };
+            FragmentsManager.Instance.OnCallFinish += InstanceOnOnCallFinish;
+        }
+
+        private void InstanceOnOnCallFinish(object sender, AppCompatActivity activity)
+        {
+            if (activity == this)
+                Finish();
         }
 
         /// <inheritdoc />
@@ -151,6 +153,7 @@ namespace NordeRo.GlobalBooker.Activities
         {
             LocalBroadcastManager.GetInstance(this).UnregisterReceiver(_pushReceiver);
             UnregisterReceiver(_screenOnOffReceiver);
+            FragmentsManager.Instance.OnCallFinish -= InstanceOnOnCallFinish;
             FragmentsManager.Instance.ClearBackStack(this);
 
             base.OnDestroy();
