@@ -121,9 +121,9 @@ namespace NordeRo.GlobalBooker.Models
 		public bool IsSplitPayment { get; set; }
 		/// <summary>
 		/// Each read parses the JSON and returns a new list, so changes to the returned list are
-		/// not kept; blank JSON yields an empty list.
+		/// not kept; blank JSON, or the JSON null, yields an empty list.
 		/// </summary>
-		public List<SplitPayment> SplitPayments => !string.IsNullOrWhiteSpace(SplitPaymentsJson) ? JsonConvert.DeserializeObject<SplitPayment[]>(SplitPaymentsJson).ToList() : new List<SplitPayment>();
+		public List<SplitPayment> SplitPayments => !string.IsNullOrWhiteSpace(SplitPaymentsJson) ? JsonConvert.DeserializeObject<SplitPayment[]>(SplitPaymentsJson)?.ToList() ?? new List<SplitPayment>() : new List<SplitPayment>();
 		public string SplitPaymentsJson { get; set; }
 		public DateTime? CreatedDateUTC { get; set; }
 		public string VehicleDescription { get; set; }
