@@ -486,7 +486,7 @@ namespace NordeRo.GlobalBooker.Models
                                                 // batch.
                                                 if(!hasNoticeDifferenceInBookings)
                                                 {
-                                                    if(dispatchStatus != activeBookingInMemory.Status)
+                                                    if(dispatchStatus != activeBookingInMemory?.Status)
                                                     {
                                                         hasNoticeDifferenceInBookings = true;
                                                     }
@@ -617,7 +617,7 @@ namespace NordeRo.GlobalBooker.Models
                                                 var activeBookingInMemory = localActiveBookings?.FirstOrDefault(b => b.Identifier.Equals(bookingIdentifier));
                                                 if(!hasNoticeDifferenceInBookings)
                                                 {
-                                                    if(dispatchStatus != activeBookingInMemory.Status)
+                                                    if(dispatchStatus != activeBookingInMemory?.Status)
                                                     {
                                                         hasNoticeDifferenceInBookings = true;
                                                     }
