@@ -93,10 +93,9 @@ namespace NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments
 
                             var localUtcDate = Utils.Utils.Instance.GetUtcTime(_timeZone, localDate);
 
-                            // Takes only the converted day and keeps the earlier UTC hour and
-                            // minute; near midnight the UTC day can differ from the local day
-                            // picked.
-                            _scheduledDateTime = new DateTime(localUtcDate.Year, localUtcDate.Month, localUtcDate.Day, _scheduledDateTime.Value.Hour, _scheduledDateTime.Value.Minute, 0, DateTimeKind.Utc);
+                            // Takes the converted day, hour and minute; near midnight the UTC day
+                            // can differ from the local day picked.
+                            _scheduledDateTime = new DateTime(localUtcDate.Year, localUtcDate.Month, localUtcDate.Day, localUtcDate.Hour, localUtcDate.Minute, 0, DateTimeKind.Utc);
                             Activity?.RunOnUiThread(() =>
                             {
                                 _btnDateSelection.Text = Utils.Utils.Instance.HomeScreenDate(_timeZone, _scheduledDateTime.Value);
