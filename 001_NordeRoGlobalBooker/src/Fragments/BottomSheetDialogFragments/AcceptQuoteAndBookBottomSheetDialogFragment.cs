@@ -99,6 +99,7 @@ namespace NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments
 
             // Back press and outside taps are ignored, so the sheet closes only through its
             // buttons.
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
             return dialog;

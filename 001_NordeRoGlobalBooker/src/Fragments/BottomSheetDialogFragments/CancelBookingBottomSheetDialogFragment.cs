@@ -54,6 +54,7 @@ namespace NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments
             var dialog = base.OnCreateDialog(savedInstanceState);
 
             // Back press and outside taps are ignored, so a choice must be made with a button.
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
             return dialog;

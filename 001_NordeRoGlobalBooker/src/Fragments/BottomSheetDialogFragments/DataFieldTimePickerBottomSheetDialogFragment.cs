@@ -150,6 +150,7 @@ namespace NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments
             var dialog = base.OnCreateDialog(savedInstanceState);
             // Back and outside taps are turned off so the sheet closes only through Cancel or
             // Done.
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
             return dialog;

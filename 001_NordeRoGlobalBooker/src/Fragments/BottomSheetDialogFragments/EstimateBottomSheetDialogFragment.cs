@@ -49,6 +49,7 @@ namespace NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments
             var dialog = base.OnCreateDialog(savedInstanceState);
             // Not cancelable by Back or an outside tap, so the user must press one of the two
             // buttons.
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
             return dialog;

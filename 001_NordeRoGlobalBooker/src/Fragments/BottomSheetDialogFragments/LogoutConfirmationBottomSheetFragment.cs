@@ -48,6 +48,7 @@ namespace NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments
         {
             var dialog = base.OnCreateDialog(savedInstanceState);
             // Back and outside taps are blocked so the choice has to be made with a button.
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
             return dialog;

@@ -53,6 +53,7 @@ namespace NordeRo.GlobalBooker.Fragments.BottomSheetDialogFragments
             var dialog = base.OnCreateDialog(savedInstanceState);
             // Not cancelable by Back or an outside tap; leaving the sheet always goes through
             // resend or cancel, so one of the two callbacks always runs.
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
             return dialog;

@@ -160,6 +160,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
             var dialog = base.OnCreateDialog(savedInstanceState);
             // Cancelable off and no outside-touch cancel, so the dialog closes only through its
             // own buttons.
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
             return dialog;

@@ -65,6 +65,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
             var dialog = base.OnCreateDialog(savedInstanceState);
             // Back and outside touches are ignored, so Cancel is the only way out without choosing
             // an action.
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
 

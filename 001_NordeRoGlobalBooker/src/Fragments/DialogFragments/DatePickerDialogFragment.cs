@@ -59,6 +59,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
         public override Dialog OnCreateDialog(Bundle savedInstanceState)
         {
             var dialog = base.OnCreateDialog(savedInstanceState);
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
             return dialog;

@@ -50,6 +50,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
         {
             var dialog = base.OnCreateDialog(savedInstanceState);
             // Back and outside touches are ignored so the user must answer explicitly.
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
 

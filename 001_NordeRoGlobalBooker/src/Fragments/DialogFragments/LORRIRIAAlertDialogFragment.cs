@@ -68,6 +68,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
         {
             var dialog = base.OnCreateDialog(savedInstanceState);
             // Only the OK button can close this alert.
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
 

@@ -79,6 +79,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
         {
             var dialog = base.OnCreateDialog(savedInstanceState);
             // Not cancelable, so with an empty dictionary nothing can close the dialog.
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
 

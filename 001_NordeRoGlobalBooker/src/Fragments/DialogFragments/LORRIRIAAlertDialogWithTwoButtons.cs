@@ -78,6 +78,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
         {
             var dialog = base.OnCreateDialog(savedInstanceState);
             // Back and outside touches are ignored, so one of the two buttons must be chosen.
+            Cancelable = false;
             dialog.SetCancelable(false);
             dialog.SetCanceledOnTouchOutside(false);
 

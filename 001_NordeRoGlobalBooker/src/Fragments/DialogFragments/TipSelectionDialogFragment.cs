@@ -145,6 +145,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
 
             // Back press and outside taps are ignored, so the dialog closes only through its two
             // buttons.
+            Cancelable = false;
             d.SetCancelable(false);
             d.SetCanceledOnTouchOutside(false);
             
