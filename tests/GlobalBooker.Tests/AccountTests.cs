@@ -247,6 +247,8 @@ namespace GlobalBooker.Tests
             Host.Tap("m_favorites");
             Host.Tap("btnAdd");
             Host.Item("rvFavourite", 0);
+            Host.Back();   // the name dialog is not cancelable
+            Assert.NotNull(Host.Find("btnOk"));
             Host.Type("txtValue", "Work");
             Host.Tap("btnOk");
             Host.Item("rvFavourite", 1);
@@ -315,8 +317,17 @@ namespace GlobalBooker.Tests
             Assert.Equal(tokens, State.GatewayTokens.Count);
             Assert.Empty(customer.Cards);
 
+            // A card number typed after a shorter card's number is not cut to that card's length.
+            Host.Type("txtCardNumber", "378282246310005");
             Host.Type("txtCardNumber", "4111111111111111");
+            Assert.Equal("4111 1111 1111 1111", Host.Find<EditText>("txtCardNumber").Text);
             Assert.True(Host.Find("btnSave").Enabled);
+
+            // Shortened once the form is complete, the number is checked again on Save.
+            Host.Type("txtCardNumber", "4111");
+            Host.Tap("btnSave");
+            Assert.Equal(tokens, State.GatewayTokens.Count);
+            Assert.Empty(customer.Cards);
         }
 
         [Fact]

@@ -207,6 +207,17 @@ namespace GlobalBooker.Tests
         }
 
         [Fact]
+        public void HidingTheDestinationOffersItAgain()
+        {
+            Home();
+            Destination("Philadelphia Museum of Art");
+            Assert.StartsWith("Philadelphia Museum of Art", Text("txtDestinationAddress"));
+            Host.Tap("hideDestinationView");
+            Assert.NotNull(Host.Find("llShowDestination"));
+            Assert.Null(Host.Find("rlDestinationDetails"));
+        }
+
+        [Fact]
         public void BookNow()
         {
             Home();
@@ -233,6 +244,28 @@ namespace GlobalBooker.Tests
             var booking = Confirm();
             Assert.Equal(tomorrow.AddHours(9.5), TimeZoneInfo.ConvertTimeFromUtc(booking.RequestedUTC.Value, zone));
             Assert.Contains(GlobalBookerModel.Instance.BookingHistory.FutureBookings, b => b.Identifier.Identifier == booking.Id);
+        }
+
+        [Fact]
+        public void BookLaterOnADayAcrossADaylightSavingChangeKeepsTheShownTime()
+        {
+            Home();
+            Host.Tap("btnBookLater");
+            var zone = TimeZoneInfo.FindSystemTimeZoneById("America/New_York");
+            var today = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, zone).Date;
+            // The day after the next change, so that the shown time is neither skipped nor repeated.
+            var day = Enumerable.Range(1, 366).Select(d => today.AddDays(d))
+                .First(d => zone.IsDaylightSavingTime(d.AddHours(12)) != zone.IsDaylightSavingTime(today.AddHours(12))).AddDays(1);
+            string shown = Text("btnTimeSelection");
+            Host.Tap("btnDateSelection");
+            Host.Pick("datePicker", day.ToString("yyyy-MM-dd"));
+            Host.Tap("btnOk");
+            Host.Tap("btnCancel");
+            Assert.Equal(shown, Text("btnTimeSelection"));
+            Host.Tap("btnDone");
+            var booking = Confirm();
+            var local = TimeZoneInfo.ConvertTimeFromUtc(booking.RequestedUTC.Value, zone);
+            Assert.Equal((day, shown), (local.Date, local.ToString("h:mm tt", System.Globalization.CultureInfo.InvariantCulture)));
         }
 
         [Fact]

@@ -149,6 +149,11 @@ namespace GlobalBooker.Tests
             RemoveTrackingContact("2468");
             Assert.Empty(customer.TrackContacts);
             Assert.Equal(new[] { "New mobile numbers" }, Rows("rvParentTrackerContacts"));
+
+            // With none saved, a number the host refuses (the rider's own) leaves no pending row.
+            AddTrackingContact(customer.ContactNumber, "2468");
+            Host.Tap("btnAction");
+            Assert.Equal(new[] { "New mobile numbers" }, Rows("rvParentTrackerContacts"));
         }
 
         [Fact]

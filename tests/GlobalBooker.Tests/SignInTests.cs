@@ -84,6 +84,8 @@ namespace GlobalBooker.Tests
             const string phone = "2155550142";
             string email = FillSignUpForm(phone);
             Host.Tap("btnSignup");
+            Host.Back();   // "Sign up successful" is not cancelable: only its OK goes on to the code
+            Assert.NotNull(Host.Find("btnAction"));
             Host.Tap("btnAction");
             string firstCode = SmsCode(phone);
 

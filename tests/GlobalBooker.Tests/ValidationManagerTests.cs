@@ -90,9 +90,12 @@ namespace GlobalBooker.Tests
             Assert.False(Validation.IsNameValid(new string('a', 31)));
             Assert.True(Validation.IsValidFullName("John Smith 2"));
             Assert.False(Validation.IsValidFullName("John@Smith"));
+            Assert.True(Validation.IsValidFullName("Ann Smith-Jones"));
             Assert.False(Validation.IsValidFullName(new string('a', 101)));
             Assert.True(Validation.IsValidFirstName(" Anne-Marie "));
             Assert.False(Validation.IsValidFirstName("Ann!"));
+            Assert.True(Validation.IsValidFirstName("Mary Ann"));
+            Assert.True(Validation.IsValidLastName("Van der Berg"));
             Assert.False(Validation.IsValidLastName(null));
             Assert.True(Validation.IsValidLastNameLength(new string('a', 30)));
             Assert.False(Validation.IsValidLastNameLength(new string('a', 31)));
