@@ -18,8 +18,8 @@ namespace NordeRo.GlobalBooker.Helpers
         public override void OnDismissed(Snackbar snackbar, int evt)
         {
             base.OnDismissed(snackbar, evt);
-            // Only a dismissal from the undo action restores the item; any other dismissal keeps
-            // the removal.
+            // The action confirms the removal, so a dismissal by the action leaves the swiped row
+            // to the removal's result; any other dismissal restores it.
             if (evt != DismissEventAction)
             {
                 _adapter.OnItemUndo(_pos);

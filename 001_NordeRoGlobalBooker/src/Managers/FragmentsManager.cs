@@ -359,8 +359,8 @@ namespace NordeRo.GlobalBooker.Managers
                 transaction?.SetTransition(FragmentTransaction.TransitFragmentOpen);
                 transaction?.CommitAllowingStateLoss();
 
-                // Runs after this fragment is committed, so the activity's stack is not emptied in
-                // between, which would raise OnCallFinish.
+                // Runs before this fragment is tracked, so a removed fragment that is the only one
+                // tracked empties the activity's stack, which raises OnCallFinish.
                 if (fragmentToRemove != null)
                 {
                     RemoveFragment(activity, fragmentToRemove, true, false);

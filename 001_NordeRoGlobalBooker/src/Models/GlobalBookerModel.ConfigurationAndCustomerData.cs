@@ -23,10 +23,10 @@ using NordeRo.GlobalBooker.ResponseData;
 namespace NordeRo.GlobalBooker.Models
 {
     /// <summary>
-    /// The model members the pieces and the screens call that the first commit does not hold:
-    /// configuration and host details, booking defaults, service providers, favourites, tracking
+    /// Configuration and host details, booking defaults, service providers, favourites, tracking
     /// contacts, cards, customer details, platform geocoding, nearby cars and the promo-code
-    /// requests of piece 8. Each sends one request and processes its reply like the other pieces.
+    /// requests of GlobalBookerModel.PromotionCodes.cs. Each sends one request and processes its
+    /// reply as the model's other requests do.
     /// </summary>
     public partial class GlobalBookerModel : IWebAPIRequest
     {
@@ -708,7 +708,7 @@ namespace NordeRo.GlobalBooker.Models
 
         #endregion
 
-        #region Promotion code requests (piece 8)
+        #region Promotion code requests
 
         private void RequestGetActivePromoCodes(WebAPIRequest.Priority priority, Action<WebAPIRequest, WebAPIResponse> onSuccess, Action<WebAPIRequest> onFailed)
         {

@@ -84,8 +84,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
             {
                 if (args.ActionId == ImeAction.Go)
                 {
-                    // The keyboard's Go action behaves exactly like tapping OK, including the
-                    // enabled check done by CallOnClick.
+                    // The keyboard's Go action runs OK's click handler.
                     btnOk.CallOnClick();
                 }
             };

@@ -7,8 +7,8 @@ namespace NordeRo.GlobalBooker.Utils.Encryption
 {
     /// <summary>
     /// AES-256 (CBC, PKCS7) with the key of the given 0-based key index. The text is Base64 of a
-    /// fresh 16-byte IV followed by the cipher bytes. The first commit holds no key table, so each
-    /// key is the SHA-256 of "GlobalBooker:" and the index.
+    /// fresh 16-byte IV followed by the cipher bytes. Each key is the SHA-256 of "GlobalBooker:"
+    /// and the index.
     /// </summary>
     public class AES256EncryptionLogic : IEncryptionLogic
     {
