@@ -315,16 +315,16 @@ namespace NordeRo.GlobalBooker.Adapters
 
                 // The larger of the two totals is shown. With IncTolls 14.5 and ExcTolls 12, both
                 // round to 14 and 12, and the card shows 14.
-                var srt = (long)Math.Max(incTolls, excTolls);
+                var estimateTotal = (long)Math.Max(incTolls, excTolls);
 
                 // A zero result, including a missing estimate, returns the card to its default
                 // icon state and does not show "0".
-                if (srt > 0)
+                if (estimateTotal > 0)
                 {
                     _estimateViewHolder.DefaultView.Visibility = ViewStates.Gone;
                     _estimateViewHolder.ModifiedView.Visibility = ViewStates.Visible;
 
-                    _estimateViewHolder.LblHeader.Text = $"{estimate?.CurrencySymbol} {srt}";
+                    _estimateViewHolder.LblHeader.Text = $"{estimate?.CurrencySymbol} {estimateTotal}";
                     _estimateViewHolder.LblDetail.Text = fleetDetails != null ? fleetDetails.PriceQuoteEnabled ? Application.Context.Resources.GetString(Resource.String.quote) : _estimateBookingFeature?.Description : _estimateBookingFeature?.Description;
                 }
                 else

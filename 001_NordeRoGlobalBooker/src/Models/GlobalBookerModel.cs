@@ -542,8 +542,8 @@ namespace NordeRo.GlobalBooker.Models
                 // startup config; any name other than the LORRIRIA service falls back to Google.
                 if (AppConfiguration == null)
                 {
-                    Type hgsClass = string.Equals(AppConfig.HomeGeocodeServiceClass, nameof(LORRIRIAGeocodeAddressService), StringComparison.OrdinalIgnoreCase) ? typeof(LORRIRIAGeocodeAddressService) : Type.GetType(AppConfig.HomeGeocodeServiceClass);
-                    return hgsClass == typeof(LORRIRIAGeocodeAddressService) ? new LORRIRIAGeocodeAddressService() : new GoogleGeocodeAddressService() as IGeocodeService;
+                    Type homeGeocodeServiceClass = string.Equals(AppConfig.HomeGeocodeServiceClass, nameof(LORRIRIAGeocodeAddressService), StringComparison.OrdinalIgnoreCase) ? typeof(LORRIRIAGeocodeAddressService) : Type.GetType(AppConfig.HomeGeocodeServiceClass);
+                    return homeGeocodeServiceClass == typeof(LORRIRIAGeocodeAddressService) ? new LORRIRIAGeocodeAddressService() : new GoogleGeocodeAddressService() as IGeocodeService;
                 }
                 // Every read builds a new service instance.
                 return AppConfiguration.DefaultHomePlacesProvider != PlacesProvider.Lorriria ? new GoogleGeocodeAddressService() : new LORRIRIAGeocodeAddressService() as IGeocodeService;
