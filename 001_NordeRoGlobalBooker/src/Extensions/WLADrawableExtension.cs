@@ -13,7 +13,7 @@ namespace NordeRo.GlobalBooker.Extensions
         public static void SetColorFilter(this Drawable drawable, Color color)
         {
             // API 29 and above use BlendModeColorFilter; older versions use the PorterDuff form.
-            if ((int)Build.VERSION.SdkInt >= 29)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
                 drawable.SetColorFilter(new BlendModeColorFilter(color, BlendMode.SrcIn));
             else
                 drawable.SetColorFilter(color, PorterDuff.Mode.SrcIn);

@@ -943,7 +943,7 @@ namespace NordeRo.GlobalBooker.Fragments
                 }
 
                 // A payment method of zero skips the check that the fleet accepts it.
-                if (checkPaymentType && CurBooking.PaymentMethod != 0)
+                if (checkPaymentType && CurBooking.PaymentMethod != BookingPaymentMethod.None)
                 {
                     var fleetSetting =
                             _serviceDetails

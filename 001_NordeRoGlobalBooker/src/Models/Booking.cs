@@ -158,7 +158,7 @@ namespace NordeRo.GlobalBooker.Models
                 // StatusInt, so StatusInt is only a fallback once BookingStatus holds the zero
                 // value. Setting Status writes both, so they agree until BookingStatus is changed
                 // on its own.
-                if (BookingStatus != null && BookingStatus?.Status != 0)
+                if (BookingStatus != null && BookingStatus?.Status != DispatchStatus.NotSet)
                     return BookingStatus.Status;
 
                 return (DispatchStatus) StatusInt;
