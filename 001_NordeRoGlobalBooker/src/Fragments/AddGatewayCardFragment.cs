@@ -377,7 +377,7 @@ namespace NordeRo.GlobalBooker.Fragments
             cardDetails.ExpriryMonth = _card?.ExpiryMonth.ToString("D2");
             cardDetails.ExpiryYear = _card?.ExpiryYear.ToString("D2");
 
-            (Activity as Activity)?.RunOnUiThread(() =>
+            Activity?.RunOnUiThread(() =>
             {
                 _progressBar.Visibility = ViewStates.Visible;
             });
@@ -388,7 +388,7 @@ namespace NordeRo.GlobalBooker.Fragments
                 {
                     if (String.IsNullOrWhiteSpace(token))
                     {
-                        (Activity as Activity)?.RunOnUiThread(() =>
+                        Activity?.RunOnUiThread(() =>
                         {
                             _btnSave.Enabled = true;
                             _progressBar.Visibility = ViewStates.Gone;
@@ -426,7 +426,7 @@ namespace NordeRo.GlobalBooker.Fragments
                     // with only its first four and last few digits in clear.
                     model.AddCard(cardRegistration, cNum, _isHomeGateway, (list, errorMessage) =>
                     {
-                        (Activity as Activity)?.RunOnUiThread(() =>
+                        Activity?.RunOnUiThread(() =>
                         {
                             if (!string.IsNullOrWhiteSpace(errorMessage))
                             {
@@ -503,7 +503,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                                         _isHomeGateway,
                                                         message =>
                                                         {
-                                                            (Activity as Activity)?.RunOnUiThread(() =>
+                                                            Activity?.RunOnUiThread(() =>
                                                             {
                                                                 _btnSave.Enabled = true;
                                                                 _progressBar.Visibility = ViewStates.Gone;
@@ -529,7 +529,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                                     _isHomeGateway,
                                                     message =>
                                                     {
-                                                        (Activity as Activity)?.RunOnUiThread(() =>
+                                                        Activity?.RunOnUiThread(() =>
                                                         {
                                                             _btnSave.Enabled = true;
                                                             _progressBar.Visibility = ViewStates.Gone;
@@ -554,7 +554,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                             _isHomeGateway,
                                             message =>
                                             {
-                                                (Activity as Activity)?.RunOnUiThread(() =>
+                                                Activity?.RunOnUiThread(() =>
                                                 {
                                                     _btnSave.Enabled = true;
                                                     _progressBar.Visibility = ViewStates.Gone;
@@ -604,7 +604,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                                         _isHomeGateway,
                                                         message =>
                                                         {
-                                                            (Activity as Activity)?.RunOnUiThread(() =>
+                                                            Activity?.RunOnUiThread(() =>
                                                             {
                                                                 _btnSave.Enabled = true;
                                                                 _progressBar.Visibility = ViewStates.Gone;
@@ -662,7 +662,7 @@ namespace NordeRo.GlobalBooker.Fragments
         {
             if (_addressDetails != null)
             {
-                (Activity as Activity)?.RunOnUiThread(() =>
+                Activity?.RunOnUiThread(() =>
                 {
                     SaveCard(false, false);
                 });
@@ -675,7 +675,7 @@ namespace NordeRo.GlobalBooker.Fragments
         /// </summary>
         void StartCardScannerActivity(bool useFallback = false)
         {
-            if ((Activity as Context)
+            if (Activity
                 ?.CheckSelfPermission(Android.Manifest.Permission.Camera) ==
                 Permission.Granted) //no need to request now
             {
@@ -700,15 +700,15 @@ namespace NordeRo.GlobalBooker.Fragments
 
         void RequestCameraPermission()
         {
-            if (global::AndroidX.Core.App.ActivityCompat.ShouldShowRequestPermissionRationale((Activity)Activity,
+            if (global::AndroidX.Core.App.ActivityCompat.ShouldShowRequestPermissionRationale(Activity,
                 global::Android.Manifest.Permission.Camera))
             {
-                (Activity as Activity)?.RunOnUiThread(() =>
+                Activity?.RunOnUiThread(() =>
                 {
                     Snackbar.Make(_rootLayout, Resource.String.enable_camera_permission, Snackbar.LengthIndefinite)
                         .SetAction(Resource.String.ok, (a) =>
                         {
-                            global::AndroidX.Core.App.ActivityCompat.RequestPermissions((Activity)Activity,
+                            global::AndroidX.Core.App.ActivityCompat.RequestPermissions(Activity,
                                 new string[] { global::Android.Manifest.Permission.Camera },
                                 RcLastCameraPermissionCheck);
                         }).Show();

@@ -366,7 +366,7 @@ namespace NordeRo.GlobalBooker.Fragments
 
 						GlobalBookerModel.Instance.AddFavorite(homeFav, (success, errorMessage) =>
 						{
-							((Activity)Activity)?.RunOnUiThread(delegate
+							Activity?.RunOnUiThread(delegate
 							{
 								_progressBar.Visibility = ViewStates.Gone;
 
@@ -445,7 +445,7 @@ namespace NordeRo.GlobalBooker.Fragments
 
 						GlobalBookerModel.Instance.AddFavorite(workFav, (success, errorMessage) =>
 						{
-							((Activity)Activity)?.RunOnUiThread(delegate
+							Activity?.RunOnUiThread(delegate
 							{
 								_progressBar.Visibility = ViewStates.Gone;
 

@@ -593,7 +593,7 @@ namespace NordeRo.GlobalBooker.Fragments
                                     TimeSpan pickupTimeSpan = (CurBooking?.RequestedDateUTC ?? DateTime.UtcNow).ToLocalTime().TimeOfDay;
                                     pickupLaterEnabled = operatingHours.OperatingNonOperatingHours
                                         .Where(ONOH => ONOH.Type == OperatingNonOperatingCategory.Operating)
-                                        .OrderBy(ONOH => ONOH.Time).Any(ONOH => pickupTimeSpan >= ONOH.Time && pickupTimeSpan <= (ONOH.Time + TimeSpan.FromMinutes((int)ONOH.Period)));
+                                        .OrderBy(ONOH => ONOH.Time).Any(ONOH => pickupTimeSpan >= ONOH.Time && pickupTimeSpan <= (ONOH.Time + TimeSpan.FromMinutes(ONOH.Period)));
                                 }
 
                                 //Setup Etas
