@@ -993,8 +993,7 @@ namespace NordeRo.GlobalBooker.Fragments
         private void SetPaymentMethod(BookingPaymentMethod paymentMethod)
         {
             // Nothing changes when the method is the same, so features are not rebound.
-            var dif = CurBooking.PaymentMethod != paymentMethod;
-            if (dif)
+            if (CurBooking.PaymentMethod != paymentMethod)
             {
                 CurBooking.PaymentMethod = paymentMethod;
 

@@ -317,8 +317,6 @@ namespace NordeRo.GlobalBooker.Models
 
         public void OnFailWithError(WebAPIRequest request)
         {
-            int count = 0;
-            count++;
         }
 
         public bool IsValidFavoriteName(string favName, string favIdentifier)

@@ -22,7 +22,6 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var imm = (InputMethodManager) Activity.GetSystemService(Context.InputMethodService);
             var view = inflater.Inflate(Resource.Layout.ProgressDialogFragment, container, false);
 
             if (Dialog?.Window != null)
