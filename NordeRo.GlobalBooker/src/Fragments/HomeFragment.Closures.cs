@@ -74,7 +74,7 @@ namespace NordeRo.GlobalBooker.Fragments
         /// Closes the trip summary, then lets booking details load again. The flag is set under the
         /// same lock its readers use.
         /// </summary>
-        private void cap(TripSummaryFragment summaryFragment)
+        private void CloseTripSummary(TripSummaryFragment summaryFragment)
         {
             FragmentsManager.Instance.RemoveFragment(Activity as AppCompatActivity, summaryFragment, true,
                 true);
@@ -88,7 +88,7 @@ namespace NordeRo.GlobalBooker.Fragments
         /// Turns the co-payment method into the main payment method and drops the account before
         /// the booking is created again.
         /// </summary>
-        private void caq()
+        private void UseCoPaymentAsPaymentMethod()
         {
             // CoPaymentMethod must be read before it is set to None on the next line.
             CurBooking.PaymentMethod = CurBooking.CoPaymentMethod.Value;
@@ -100,13 +100,13 @@ namespace NordeRo.GlobalBooker.Fragments
         }
 
         [Serializable]
-        private sealed class hv
+        private sealed class LambdaCache
         {
-            public static readonly hv cax = new hv();
+            public static readonly LambdaCache Instance = new LambdaCache();
             public static Func<BookingFeature, int> cay;
             public static Func<BookingFeature, int> caz;
 
-            public hv()
+            public LambdaCache()
             {
             }
 
@@ -155,47 +155,47 @@ namespace NordeRo.GlobalBooker.Fragments
             
             public static Action cbs;
 
-            internal string ccl(KeyValuePair<string, Marker> i) => i.Key;
+            internal string GetKey(KeyValuePair<string, Marker> i) => i.Key;
 
-            internal Marker ccm(KeyValuePair<string, Marker> i) => i.Value;
+            internal Marker GetValue(KeyValuePair<string, Marker> i) => i.Value;
         }
 
         /// <summary>
-        /// Holds the state for a service-area check. ccs decides whether the current booking is
-        /// rebuilt or only has its pickup updated.
+        /// Holds the state for a service-area check. ApplyServiceDetails decides whether the current
+        /// booking is rebuilt or only has its pickup updated.
         /// </summary>
-        private sealed class hx
+        private sealed class ServiceDetailsHandler
         {
-            public HomeFragment ccq;
+            public HomeFragment homeFragment;
 
             public NordeRo.GlobalBooker.Models.GlobalBookerModel model;
 
             public Action<BookingDetails, string, bool> callbackAction;
 
-            public hx()
+            public ServiceDetailsHandler()
             {
             }
 
-            internal void ccr()
+            internal void ShowProgress()
             {
-                ccq._progressBar.Visibility = ViewStates.Visible;
-                ccq._imgUserLocation.Visibility = ViewStates.Gone;
+                homeFragment._progressBar.Visibility = ViewStates.Visible;
+                homeFragment._imgUserLocation.Visibility = ViewStates.Gone;
             }
 
             /// <summary>
             /// Only the progress and location-button updates are posted to the UI thread.
             /// Everything below runs on the caller's thread.
             /// </summary>
-            internal void ccs(ServiceDetails details)
+            internal void ApplyServiceDetails(ServiceDetails details)
             {
-                (ccq.Activity as Activity)?.RunOnUiThread(() =>
+                homeFragment.Activity?.RunOnUiThread(() =>
                 {
-                    ccq._progressBar.Visibility = ViewStates.Gone;
-                    ccq._imgUserLocation.Visibility = ViewStates.Visible;
-                    if (ccq._mapMoveByLocationButton)
+                    homeFragment._progressBar.Visibility = ViewStates.Gone;
+                    homeFragment._imgUserLocation.Visibility = ViewStates.Visible;
+                    if (homeFragment._mapMoveByLocationButton)
                     {
-                        (ccq.Activity as HomeActivity).ShowHideRidePayForUserLocation(
-                            NordeRo.GlobalBooker.Models.GlobalBookerModel.Instance.IsHomeLocation(ccq.CurBooking
+                        (homeFragment.Activity as HomeActivity).ShowHideRidePayForUserLocation(
+                            NordeRo.GlobalBooker.Models.GlobalBookerModel.Instance.IsHomeLocation(homeFragment.CurBooking
                                 ?.Pickup
                                 ?.Address?.GEOLocation) && details.IsServiced);
                     }
@@ -203,42 +203,42 @@ namespace NordeRo.GlobalBooker.Fragments
 
                 // A new booking is built when the service details change or no booking exists yet.
                 // Otherwise the existing booking keeps its fleet, payment, tip and destination.
-                if (!Equals(details, ccq._serviceDetails) || ccq.CurBooking == null)
+                if (!Equals(details, homeFragment._serviceDetails) || homeFragment.CurBooking == null)
                 {
-                    ccq._serviceDetails = details;
-                    ccq.CurBooking = null;
+                    homeFragment._serviceDetails = details;
+                    homeFragment.CurBooking = null;
 
                     if (details.IsServiced)
                     {
-                        ccq._llServicedAreaBookingOptions.Visibility = ViewStates.Visible;
-                        ccq._llNonServicedAreaBookingOptions.Visibility = ViewStates.Gone;
-                        ccq._checkNearbyCars = true;
+                        homeFragment._llServicedAreaBookingOptions.Visibility = ViewStates.Visible;
+                        homeFragment._llNonServicedAreaBookingOptions.Visibility = ViewStates.Gone;
+                        homeFragment._checkNearbyCars = true;
                         // Starts the nearby-vehicle polling, which only runs while
                         // _checkNearbyCars is true.
-                        ccq._nearbyCarHandler.Post(ccq._nearbyCarRunnable);
-                        ccq._serviceFailureMessage = string.Empty;
-                        ccq.DefaultTip = null;
+                        homeFragment._nearbyCarHandler.Post(homeFragment._nearbyCarRunnable);
+                        homeFragment._serviceFailureMessage = string.Empty;
+                        homeFragment.DefaultTip = null;
                         // The pickup source is either a bare Address, which is wrapped here, or a
                         // BookingLocation, which is used as it is.
-                        BookingLocation pickup = ccq._bookingAddress.GetType() == typeof(Address)
+                        BookingLocation pickup = homeFragment._bookingAddress.GetType() == typeof(Address)
                             ? new BookingLocation()
                             {
-                                Address = ccq._bookingAddress as Address,
+                                Address = homeFragment._bookingAddress as Address,
                                 AddressType = LocationAddressType.Address
                             }
-                            : ccq._bookingAddress as BookingLocation;
+                            : homeFragment._bookingAddress as BookingLocation;
                         // The remark is cloned so later edits to the booking do not change the
                         // remark the user picked.
-                        if (ccq._selectedRemark != null)
-                            pickup.Remark = ccq._selectedRemark?.Clone() as NameIdentifierPair;
-                        ccq.CurBooking = new BookingDetails()
+                        if (homeFragment._selectedRemark != null)
+                            pickup.Remark = homeFragment._selectedRemark?.Clone() as NameIdentifierPair;
+                        homeFragment.CurBooking = new BookingDetails()
                         {
                             Pickup = pickup,
                             RequestedDateType = BookingDateType.NextAvailable
                         };
-                        ccq.UpdateTimeZone();
-                        var isInHomeBoundaries = model.IsHomeLocation(ccq.CurBooking.Pickup?.Address?.GEOLocation);
-                        ccq.SetRemarks(isInHomeBoundaries);
+                        homeFragment.UpdateTimeZone();
+                        var isInHomeBoundaries = model.IsHomeLocation(homeFragment.CurBooking.Pickup?.Address?.GEOLocation);
+                        homeFragment.SetRemarks(isInHomeBoundaries);
                         // Defaults, host configuration and the tip rule all depend on whether the
                         // pickup is inside the home area.
                         var customerDefault = isInHomeBoundaries
@@ -246,12 +246,12 @@ namespace NordeRo.GlobalBooker.Fragments
                             : model.RoamingBookingDefaults;
                         if (customerDefault != null)
                         {
-                            ccq._hostConfiguration = isInHomeBoundaries
+                            homeFragment._hostConfiguration = isInHomeBoundaries
                                 ? model.HostConfigurationHome
                                 : model.HostConfigurationRoaming;
                             FleetDetails defaultFleet = null;
                             CarType defaultCarType = null;
-                            var fleetDetails = ccq._serviceDetails.GetActiveFleetsForArea(ccq._hostConfiguration.Fleets);
+                            var fleetDetails = homeFragment._serviceDetails.GetActiveFleetsForArea(homeFragment._hostConfiguration.Fleets);
                             if (fleetDetails?.Count > 0)
                             {
                                 // Identifiers are matched with an ordinal comparison, so case
@@ -270,16 +270,16 @@ namespace NordeRo.GlobalBooker.Fragments
                                 {
                                     defaultFleet = fleetDetails[0];
                                     defaultCarType = defaultFleet?.DefaultCarType;
-                                    var fleetDefault = ccq._hostConfiguration.GetFleet(customerDefault?.FleetID);
+                                    var fleetDefault = homeFragment._hostConfiguration.GetFleet(customerDefault?.FleetID);
                                     var carTypeDefault = fleetDefault?.FindCarType(customerDefault?.CarTypeID);
                                     // The dialog appears only when the customer's saved car type
                                     // has a name. Its first button keeps the saved defaults
                                     // unchanged.
                                     if (!string.IsNullOrWhiteSpace(carTypeDefault?.Name))
                                     {
-                                        var title = ccq.Resources.GetString(Resource.String.car_type);
-                                        var message = string.Format(ccq.Resources.GetString(Resource.String.default_car_type_not_in_area), carTypeDefault?.Name, defaultCarType?.Name);
-                                        var dialog = new LORRIRIAAlertDialogWithTwoButtons(title, message, ccq.Resources.GetString(Resource.String.ok), ccq.Resources.GetString(Resource.String.ok_and_update_default), () =>
+                                        var title = homeFragment.Resources.GetString(Resource.String.car_type);
+                                        var message = string.Format(homeFragment.Resources.GetString(Resource.String.default_car_type_not_in_area), carTypeDefault?.Name, defaultCarType?.Name);
+                                        var dialog = new LORRIRIAAlertDialogWithTwoButtons(title, message, homeFragment.Resources.GetString(Resource.String.ok), homeFragment.Resources.GetString(Resource.String.ok_and_update_default), () =>
                                         {
 
                                         }, () =>
@@ -295,13 +295,13 @@ namespace NordeRo.GlobalBooker.Fragments
 
                                             });
                                         });
-                                        dialog.Show(ccq.ParentFragmentManager, "Non Matching Car Type");
+                                        dialog.Show(homeFragment.ParentFragmentManager, "Non Matching Car Type");
                                     }
                                 }
                                 // The fleet and car type are set before the payment lookup,
                                 // because that lookup uses defaultFleet's settings.
-                                ccq.SetBookingFleetAndCarType(defaultFleet, defaultCarType, false);
-                                var fleetSetting = ccq._serviceDetails?.FleetSettings?.FirstOrDefault(fs =>
+                                homeFragment.SetBookingFleetAndCarType(defaultFleet, defaultCarType, false);
+                                var fleetSetting = homeFragment._serviceDetails?.FleetSettings?.FirstOrDefault(fs =>
                                     string.CompareOrdinal(fs.Identifier, defaultFleet?.Identifier) == 0);
                                 // The customer's payment method is kept only if this fleet accepts
                                 // it. Otherwise the fleet's default method is used.
@@ -309,69 +309,69 @@ namespace NordeRo.GlobalBooker.Fragments
                                                                pm == customerDefault?.PaymentMethod) == true;
                                 if (matchesPaymentMethod)
                                 {
-                                    ccq.CurBooking.PaymentMethod = (BookingPaymentMethod)customerDefault?.PaymentMethod;
+                                    homeFragment.CurBooking.PaymentMethod = (BookingPaymentMethod)customerDefault?.PaymentMethod;
                                 }
                                 else if (fleetSetting != null)
                                 {
-                                    ccq.CurBooking.PaymentMethod =
+                                    homeFragment.CurBooking.PaymentMethod =
                                         (BookingPaymentMethod)fleetSetting?.DefaultPaymentMethod;
                                 }
 
                                 // A default tip is applied only inside the home area.
                                 if (isInHomeBoundaries && !string.IsNullOrWhiteSpace(customerDefault?.TipID))
                                 {
-                                    ccq.DefaultTip = ccq._serviceDetails?.Tips?.FirstOrDefault(t =>
+                                    homeFragment.DefaultTip = homeFragment._serviceDetails?.Tips?.FirstOrDefault(t =>
                                         string.CompareOrdinal(t?.Identifier, customerDefault?.TipID) == 0);
                                 }
 
                                 // The tip is copied onto the booking only when paying by card.
-                                if (ccq.CurBooking.PaymentMethod == NordeRo.GlobalBooker.Models.BookingPaymentMethod.Card)
+                                if (homeFragment.CurBooking.PaymentMethod == NordeRo.GlobalBooker.Models.BookingPaymentMethod.Card)
                                 {
-                                    if (ccq.DefaultTip is not null)
+                                    if (homeFragment.DefaultTip is not null)
                                     {
-                                        ccq.CurBooking.Tip = ccq.DefaultTip;
+                                        homeFragment.CurBooking.Tip = homeFragment.DefaultTip;
                                     }
                                 }
 
 
 
-                                ccq.EnableDisableButtons(true);
-                                callbackAction?.Invoke(ccq.CurBooking, null, true);
+                                homeFragment.EnableDisableButtons(true);
+                                callbackAction?.Invoke(homeFragment.CurBooking, null, true);
                             }
                             else
                             {
                                 // No active fleet covers this area, so booking stays disabled and
                                 // the callback reports false.
-                                ccq.EnableDisableButtons(false);
-                                callbackAction?.Invoke(ccq.CurBooking, null, false);
+                                homeFragment.EnableDisableButtons(false);
+                                callbackAction?.Invoke(homeFragment.CurBooking, null, false);
                             }
                         }
                     }
                     else
                     {
-                        ccq._llServicedAreaBookingOptions.Visibility = ViewStates.Gone;
-                        ccq._llNonServicedAreaBookingOptions.Visibility = ViewStates.Visible;
+                        homeFragment._llServicedAreaBookingOptions.Visibility = ViewStates.Gone;
+                        homeFragment._llNonServicedAreaBookingOptions.Visibility = ViewStates.Visible;
                         // Outside a serviced area, nearby-vehicle polling stops on its next check
                         // and the remarks are dropped.
-                        ccq._checkNearbyCars = false;
-                        ccq._remarks = null;
-                        BookingLocation pickup = ccq._bookingAddress.GetType() == typeof(Address)
+                        homeFragment._checkNearbyCars = false;
+                        homeFragment._remarks = null;
+                        BookingLocation pickup = homeFragment._bookingAddress.GetType() == typeof(Address)
                             ? new BookingLocation()
                             {
-                                Address = ccq._bookingAddress as Address,
+                                Address = homeFragment._bookingAddress as Address,
                                 AddressType = LocationAddressType.Address
                             }
-                            : ccq._bookingAddress as BookingLocation;
-                        if (ccq._selectedRemark != null)
-                            pickup.Remark = ccq._selectedRemark?.Clone() as NameIdentifierPair;
-                        ccq.CurBooking = new BookingDetails()
+                            : homeFragment._bookingAddress as BookingLocation;
+                        if (homeFragment._selectedRemark != null)
+                            pickup.Remark = homeFragment._selectedRemark?.Clone() as NameIdentifierPair;
+                        homeFragment.CurBooking = new BookingDetails()
                         {
                             Pickup = pickup,
                             RequestedDateType = BookingDateType.NextAvailable
                         };
-                        ccq.EnableDisableButtons(false);
+                        homeFragment.EnableDisableButtons(false);
                         // Only this branch passes the service's failure message to the callback.
-                        callbackAction?.Invoke(ccq.CurBooking, details.ServiceFailureMessage, false);
+                        callbackAction?.Invoke(homeFragment.CurBooking, details.ServiceFailureMessage, false);
                     }
                 }
                 else
@@ -379,83 +379,83 @@ namespace NordeRo.GlobalBooker.Fragments
                     //Still service is available
                     if (details?.IsServiced ?? false)
                     {
-                        ccq._llServicedAreaBookingOptions.Visibility = ViewStates.Visible;
-                        ccq._llNonServicedAreaBookingOptions.Visibility = ViewStates.Gone;
-                        ccq._checkNearbyCars = true;
-                        ccq._nearbyCarHandler.Post(ccq._nearbyCarRunnable);
-                        ccq._serviceFailureMessage = string.Empty;
-                        BookingLocation pickup = ccq._bookingAddress.GetType() == typeof(Address)
+                        homeFragment._llServicedAreaBookingOptions.Visibility = ViewStates.Visible;
+                        homeFragment._llNonServicedAreaBookingOptions.Visibility = ViewStates.Gone;
+                        homeFragment._checkNearbyCars = true;
+                        homeFragment._nearbyCarHandler.Post(homeFragment._nearbyCarRunnable);
+                        homeFragment._serviceFailureMessage = string.Empty;
+                        BookingLocation pickup = homeFragment._bookingAddress.GetType() == typeof(Address)
                             ? new BookingLocation()
                             {
-                                Address = ccq._bookingAddress as Address,
+                                Address = homeFragment._bookingAddress as Address,
                                 AddressType = LocationAddressType.Address
                             }
-                            : ccq._bookingAddress as BookingLocation;
-                        if (ccq._selectedRemark != null) pickup.Remark = ccq._selectedRemark.Clone() as NameIdentifierPair;
+                            : homeFragment._bookingAddress as BookingLocation;
+                        if (homeFragment._selectedRemark != null) pickup.Remark = homeFragment._selectedRemark.Clone() as NameIdentifierPair;
                         // Only the pickup is replaced, so the chosen destination, fleet and
                         // payment stay on the booking.
-                        ccq.CurBooking.Pickup = pickup;
-                        ccq.EnableDisableButtons(true);
+                        homeFragment.CurBooking.Pickup = pickup;
+                        homeFragment.EnableDisableButtons(true);
 
                         // The estimate is refreshed only when a valid destination is already set.
-                        if (ccq.CurBooking.Destination?.Address?.GEOLocation?.IsValidLocation() == true)
-                            ccq.UpdateEstimate(null);
-                        callbackAction?.Invoke(ccq.CurBooking, null, true);
+                        if (homeFragment.CurBooking.Destination?.Address?.GEOLocation?.IsValidLocation() == true)
+                            homeFragment.UpdateEstimate(null);
+                        callbackAction?.Invoke(homeFragment.CurBooking, null, true);
                     }
                     else
                     {
-                        ccq._llServicedAreaBookingOptions.Visibility = ViewStates.Gone;
-                        ccq._llNonServicedAreaBookingOptions.Visibility = ViewStates.Visible;
+                        homeFragment._llServicedAreaBookingOptions.Visibility = ViewStates.Gone;
+                        homeFragment._llNonServicedAreaBookingOptions.Visibility = ViewStates.Visible;
 
-                        ccq._checkNearbyCars = false;
-                        ccq._remarks = null;
-                        if (ccq.CurBooking != null)
+                        homeFragment._checkNearbyCars = false;
+                        homeFragment._remarks = null;
+                        if (homeFragment.CurBooking != null)
                         {
                             // Tip and fixed price are cleared because the pickup is no longer in a
                             // serviced area.
-                            ccq.CurBooking.Tip = null;
-                            ccq.CurBooking.FixedPriceEnabled = false;
-                            BookingLocation pickup = ccq._bookingAddress.GetType() == typeof(Address)
+                            homeFragment.CurBooking.Tip = null;
+                            homeFragment.CurBooking.FixedPriceEnabled = false;
+                            BookingLocation pickup = homeFragment._bookingAddress.GetType() == typeof(Address)
                                 ? new BookingLocation()
                                 {
-                                    Address = ccq._bookingAddress as Address,
+                                    Address = homeFragment._bookingAddress as Address,
                                     AddressType = LocationAddressType.Address
                                 }
-                                : ccq._bookingAddress as BookingLocation;
-                            if (ccq._selectedRemark != null)
-                                pickup.Remark = ccq._selectedRemark?.Clone() as NameIdentifierPair;
-                            ccq.CurBooking.Pickup = pickup;
+                                : homeFragment._bookingAddress as BookingLocation;
+                            if (homeFragment._selectedRemark != null)
+                                pickup.Remark = homeFragment._selectedRemark?.Clone() as NameIdentifierPair;
+                            homeFragment.CurBooking.Pickup = pickup;
                         }
 
-                        ccq.EnableDisableButtons(false);
-                        callbackAction?.Invoke(ccq.CurBooking, null, false);
+                        homeFragment.EnableDisableButtons(false);
+                        callbackAction?.Invoke(homeFragment.CurBooking, null, false);
                     }
                 }
             }
         }
 
-        private sealed class hy
+        private sealed class ServiceDetailsUiUpdate
         {
             public ServiceDetails details;
 
-            public HomeFragment.hx cct;
+            public HomeFragment.ServiceDetailsHandler handler;
 
-            public hy()
+            public ServiceDetailsUiUpdate()
             {
             }
 
             /// <summary>
-            /// Same UI update as the one posted from ccs: hides the progress bar and, after a move
-            /// made with the location button, shows or hides ride-pay for the pickup.
+            /// Same UI update as the one posted from ApplyServiceDetails: hides the progress bar and,
+            /// after a move made with the location button, shows or hides ride-pay for the pickup.
             /// </summary>
-            internal void ccu()
+            internal void Apply()
             {
-                cct.ccq._progressBar.Visibility = ViewStates.Gone;
-                cct.ccq._imgUserLocation.Visibility = ViewStates.Visible;
-                if (cct.ccq._mapMoveByLocationButton)
+                handler.homeFragment._progressBar.Visibility = ViewStates.Gone;
+                handler.homeFragment._imgUserLocation.Visibility = ViewStates.Visible;
+                if (handler.homeFragment._mapMoveByLocationButton)
                 {
-                    (cct.ccq.Activity as HomeActivity).ShowHideRidePayForUserLocation(
-                        NordeRo.GlobalBooker.Models.GlobalBookerModel.Instance.IsHomeLocation(cct.ccq.CurBooking
+                    (handler.homeFragment.Activity as HomeActivity).ShowHideRidePayForUserLocation(
+                        NordeRo.GlobalBooker.Models.GlobalBookerModel.Instance.IsHomeLocation(handler.homeFragment.CurBooking
                             ?.Pickup
                             ?.Address?.GEOLocation) && details.IsServiced);
                 }
@@ -466,34 +466,34 @@ namespace NordeRo.GlobalBooker.Fragments
         /// Matching predicates against the customer's saved defaults. String identifiers use an
         /// ordinal, case-sensitive comparison.
         /// </summary>
-        private sealed class hz
+        private sealed class CustomerDefaultsMatch
         {
             public CustomerBookingDefaults customerDefault;
 
             public bool isInHomeBoundaries;
 
-            public hz()
+            public CustomerDefaultsMatch()
             {
             }
 
-            internal bool ccv(FleetDetails af) => string.CompareOrdinal(af.Identifier, customerDefault?.FleetID) == 0;
+            internal bool MatchesFleet(FleetDetails af) => string.CompareOrdinal(af.Identifier, customerDefault?.FleetID) == 0;
 
-            internal bool ccw(CarType ct) => string.CompareOrdinal(ct.Identifier, customerDefault?.CarTypeID) == 0;
+            internal bool MatchesCarType(CarType ct) => string.CompareOrdinal(ct.Identifier, customerDefault?.CarTypeID) == 0;
 
-            internal bool ccx(BookingPaymentMethod pm) => pm == customerDefault?.PaymentMethod;
+            internal bool MatchesPaymentMethod(BookingPaymentMethod pm) => pm == customerDefault?.PaymentMethod;
 
-            internal bool ccy(TipInfo t) => string.CompareOrdinal(t?.Identifier, customerDefault?.TipID) == 0;
+            internal bool MatchesTip(TipInfo t) => string.CompareOrdinal(t?.Identifier, customerDefault?.TipID) == 0;
         }
 
-        private sealed class ia
+        private sealed class ReplacementDefaults
         {
             public CarType defaultCarType;
 
             public FleetDetails defaultFleet;
 
-            public HomeFragment.hz ccz;
+            public HomeFragment.CustomerDefaultsMatch defaults;
 
-            public ia()
+            public ReplacementDefaults()
             {
             }
 
@@ -501,53 +501,53 @@ namespace NordeRo.GlobalBooker.Fragments
             /// Saves the fleet and car type used in place of the customer's defaults as the new
             /// defaults, for the home or roaming set as captured.
             /// </summary>
-            internal void cda()
+            internal void SaveAsDefaults()
             {
-                CustomerBookingDefaults updatedDefaults = ccz.customerDefault?.Clone() as CustomerBookingDefaults;
+                CustomerBookingDefaults updatedDefaults = defaults.customerDefault?.Clone() as CustomerBookingDefaults;
                 updatedDefaults.CarTypeID = defaultCarType?.Identifier?.Clone() as string;
                 updatedDefaults.FleetID = defaultFleet?.Identifier?.Clone() as string;
-                GlobalBookerModel.Instance.ChangeDefaults(updatedDefaults, null, ccz.isInHomeBoundaries,
+                GlobalBookerModel.Instance.ChangeDefaults(updatedDefaults, null, defaults.isInHomeBoundaries,
                     s => { });
             }
 
-            internal bool cdb(FleetServiceSettings fs) => string.CompareOrdinal(fs.Identifier, defaultFleet?.Identifier) == 0;
+            internal bool MatchesDefaultFleet(FleetServiceSettings fs) => string.CompareOrdinal(fs.Identifier, defaultFleet?.Identifier) == 0;
         }
 
-        private sealed class ib
+        private sealed class NearbyVehiclesUpdate
         {
             public GetNearbyVehiclesResponseData data;
 
-            public HomeFragment cdc;
+            public HomeFragment homeFragment;
 
-            public ib()
+            public NearbyVehiclesUpdate()
             {
             }
 
             /// <summary>
             /// Applies a nearby-vehicles response: shows the ETA, then syncs the vehicle markers.
             /// </summary>
-            internal void cdd()
+            internal void Apply()
             {
-                cdc._etaProgressBar.Visibility = ViewStates.Gone;
+                homeFragment._etaProgressBar.Visibility = ViewStates.Gone;
                 // The cast truncates, and the result is raised to at least 1. For example, 0.4 min
                 // shows as 1 and 3.9 min shows as 3.
-                cdc._eta = (int)data.NearestVehicleInMinutes;
-                if (cdc._eta < 1)
-                    cdc._eta = 1;
-                cdc._lblEtaMins.SetText(cdc.EtaDescription(cdc._eta),
+                homeFragment._eta = (int)data.NearestVehicleInMinutes;
+                if (homeFragment._eta < 1)
+                    homeFragment._eta = 1;
+                homeFragment._lblEtaMins.SetText(homeFragment.EtaDescription(homeFragment._eta),
                     TextView.BufferType.Spannable);
-                cdc._lblEtaMins.Visibility = ViewStates.Visible;
+                homeFragment._lblEtaMins.Visibility = ViewStates.Visible;
 
                 if (data?.Vehicles == null)
                 {
                     // With no vehicle list, the whole map is cleared together with the marker
                     // dictionary, so the two stay in step.
-                    cdc._map?.Clear();
-                    cdc._vehicleMarkers?.Clear();
+                    homeFragment._map?.Clear();
+                    homeFragment._vehicleMarkers?.Clear();
                 }
                 else
                 {
-                    cdc.UpdateNearByVehicles(data.Vehicles);
+                    homeFragment.UpdateNearByVehicles(data.Vehicles);
 
                     if (data?.Vehicles?.Count > 0)
                     {
@@ -555,12 +555,12 @@ namespace NordeRo.GlobalBooker.Fragments
                         {
                             // Vehicles that already have a marker are moved. Others get a new
                             // marker keyed by their identifier.
-                            if (cdc._vehicleMarkers?.Count > 0 &&
-                                cdc._vehicleMarkers?.ContainsKey(vehicle.Identifier) == true)
-                                cdc.UpdateVehicleOnMap((double)vehicle?.GEOLocation?.Latitude,
-                                    (double)vehicle?.GEOLocation?.Longitude, cdc._vehicleMarkers[vehicle.Identifier]);
+                            if (homeFragment._vehicleMarkers?.Count > 0 &&
+                                homeFragment._vehicleMarkers?.ContainsKey(vehicle.Identifier) == true)
+                                homeFragment.UpdateVehicleOnMap((double)vehicle?.GEOLocation?.Latitude,
+                                    (double)vehicle?.GEOLocation?.Longitude, homeFragment._vehicleMarkers[vehicle.Identifier]);
                             else
-                                cdc.AddVehicleMarkerToMap((double)vehicle?.GEOLocation?.Latitude,
+                                homeFragment.AddVehicleMarkerToMap((double)vehicle?.GEOLocation?.Latitude,
                                     (double)vehicle?.GEOLocation?.Longitude, vehicle?.Identifier);
                         }
                     }
@@ -568,9 +568,9 @@ namespace NordeRo.GlobalBooker.Fragments
             }
         }
 
-        private sealed partial class im
+        private sealed partial class DestinationSelection
         {
-            public HomeFragment cdw;
+            public HomeFragment homeFragment;
 
             public FleetDetails fleet;
 
@@ -588,7 +588,7 @@ namespace NordeRo.GlobalBooker.Fragments
 
             public Action<bool> ceb;
 
-            public im()
+            public DestinationSelection()
             {
             }
 
@@ -596,57 +596,57 @@ namespace NordeRo.GlobalBooker.Fragments
             /// Opens destination selection. Any estimate and pending estimate request are dropped
             /// first, so a late reply cannot show the old price.
             /// </summary>
-            internal void cec()
+            internal void OpenDestinationSelection()
             {
                 var isInHomeBoundaries =
-                    NordeRo.GlobalBooker.Models.GlobalBookerModel.Instance.IsHomeLocation(cdw.CurBooking?.Pickup
+                    NordeRo.GlobalBooker.Models.GlobalBookerModel.Instance.IsHomeLocation(homeFragment.CurBooking?.Pickup
                         ?.Address?.GEOLocation);
-                var currentLocation = new GEOLocation(cdw._map?.CameraPosition?.Target);
+                var currentLocation = new GEOLocation(homeFragment._map?.CameraPosition?.Target);
 
                 bool isRoamingEnabled =
                     GlobalBookerModel.Instance.AppConfiguration?.RoamingEnabled ?? false;
-                cdw.ResetEstimate();
-                cdw._estimateRequest?.Cancel();
+                homeFragment.ResetEstimate();
+                homeFragment._estimateRequest?.Cancel();
                 // The roaming geocoder is used only when roaming is enabled and the pickup is
                 // outside the home area. Otherwise the home geocoder is used.
-                FragmentsManager.Instance.AddFragment(cdw.Activity as AppCompatActivity,
+                FragmentsManager.Instance.AddFragment(homeFragment.Activity as AppCompatActivity,
                     Resource.Id.frameContainer,
-                    new AddressSelectionFragment(currentLocation, cdw.CurBooking?.Destination, false, false,
-                        isRoamingEnabled ? isInHomeBoundaries ? cdw._homeGeocodeService : cdw._roamingGeocodeService : cdw._homeGeocodeService,
-                        ced, ceg, !cdw.IsHomeBooking()), false, null, false);
+                    new AddressSelectionFragment(currentLocation, homeFragment.CurBooking?.Destination, false, false,
+                        isRoamingEnabled ? isInHomeBoundaries ? homeFragment._homeGeocodeService : homeFragment._roamingGeocodeService : homeFragment._homeGeocodeService,
+                        OnDestinationSelected, OnDestinationBack, !homeFragment.IsHomeBooking()), false, null, false);
             }
 
             /// <summary>
             /// A new destination makes any earlier price invalid, so the price type is reset to
             /// None before the destination is stored.
             /// </summary>
-            internal void ced(BookingLocation location, AddressSelectionFragment fragment)
+            internal void OnDestinationSelected(BookingLocation location, AddressSelectionFragment fragment)
             {
-                if (cdw.CurBooking != null)
+                if (homeFragment.CurBooking != null)
                 {
-                    cdw.ResetEstimate();
-                    cdw.CurBooking.Price = new BookingPrice() { Type = BookingPriceType.None };
-                    cdw.CurBooking.Destination = location;
+                    homeFragment.ResetEstimate();
+                    homeFragment.CurBooking.Price = new BookingPrice() { Type = BookingPriceType.None };
+                    homeFragment.CurBooking.Destination = location;
                 }
 
-                FragmentsManager.Instance.RemoveFragment(cdw.Activity as AppCompatActivity, fragment, true,
+                FragmentsManager.Instance.RemoveFragment(homeFragment.Activity as AppCompatActivity, fragment, true,
                     true);
-                (cdw.Activity as Activity)?.RunOnUiThread(cee);
+                homeFragment.Activity?.RunOnUiThread(RefreshAfterDestination);
             }
 
-            internal void cee()
+            internal void RefreshAfterDestination()
             {
-                cdw.UpdateUI();
-                cdw.UpdateEstimate(cef);
+                homeFragment.UpdateUI();
+                homeFragment.UpdateEstimate(OnEstimate);
             }
 
             /// <summary>
             /// An empty or blank estimate text is treated as a failure.
             /// </summary>
-            internal void cef(ServiceEstimateResponseData data)
+            internal void OnEstimate(ServiceEstimateResponseData data)
             {
-                var estimateState = new HomeFragment.io();
-                estimateState.cej = this;
+                var estimateState = new HomeFragment.EstimateReply();
+                estimateState.selection = this;
                 estimateState.data = data;
                 if (!string.IsNullOrWhiteSpace(estimateState.data?.ToString()))
                 {
@@ -654,10 +654,10 @@ namespace NordeRo.GlobalBooker.Fragments
                     // quotes enabled. Otherwise nothing more is shown.
                     if (fleet?.PriceQuoteEnabled ?? false)
                     {
-                        var quoteState = new HomeFragment.ip();
-                        quoteState.cem = estimateState;
-                        quoteState.title = string.Format(cdw.Resources.GetString(Resource.String.quote_for_trip), quoteState.cem.data.ToString());
-                        (cdw.Activity as Activity)?.RunOnUiThread(quoteState.cen);
+                        var quoteState = new HomeFragment.QuotePrompt();
+                        quoteState.estimate = estimateState;
+                        quoteState.title = string.Format(homeFragment.Resources.GetString(Resource.String.quote_for_trip), quoteState.estimate.data.ToString());
+                        homeFragment.Activity?.RunOnUiThread(quoteState.Show);
                     }
                 }
                 else
@@ -666,13 +666,13 @@ namespace NordeRo.GlobalBooker.Fragments
                     // uses price quotes.
                     if (fleet?.PriceQuoteEnabled ?? false)
                     {
-                        var dialogFragment = new LORRIRIAAlertDialogFragment(cdw.Resources.GetString(Resource.String.quote), cdw.Resources.GetString(Resource.String.unable_to_estimate), null);
-                        dialogFragment.Show(cdw.ParentFragmentManager, "Estimate Error Dialog");
+                        var dialogFragment = new LORRIRIAAlertDialogFragment(homeFragment.Resources.GetString(Resource.String.quote), homeFragment.Resources.GetString(Resource.String.unable_to_estimate), null);
+                        dialogFragment.Show(homeFragment.ParentFragmentManager, "Estimate Error Dialog");
                     }
                     else
                     {
-                        var dialogFragment = new LORRIRIAAlertDialogFragment(cdw.Resources.GetString(Resource.String.estimate), cdw.Resources.GetString(Resource.String.unable_to_estimate), null);
-                        dialogFragment.Show(cdw.ParentFragmentManager, "Estimate Error Dialog");
+                        var dialogFragment = new LORRIRIAAlertDialogFragment(homeFragment.Resources.GetString(Resource.String.estimate), homeFragment.Resources.GetString(Resource.String.unable_to_estimate), null);
+                        dialogFragment.Show(homeFragment.ParentFragmentManager, "Estimate Error Dialog");
                     }
                 }
             }
@@ -680,18 +680,18 @@ namespace NordeRo.GlobalBooker.Fragments
             /// <summary>
             /// Back from the destination picker closes only the picker.
             /// </summary>
-            internal void ceg(AddressSelectionFragment fragment)
+            internal void OnDestinationBack(AddressSelectionFragment fragment)
             {
-                FragmentsManager.Instance.RemoveFragment(cdw.Activity as AppCompatActivity, fragment, true, true);
+                FragmentsManager.Instance.RemoveFragment(homeFragment.Activity as AppCompatActivity, fragment, true, true);
             }
         }
 
         /// <summary>
         /// An estimate that came back for the destination prompt.
         /// </summary>
-        private sealed class io
+        private sealed class EstimateReply
         {
-            public im cej;
+            public DestinationSelection selection;
 
             public ServiceEstimateResponseData data;
         }
@@ -699,9 +699,9 @@ namespace NordeRo.GlobalBooker.Fragments
         /// <summary>
         /// The quote prompt for an estimate.
         /// </summary>
-        private sealed class ip
+        private sealed class QuotePrompt
         {
-            public io cem;
+            public EstimateReply estimate;
 
             public string title;
 
@@ -709,19 +709,19 @@ namespace NordeRo.GlobalBooker.Fragments
             /// Accepting books at once at the quoted price, keeping the tip only when it was
             /// accepted with the tip.
             /// </summary>
-            internal void cen()
+            internal void Show()
             {
-                HomeFragment fragment = cem.cej.cdw;
+                HomeFragment fragment = estimate.selection.homeFragment;
                 new AcceptQuoteAndBookBottomSheetDialogFragment(title, withTip =>
                 {
-                    fragment.CurBooking.Price = new BookingPrice() { Type = BookingPriceType.Quote, Amount = fragment.EstimateAmount(cem.data) };
-                    fragment.CurBooking.CurrencySymbol = cem.data?.CurrencySymbol?.Clone() as string;
-                    fragment.CurBooking.CurrencyCode = cem.data?.CurrencyCode?.Clone() as string;
+                    fragment.CurBooking.Price = new BookingPrice() { Type = BookingPriceType.Quote, Amount = fragment.EstimateAmount(estimate.data) };
+                    fragment.CurBooking.CurrencySymbol = estimate.data?.CurrencySymbol?.Clone() as string;
+                    fragment.CurBooking.CurrencyCode = estimate.data?.CurrencyCode?.Clone() as string;
                     if (!withTip)
                         fragment.CurBooking.Tip = null;
 
                     fragment._btnBookNow.PerformClick();
-                }, fragment.Activity as AppCompatActivity, cem.cej.tipString).Show(fragment.ParentFragmentManager, "Quote Dialog");
+                }, fragment.Activity as AppCompatActivity, estimate.selection.tipString).Show(fragment.ParentFragmentManager, "Quote Dialog");
             }
         }
     }

@@ -382,7 +382,7 @@ namespace NordeRo.GlobalBooker.Fragments
                 // The booking is built from the details, or only its pickup moved, before they
                 // are stored here.
                 if (details != null)
-                    new hx { ccq = this, model = model }.ccs(details);
+                    new ServiceDetailsHandler { homeFragment = this, model = model }.ApplyServiceDetails(details);
                 _serviceDetails = details;
 
                 // Compared against the last address that got service details; when it differs, the
@@ -562,7 +562,7 @@ namespace NordeRo.GlobalBooker.Fragments
                             Activity?.RunOnUiThread(() =>
                             {
                                 // The nearest car's ETA and the car markers.
-                                new ib { cdc = this, data = data }.cdd();
+                                new NearbyVehiclesUpdate { homeFragment = this, data = data }.Apply();
 
                                 // near by car etas
                                 ListView list = _lvEtas;
