@@ -142,6 +142,11 @@ namespace GlobalBooker.Tests
         {
             Home();
             Payment("Card");
+            // Turning the type wheel alone takes the first tip of that type.
+            Host.Item("rvCourousal", Cards().FindIndex(c => c.Contains("Tip")));
+            Choose("tipTypePicker", "Percentage");
+            Host.Tap("btnSelect");
+            Assert.Contains(Cards(), c => c.Contains("10%"));
             Host.Item("rvCourousal", Cards().FindIndex(c => c.Contains("Tip")));
             Choose("tipTypePicker", "Percentage");
             Choose("tipPicker", "15%");

@@ -121,7 +121,7 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
             _tipPicker.ValueChanged += OnTipAmountValueChanged;
             _tipPicker.DescendantFocusability = DescendantFocusability.BlockDescendants;
             _selectButton = view.FindViewById<Button>(Resource.Id.btnSelect);
-            // If the rider never moves the amount wheel, the tip passed in is returned unchanged.
+            // If the rider moves neither wheel, the tip passed in is returned unchanged.
             _selectButton.Click += (sender, args) =>
             {
                 _callbackAction.Invoke(_bookingTip);
@@ -209,6 +209,9 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
             _selectedTipType = _uniqueTips[position].TipType;
             _tipPicker.Value = 0;
             BindTipAmount(_allTips.FindAll(i => i.TipType == _selectedTipType).ToList());
+            // Setting the amount wheel in code raises no ValueChanged, so the first tip of the new
+            // type, the one the wheel shows, is taken here.
+            _bookingTip = _allTips.Find(i => i.TipType == _selectedTipType) ?? _bookingTip;
         }
 
         private void OnTipAmountValueChanged(object sender, NumberPicker.ValueChangeEventArgs args)
