@@ -252,6 +252,16 @@ namespace GlobalBooker.Tests
             for (int steps = 0; steps < 400 && Pushes() == 0; steps++)
                 Host.Wait(TimeSpan.FromMilliseconds(250));
             Assert.True(Host.RunUntil(() => Text("txtStatus").Contains("dispatched"), TimeSpan.FromSeconds(3)), Host.Screen());
+
+            // The home screen, stopped and started again on the way here, handles each push once.
+            var held = GlobalBookerModel.Instance.BookingHistory.ActiveBookings.Single(b => b.BkIdentifier == booking.Id);
+            int updates = 0;
+            held.OnStatusUpdate += (sender, updated) => updates++;
+            var push = new Android.Content.Intent("WLAPushData");
+            push.PutExtra("rd", Newtonsoft.Json.JsonConvert.SerializeObject(new PushMessageDetails { BookingId = booking.Id, BookingStatus = held.BookingStatus.Status }));
+            AndroidX.LocalBroadcastManager.Content.LocalBroadcastManager.GetInstance(Host.Application).SendBroadcast(push);
+            Host.PumpUntilIdle();
+            Assert.Equal(1, updates);
         }
 
         [Fact]

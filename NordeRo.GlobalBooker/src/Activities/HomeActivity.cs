@@ -59,6 +59,7 @@ namespace NordeRo.GlobalBooker.Activities
         private bool _isGooglePlayServicesInstalled;
         private bool _isRequestingLocationUpdates;
         private bool _checkActiveBookingOnResume;
+        private bool _receiversRegistered;
         private const long OneSecond = 1000 * 1;
         private const long ThirtySeconds = OneSecond * 30;
         private const string KeyRequestingLocationUpdates = "requesting_location_updates";
@@ -106,17 +107,10 @@ namespace NordeRo.GlobalBooker.Activities
                 Task.Delay(new TimeSpan(0, 0, 0, 3)).ContinueWith(t => { CloseActivity(); });
             }));
 
-            // These handlers are attached to app-wide singletons and never detached, so they
-            // outlive this activity.
-            GlobalBookerModel.Instance.OnServiceProviderUpdated += (sender, detail) =>
-            {
-                EnabledDisableCallOperator(detail);
-            };
+            // These handlers are attached to app-wide singletons and detached in OnDestroy.
+            GlobalBookerModel.Instance.OnServiceProviderUpdated += InstanceOnOnServiceProviderUpdated;
 
-            GlobalBookerModel.Instance.BookingHistory.BookingHistoryChanged += (sender, detail) =>
-            {
-                ShowHideBookings(true);
-            };
+            GlobalBookerModel.Instance.BookingHistory.BookingHistoryChanged += BookingHistoryOnBookingHistoryChanged;
 
             SetupDrawer();
             EnabledDisableCallOperator(GlobalBookerModel.Instance.ServiceProviderDetail);
@@ -133,13 +127,27 @@ namespace NordeRo.GlobalBooker.Activities
                 Finish();
         }
 
+        private void InstanceOnOnServiceProviderUpdated(object sender, IList<ServiceProviderDetails> detail)
+        {
+            EnabledDisableCallOperator(detail);
+        }
+
+        private void BookingHistoryOnBookingHistoryChanged(object sender, EventArgs detail)
+        {
+            ShowHideBookings(true);
+        }
+
         /// <inheritdoc />
         protected override void OnStart()
         {
             base.OnStart();
 
-            // This receiver is registered on each start but unregistered only in OnDestroy. A
-            // start after a stop registers it again without a matching removal.
+            // The receivers stay registered from the first start until OnDestroy, so a start after
+            // a stop does not register them a second time.
+            if (_receiversRegistered)
+                return;
+            _receiversRegistered = true;
+
             LocalBroadcastManager.GetInstance(this).RegisterReceiver(_pushReceiver, new IntentFilter("WLAPushData"));
 
             IntentFilter intentFilter = new IntentFilter();
@@ -154,6 +162,9 @@ namespace NordeRo.GlobalBooker.Activities
             LocalBroadcastManager.GetInstance(this).UnregisterReceiver(_pushReceiver);
             UnregisterReceiver(_screenOnOffReceiver);
             FragmentsManager.Instance.OnCallFinish -= InstanceOnOnCallFinish;
+            GlobalBookerModel.Instance.OnServiceProviderUpdated -= InstanceOnOnServiceProviderUpdated;
+            if (GlobalBookerModel.Instance.BookingHistory != null)
+                GlobalBookerModel.Instance.BookingHistory.BookingHistoryChanged -= BookingHistoryOnBookingHistoryChanged;
             FragmentsManager.Instance.ClearBackStack(this);
 
             base.OnDestroy();
