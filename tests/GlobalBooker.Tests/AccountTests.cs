@@ -107,6 +107,11 @@ namespace GlobalBooker.Tests
             Host.Tap("btnSave");
             Host.Tap("button1");
             Assert.Equal("WAGON", (string)customer.BookingDefaults[Area.Home.Prefix]["CarTypeID"]);
+            // An edit after the save stays on the screen until it is saved too.
+            Host.Item("rvHomeSettings", Row("rvHomeSettings", "Car type"));
+            Pick("npCarTypes", "Maxi taxi (7 seats)");
+            Host.Tap("btnSelect");
+            Assert.Equal("WAGON", GlobalBookerModel.Instance.HomeBookingDefaults.CarTypeID);
 
             Host.Tap("roaming_settings");
             Assert.Null(Host.Find("rvHomeSettings"));

@@ -105,9 +105,10 @@ namespace NordeRo.GlobalBooker.Fragments
                                 if (string.IsNullOrWhiteSpace(errorMessage))
                                 {
                                     MessageDisplayManager.Instance.DisplayAlertBox(Resources.GetString(Resource.String.booking_settings), Resources.GetString(Resource.String.settings_change_success), Activity, false, null);
-                                    // After a successful save, the model's home defaults become
-                                    // the working copy and the list is redrawn from them.
-                                    _homeBookingDefaults = GlobalBookerModel.Instance.HomeBookingDefaults;
+                                    // After a successful save, a clone of the model's home
+                                    // defaults becomes the working copy and the list is redrawn
+                                    // from it.
+                                    _homeBookingDefaults = GlobalBookerModel.Instance.HomeBookingDefaults?.Clone() as CustomerBookingDefaults;
                                     _homeSettingsAdapter.NotifyDataSetChanged();
                                 }
                                 else
@@ -126,9 +127,10 @@ namespace NordeRo.GlobalBooker.Fragments
                                 if (string.IsNullOrWhiteSpace(errorMessage))
                                 {
                                     MessageDisplayManager.Instance.DisplayAlertBox(Resources.GetString(Resource.String.booking_settings), Resources.GetString(Resource.String.settings_change_success), Activity, false, null);
-                                    // After a successful save, the model's roaming defaults become
-                                    // the working copy and the list is redrawn from them.
-                                    _roamingBookingDefaults = GlobalBookerModel.Instance.RoamingBookingDefaults;
+                                    // After a successful save, a clone of the model's roaming
+                                    // defaults becomes the working copy and the list is redrawn
+                                    // from it.
+                                    _roamingBookingDefaults = GlobalBookerModel.Instance.RoamingBookingDefaults?.Clone() as CustomerBookingDefaults;
                                     _roamingSettingsAdapter.NotifyDataSetChanged();
                                 }
                                 else
@@ -607,14 +609,14 @@ namespace NordeRo.GlobalBooker.Fragments
                     FragmentsManager.Instance.AddFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, Resource.Id.frameContainer, new RegisteredCardsFragment(isUseCase:true, paymentGateway:paymentGateway, cardRegistration:null, (RegisteredCardsFragment registeredCardsFragment) =>
                     {
                         FragmentsManager.Instance.RemoveFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, registeredCardsFragment, true, true);
-                        _homeBookingDefaults = GlobalBookerModel.Instance.HomeBookingDefaults;
+                        _homeBookingDefaults = GlobalBookerModel.Instance.HomeBookingDefaults?.Clone() as CustomerBookingDefaults;
                         _homeSettingsAdapter.NotifyDataSetChanged();
                     }));
                 else
                     FragmentsManager.Instance.AddFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, Resource.Id.frameContainer, new AddCardFragment(paymentGateway, isHomeGateway:true, addAsDefault:false, canBeSkipped:false, callbackAction: (bool isSuccess, CreditCardRegistration registration, AddCardFragment addCardFragment) =>
                     {
                         FragmentsManager.Instance.RemoveFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, addCardFragment, true, true);
-                        _homeBookingDefaults = GlobalBookerModel.Instance.HomeBookingDefaults;
+                        _homeBookingDefaults = GlobalBookerModel.Instance.HomeBookingDefaults?.Clone() as CustomerBookingDefaults;
                         _homeSettingsAdapter.NotifyDataSetChanged();
                     }, checkDuplicateNameFunc: IsValidProfileName));
             }
@@ -680,14 +682,14 @@ namespace NordeRo.GlobalBooker.Fragments
                     FragmentsManager.Instance.AddFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, Resource.Id.frameContainer, new RegisteredCardsFragment(isUseCase: false, paymentGateway: paymentGateway, cardRegistration: null, (RegisteredCardsFragment registeredCardsFragment) =>
                     {
                         FragmentsManager.Instance.RemoveFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, registeredCardsFragment, true, true);
-                        _roamingBookingDefaults = GlobalBookerModel.Instance.RoamingBookingDefaults;
+                        _roamingBookingDefaults = GlobalBookerModel.Instance.RoamingBookingDefaults?.Clone() as CustomerBookingDefaults;
                         _roamingSettingsAdapter.NotifyDataSetChanged();
                     }));
                 else
                     FragmentsManager.Instance.AddFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, Resource.Id.frameContainer, new AddCardFragment(paymentGateway, isHomeGateway: false, addAsDefault: false, canBeSkipped: false, callbackAction: (bool isSuccess, CreditCardRegistration registration, AddCardFragment addCardFragment) =>
                     {
                         FragmentsManager.Instance.RemoveFragment(Activity as AndroidX.AppCompat.App.AppCompatActivity, addCardFragment, true, true);
-                        _roamingBookingDefaults = GlobalBookerModel.Instance.RoamingBookingDefaults;
+                        _roamingBookingDefaults = GlobalBookerModel.Instance.RoamingBookingDefaults?.Clone() as CustomerBookingDefaults;
                         _roamingSettingsAdapter.NotifyDataSetChanged();
                     }, checkDuplicateNameFunc: IsValidProfileName));
             }
