@@ -62,6 +62,7 @@ namespace NordeRo.GlobalBooker.Fragments
         private const int MyScanRequestCode = 1001;
 
         private AVSAddressDetails _addressDetails;
+        private string _avsToken;
 
         public AddCardFragment(PaymentGatewaySettings paymentGateway, bool isHomeGateway, bool addAsDefault, bool canBeSkipped, System.Action<bool, CreditCardRegistration, AddCardFragment> callbackAction, System.Func<string, bool> checkDuplicateNameFunc)
         {
@@ -540,6 +541,7 @@ namespace NordeRo.GlobalBooker.Fragments
                             _btnSave.Enabled = true;
                             Thread.Sleep(1000);
                             _addressDetails = addressDetails?.Clone() as AVSAddressDetails;
+                            _avsToken = token;
                             Task.Factory.StartNew(AddCard);
                         });
                     } else
@@ -557,7 +559,7 @@ namespace NordeRo.GlobalBooker.Fragments
                 {
                     _progressBar.Visibility = ViewStates.Visible;
                 });
-                _paymentGateway.GatewayService.AddCard((object)cardDetails, _paymentGateway?.AVSEnabled ?? false ? _addressDetails : null,
+                System.Action<string> onTokenAction =
                 (token) =>
                 {
                     if (string.IsNullOrWhiteSpace(token))
@@ -746,7 +748,17 @@ namespace NordeRo.GlobalBooker.Fragments
                             }
                         });
                     });
-                });
+                };
+                // A token the gateway gave for the card and its address on the address screen is
+                // used once, so the card is not registered with the gateway a second time.
+                if (!string.IsNullOrWhiteSpace(_avsToken))
+                {
+                    var avsToken = _avsToken;
+                    _avsToken = null;
+                    onTokenAction(avsToken);
+                }
+                else
+                    _paymentGateway.GatewayService.AddCard((object)cardDetails, _paymentGateway?.AVSEnabled ?? false ? _addressDetails : null, onTokenAction);
             }
 
         }
