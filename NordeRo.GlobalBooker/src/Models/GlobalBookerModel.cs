@@ -684,8 +684,8 @@ namespace NordeRo.GlobalBooker.Models
         }
 
         /// <summary>
-        /// async void: the caller cannot await it, and exceptions from the Firebase call are not
-        /// passed back to it.
+        /// async void: the caller cannot await it. A failed Firebase call, e.g. with no network,
+        /// is logged, and only the cached token, if any, reaches the callback.
         /// </summary>
         private async void RetrievePushToken(Action<string> callbackAction)
         {
@@ -695,8 +695,16 @@ namespace NordeRo.GlobalBooker.Models
             // the fresh token below.
             if (!string.IsNullOrWhiteSpace(token)) callbackAction?.Invoke(token);
 
-            IInstanceIdResult instanceIdResult = await Android.Gms.Extensions.TasksExtensions.AsAsync<IInstanceIdResult>(FirebaseInstanceId.Instance.GetInstanceId());
-            token = instanceIdResult.Token;
+            try
+            {
+                IInstanceIdResult instanceIdResult = await Android.Gms.Extensions.TasksExtensions.AsAsync<IInstanceIdResult>(FirebaseInstanceId.Instance.GetInstanceId());
+                token = instanceIdResult.Token;
+            }
+            catch (Exception exc)
+            {
+                System.Diagnostics.Debug.WriteLine(exc?.Message);
+                return;
+            }
             LORRIRIAStorageManager.Instance.Set<string>(StorageKeys.GCMToken, token, false);
             callbackAction?.Invoke(token);
         }
