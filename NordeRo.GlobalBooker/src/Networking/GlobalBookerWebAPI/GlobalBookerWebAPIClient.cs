@@ -93,9 +93,11 @@ namespace NordeRo.GlobalBooker.Networking.GlobalBookerWebAPI {
         /// propagate to the caller instead of reaching onErrorAction.
         /// </summary>
         public async Task SendRequest(string relativeURL, HttpMethod method, object parameters, Action<string> onSuccessAction = null, Action<bool> onErrorAction = null, TimeSpan? timeOut = null) {
-            if(timeOut.HasValue)
-                Timeout = timeOut.Value;
-            else {
+            // A client that has sent once refuses a new Timeout, so it is set only when it differs.
+            if(timeOut.HasValue) {
+                if(Timeout != timeOut.Value)
+                    Timeout = timeOut.Value;
+            } else {
                 // Compares only the seconds component, so a timeout of 1 minute 20 seconds counts
                 // as 20 and is left in place.
                 if(!(Timeout.Seconds == 20))
