@@ -208,10 +208,11 @@ namespace NordeRo.GlobalBooker.Fragments.DialogFragments
             var    position             = args.NewVal; 
             _selectedTipType = _uniqueTips[position].TipType;
             _tipPicker.Value = 0;
-            BindTipAmount(_allTips.FindAll(i => i.TipType == _selectedTipType).ToList());
+            var amounts = _allTips.FindAll(i => i.TipType == _selectedTipType).ToList();
+            BindTipAmount(amounts);
             // Setting the amount wheel in code raises no ValueChanged, so the first tip of the new
             // type, the one the wheel shows, is taken here.
-            _bookingTip = _allTips.Find(i => i.TipType == _selectedTipType) ?? _bookingTip;
+            _bookingTip = amounts.FirstOrDefault() ?? _bookingTip;
         }
 
         private void OnTipAmountValueChanged(object sender, NumberPicker.ValueChangeEventArgs args)
